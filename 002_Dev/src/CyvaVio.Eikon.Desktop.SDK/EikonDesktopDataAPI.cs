@@ -1,0 +1,9 @@
+namespace CyvaVio.Desktop.SDK.Tools
+{
+    interface IEikonEnvironment
+    {
+        bool IsRunningInEikonBox();
+
+        bool IsEikonRunning();
+    }
+}

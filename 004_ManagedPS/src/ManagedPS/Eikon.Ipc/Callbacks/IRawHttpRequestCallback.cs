@@ -1,0 +1,7 @@
+namespace CyvaVio.Eikon.Ipc
+{
+    public interface IRawHttpRequestCallback
+    {
+        void OnResponseReceived(HttpResponsePayload responsePayload);
+    }
+}

@@ -1,0 +1,14 @@
+namespace CyvaVio.Eikon.Ipc
+{
+    public enum ItemStatus
+    {
+        Pending, 
+        Ok, 
+        Stale, 
+        Closed, 
+        Info, 
+        Delayed, 
+        NoPermission, 
+        OpenedSubscriptionsLimitExceeded
+    }
+}

@@ -1,0 +1,40 @@
+namespace CyvaVio.Eikon.Ipc
+{
+    public enum TSAssetUnitCategory
+    {
+        None,
+        Volume,
+        Weight,
+        Length,
+        Energy,
+        CubicMDay,
+        Index,
+        Time,
+        Percent,
+        Unit,
+    }
+    [ProtoBuf.ProtoContract]
+internal enum TSAssetUnitCategoryDTO
+{
+    [ProtoBuf.ProtoEnum()]
+    TSAssetUnitCategoryDTO_None, 
+    [ProtoBuf.ProtoEnum()]
+    TSAssetUnitCategoryDTO_Volume, 
+    [ProtoBuf.ProtoEnum()]
+    TSAssetUnitCategoryDTO_Weight, 
+    [ProtoBuf.ProtoEnum()]
+    TSAssetUnitCategoryDTO_Length, 
+    [ProtoBuf.ProtoEnum()]
+    TSAssetUnitCategoryDTO_Energy, 
+    [ProtoBuf.ProtoEnum()]
+    TSAssetUnitCategoryDTO_CubicMDay, 
+    [ProtoBuf.ProtoEnum()]
+    TSAssetUnitCategoryDTO_Index, 
+    [ProtoBuf.ProtoEnum()]
+    TSAssetUnitCategoryDTO_Time, 
+    [ProtoBuf.ProtoEnum()]
+    TSAssetUnitCategoryDTO_Percent, 
+    [ProtoBuf.ProtoEnum()]
+    TSAssetUnitCategoryDTO_Unit,
+}
+}

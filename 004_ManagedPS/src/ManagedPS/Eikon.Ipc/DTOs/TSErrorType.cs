@@ -1,0 +1,73 @@
+namespace CyvaVio.Eikon.Ipc
+{
+    public enum TSErrorType
+    {
+        None,
+        InvalidID,
+        InvalidParam,
+        TooManyRequests,
+        NotSupported,
+        NoSocket,
+        Programming,
+        InvalidServer,
+        OutOfMemory,
+        ConnectFail,
+        NoSuchRic,
+        NoSuchFeed,
+        NoSuchView,
+        NoSuchInterval,
+        NoSuchFact,
+        MaxRics,
+        NotPermissioned,
+        NoResources,
+        InvalidMessage,
+        NoSuchClient,
+        OutOfRange,
+    }
+    [ProtoBuf.ProtoContract]
+internal enum TSErrorTypeDTO
+{
+    [ProtoBuf.ProtoEnum()]
+    TSErrorTypeDTO_None, 
+    [ProtoBuf.ProtoEnum()]
+    TSErrorTypeDTO_InvalidID, 
+    [ProtoBuf.ProtoEnum()]
+    TSErrorTypeDTO_InvalidParam, 
+    [ProtoBuf.ProtoEnum()]
+    TSErrorTypeDTO_TooManyRequests, 
+    [ProtoBuf.ProtoEnum()]
+    TSErrorTypeDTO_NotSupported, 
+    [ProtoBuf.ProtoEnum()]
+    TSErrorTypeDTO_NoSocket, 
+    [ProtoBuf.ProtoEnum()]
+    TSErrorTypeDTO_Programming, 
+    [ProtoBuf.ProtoEnum()]
+    TSErrorTypeDTO_InvalidServer, 
+    [ProtoBuf.ProtoEnum()]
+    TSErrorTypeDTO_OutOfMemory, 
+    [ProtoBuf.ProtoEnum()]
+    TSErrorTypeDTO_ConnectFail, 
+    [ProtoBuf.ProtoEnum()]
+    TSErrorTypeDTO_NoSuchRic, 
+    [ProtoBuf.ProtoEnum()]
+    TSErrorTypeDTO_NoSuchFeed, 
+    [ProtoBuf.ProtoEnum()]
+    TSErrorTypeDTO_NoSuchView, 
+    [ProtoBuf.ProtoEnum()]
+    TSErrorTypeDTO_NoSuchInterval, 
+    [ProtoBuf.ProtoEnum()]
+    TSErrorTypeDTO_NoSuchFact, 
+    [ProtoBuf.ProtoEnum()]
+    TSErrorTypeDTO_MaxRics, 
+    [ProtoBuf.ProtoEnum()]
+    TSErrorTypeDTO_NotPermissioned, 
+    [ProtoBuf.ProtoEnum()]
+    TSErrorTypeDTO_NoResources, 
+    [ProtoBuf.ProtoEnum()]
+    TSErrorTypeDTO_InvalidMessage, 
+    [ProtoBuf.ProtoEnum()]
+    TSErrorTypeDTO_NoSuchClient, 
+    [ProtoBuf.ProtoEnum()]
+    TSErrorTypeDTO_OutOfRange,
+}
+}

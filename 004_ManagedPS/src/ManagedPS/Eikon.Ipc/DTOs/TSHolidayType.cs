@@ -1,0 +1,7 @@
+namespace CyvaVio.Eikon.Ipc
+{
+    public enum TSHolidayType
+    {
+        Feed, User
+    }
+}
