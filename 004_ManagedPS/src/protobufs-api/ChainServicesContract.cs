@@ -256,7 +256,7 @@ namespace CyvaVio.Eikon.Ipc
         /// <param name="serviceCallback">Callback to be set.This callback could be <see cref="IRawRealtimeServiceCallback">realtimserviceCallback </see>
         /// to indicate the connection, subscription and service status</param>
         /// <returns>The set client Listener result</returns>
-        Task<RTResult> SetClientListener(IRawRealtimeServiceCallback serviceCallback);
+        Task<RTResult> SetClientListener(Stubs.IRawRealtimeServiceCallback serviceCallback);
         
         /// <summary>
         /// Configures for the Chain service to receive which keeps track of connection, subscription and status of the service
@@ -265,7 +265,7 @@ namespace CyvaVio.Eikon.Ipc
         /// to indicate the connection, subscription and service status</param>
         /// <param name="timeout">The timeout to wait for</param>
         /// <returns>The set client Listener result</returns>
-        Task<RTResult> SetClientListener(IRawRealtimeServiceCallback serviceCallback, TimeSpan timeout);
+        Task<RTResult> SetClientListener(Stubs.IRawRealtimeServiceCallback serviceCallback, TimeSpan timeout);
 
         /// <summary>
         ///  Configures to remove the client listener for the Chain service

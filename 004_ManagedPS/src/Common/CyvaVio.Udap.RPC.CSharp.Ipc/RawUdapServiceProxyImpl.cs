@@ -51,13 +51,13 @@ return newProxyObject;
 }
 #region Async method with default timeout
 /// <inheritdoc cref="IRawUdapService.AddClient" />
-public Task<AddClientResult> AddClient(String appCode,String clientVersion,IRawUdapServiceCallback udapServiceCallback) {
+public Task<AddClientResult> AddClient(String appCode,String clientVersion,Stubs.IRawUdapServiceCallback udapServiceCallback) {
 return AddClient( appCode,clientVersion,udapServiceCallback,globalTimeout);
 }
 #endregion
 #region Async method with specific timeout
 /// <inheritdoc cref="IRawUdapService.AddClient" />
-public Task<AddClientResult> AddClient(String appCode,String clientVersion,IRawUdapServiceCallback udapServiceCallback,TimeSpan timeout) {
+public Task<AddClientResult> AddClient(String appCode,String clientVersion,Stubs.IRawUdapServiceCallback udapServiceCallback,TimeSpan timeout) {
 var callId=CreateNewCallId();
 var tcs=new TaskCompletionSource<AddClientResult>();
 try {
@@ -270,13 +270,13 @@ Logger.Error(CultureInfo.InvariantCulture,m=>m("An error occured while posting D
 #endregion
 #region Async method with default timeout
 /// <inheritdoc cref="IRawUdapService.SetHttpRequestListener" />
-public Task<SetHttpRequestListenerResult> SetHttpRequestListener(String clientCookie,IRawHttpRequestCallback rawHttpRequestCallback) {
+public Task<SetHttpRequestListenerResult> SetHttpRequestListener(String clientCookie,Stubs.IRawHttpRequestCallback rawHttpRequestCallback) {
 return SetHttpRequestListener(clientCookie,rawHttpRequestCallback,globalTimeout);
 }
 #endregion
 #region Async method with specific timeout
 /// <inheritdoc cref="IRawUdapService.SetHttpRequestListener" />
-public Task<SetHttpRequestListenerResult> SetHttpRequestListener(String clientCookie,IRawHttpRequestCallback rawHttpRequestCallback,TimeSpan timeout) {
+public Task<SetHttpRequestListenerResult> SetHttpRequestListener(String clientCookie,Stubs.IRawHttpRequestCallback rawHttpRequestCallback,TimeSpan timeout) {
 var callId=CreateNewCallId();
 var tcs=new TaskCompletionSource<SetHttpRequestListenerResult>();
 try {

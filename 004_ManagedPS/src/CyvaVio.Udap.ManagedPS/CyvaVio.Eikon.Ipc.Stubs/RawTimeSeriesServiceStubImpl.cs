@@ -13,7 +13,6 @@ using CyvaVio.Eikon.Ipc.Infra;
 using CyvaVio.Eikon.Ipc.Infra.Stubs;
 using CyvaVio.Eikon.Ipc.Infra.Proxies;
 using CyvaVio.Eikon.Ipc.ManagedInfra;
-using CyvaVio.Eikon.Ipc.Common;
 
 namespace CyvaVio.Eikon.Ipc.Stubs
 {
@@ -61,7 +60,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
 		        aResp.CallId = aReq.CallId;
 		        //IRawTimeSeriesServiceCallback=>RawTimeSeriesServiceCallbackProxyImpl
 		        System.String iparam0 = aReq.clientCookie;
-		        RawTimeSeriesServiceCallbackProxyImpl iparam1 = RawTimeSeriesServiceCallbackProxyImpl.GetProxyForStubID(aReq.serviceCallback_ProxyStubId, Bus, base.ProxyRemoteInfraServices, StubLocalInfraServices);
+		        var iparam1 = RawTimeSeriesServiceCallbackProxyImpl.GetProxyForStubID(aReq.serviceCallback_ProxyStubId, Bus, base.ProxyRemoteInfraServices, StubLocalInfraServices);
 		        var cparams12 = new { clientCookie = iparam0, serviceCallback = iparam1,  };
 		        TSResult returnValue = (TSResult)implementation.SetClientListener(cparams12.clientCookie, cparams12.serviceCallback);
 		        
@@ -109,9 +108,9 @@ namespace CyvaVio.Eikon.Ipc.Stubs
 		        aResp.CallId = aReq.CallId;
 		        System.Int32 iparam0 = aReq.requestId;
 		        System.String iparam1 = aReq.clientCookie;
-		        CyvaVio.Eikon.Ipc.Common.TSDataRequest iparam2 = ((aReq.req == null) ? null : aReq.req.ConvertToAPIObject());
+		        TSDataRequest iparam2 = ((aReq.req == null) ? null : aReq.req.ConvertToAPIObject());
 		        //IEnumerable<TSTasFilter> => TSTasFilterDTO[]
-		        CyvaVio.Eikon.Ipc.Common.TSTasFilter[] iparam3 = ((aReq.filters == null) ? System.Linq.Enumerable.Empty<TSTasFilterDTO>() : (System.Collections.Generic.IEnumerable<TSTasFilterDTO>)aReq.filters).Select(dto => (dto == null) ? null : dto.ConvertToAPIObject()).ToArray();
+		        TSTasFilter[] iparam3 = ((aReq.filters == null) ? System.Linq.Enumerable.Empty<TSTasFilterDTO>() : (System.Collections.Generic.IEnumerable<TSTasFilterDTO>)aReq.filters).Select(dto => (dto == null) ? null : dto.ConvertToAPIObject()).ToArray();
 		        var cparams14 = new { requestId = iparam0, clientCookie = iparam1, req = iparam2, filters = iparam3,  };
 		        TSResult returnValue = (TSResult)implementation.RequestData(cparams14.requestId, cparams14.clientCookie, cparams14.req, cparams14.filters);
 		        
@@ -136,7 +135,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
 		        aResp.CallId = aReq.CallId;
 		        System.Int32 iparam0 = aReq.requestId;
 		        System.String iparam1 = aReq.clientCookie;
-		        CyvaVio.Eikon.Ipc.Common.TSViewListRequest iparam2 = ((aReq.req == null) ? null : aReq.req.ConvertToAPIObject());
+		        TSViewListRequest iparam2 = ((aReq.req == null) ? null : aReq.req.ConvertToAPIObject());
 		        var cparams15 = new { requestId = iparam0, clientCookie = iparam1, req = iparam2,  };
 		        TSResult returnValue = (TSResult)implementation.RequestViewList(cparams15.requestId, cparams15.clientCookie, cparams15.req);
 		        
@@ -161,7 +160,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
 		        aResp.CallId = aReq.CallId;
 		        System.Int32 iparam0 = aReq.requestId;
 		        System.String iparam1 = aReq.clientCookie;
-		        CyvaVio.Eikon.Ipc.Common.TSAssetRequest iparam2 = ((aReq.req == null) ? null : aReq.req.ConvertToAPIObject());
+		        TSAssetRequest iparam2 = ((aReq.req == null) ? null : aReq.req.ConvertToAPIObject());
 		        var cparams16 = new { requestId = iparam0, clientCookie = iparam1, req = iparam2,  };
 		        TSResult returnValue = (TSResult)implementation.RequestAsset(cparams16.requestId, cparams16.clientCookie, cparams16.req);
 		        
@@ -186,7 +185,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
 		        aResp.CallId = aReq.CallId;
 		        System.Int32 iparam0 = aReq.requestId;
 		        System.String iparam1 = aReq.clientCookie;
-		        CyvaVio.Eikon.Ipc.Common.TSAssetListRequest iparam2 = ((aReq.req == null) ? null : aReq.req.ConvertToAPIObject());
+		        TSAssetListRequest iparam2 = ((aReq.req == null) ? null : aReq.req.ConvertToAPIObject());
 		        var cparams17 = new { requestId = iparam0, clientCookie = iparam1, req = iparam2,  };
 		        TSResult returnValue = (TSResult)implementation.RequestAssetList(cparams17.requestId, cparams17.clientCookie, cparams17.req);
 		        

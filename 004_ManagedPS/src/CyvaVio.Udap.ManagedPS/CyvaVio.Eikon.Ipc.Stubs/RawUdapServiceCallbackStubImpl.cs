@@ -11,7 +11,6 @@ using CyvaVio.Eikon.Ipc.Infra;
 using CyvaVio.Eikon.Ipc.Infra.Stubs;
 using CyvaVio.Eikon.Ipc.Infra.Proxies;
 using CyvaVio.Eikon.Ipc.ManagedInfra;
-using CyvaVio.Eikon.Ipc.Common;
 
 namespace CyvaVio.Eikon.Ipc.Stubs
 {
@@ -68,7 +67,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
 		        
 		        aResp.CallId = aReq.CallId;
 		        //IEikonServiceState =>  -> IEikonServiceStateDTO => IEikonServiceState
-		        IEikonServiceState iparam0 = ((aReq.serviceState == null) ? null : aReq.serviceState.ConvertToAPIObject());
+		        ServiceStateResult iparam0 = ((aReq.serviceState == null) ? null : aReq.serviceState.ConvertToAPIObject());
 		        
 		        implementation.OnDataServiceStateChanged(iparam0);
 			}

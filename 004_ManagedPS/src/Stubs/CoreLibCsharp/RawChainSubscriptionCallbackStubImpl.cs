@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Common.Logging;
 using CyvaVio.Eikon.Ipc.Infra;
-using CyvaVio.Eikon.Ipc.Infra.Stubs;
 using CyvaVio.Eikon.Ipc.ManagedInfra;
 using CyvaVio.Udap.Ipc.Managed.Common;
 using CyvaVio.Udap.Ipc.Managed.Common.BusAdapter;

@@ -4,7 +4,6 @@ using System.Globalization;
 using System.Collections.Generic;
 using Common.Logging;
 using CyvaVio.Eikon.Ipc.Infra;
-using CyvaVio.Eikon.Ipc.Infra.Stubs;
 using CyvaVio.Eikon.Ipc.ManagedInfra;
 using CyvaVio.Udap.Ipc.Managed.Common;
 using CyvaVio.Udap.Ipc.Managed.Common.BusAdapter;

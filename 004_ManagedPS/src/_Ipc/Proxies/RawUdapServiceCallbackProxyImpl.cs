@@ -5,15 +5,13 @@ using System.Dynamic;
 using System.Globalization;
 using System.Threading.Tasks;
 using Common.Logging;
-using CyvaVio.Zaltetro.Ipc.Dto;
-using CyvaVio.Zaltetro.Ipc.Infra;
-using CyvaVio.Zaltetro.Ipc.Infra.Stubs;
+using CyvaVio.Eikon.Ipc.Infra;
+using CyvaVio.Eikon.Ipc.Infra.Stubs;
 using CyvaVio.Udap.Ipc.Managed.Common;
 using CyvaVio.Udap.Ipc.Managed.Common.TaskExtensions;
 using CyvaVio.Udap.Ipc.Managed.Common.BusAdapter;
-using CyvaVio.Udap.WireMessage;
 
-namespace CyvaVio.Zaltetro.Ipc
+namespace CyvaVio.Eikon.Ipc
 {
 	/// <summary>Provides means to communicate with a remote object.</summary>
 	public class RawUdapServiceCallbackProxyImpl : ProxyBase, IRawUdapServiceCallback
@@ -28,7 +26,7 @@ namespace CyvaVio.Zaltetro.Ipc
 
 		#region Constructors
 
-		public RawUdapServiceCallbackProxyImpl(IZaltetroBus bus, Infra.IRemotingServices proxyServices, Infra.Stubs.IRemotingServices stubServices, string stubId, TimeSpan globalReceiveTimeout)
+		public RawUdapServiceCallbackProxyImpl(IEikonBus bus, Infra.IRemotingServices proxyServices, Infra.Stubs.IRemotingServices stubServices, string stubId, TimeSpan globalReceiveTimeout)
 			: base(bus, proxyServices, stubServices, stubId, "IRawUdapServiceCallback")
 		{
 			this.globalTimeout = globalReceiveTimeout;
@@ -40,7 +38,7 @@ namespace CyvaVio.Zaltetro.Ipc
 			#endregion
 		}
 
-		public RawUdapServiceCallbackProxyImpl(Udap.Ipc.Managed.Common.BusAdapter.IZaltetroBus bus, Infra.IRemotingServices proxyServices, Infra.Stubs.IRemotingServices stubServices, string stubId)
+		public RawUdapServiceCallbackProxyImpl(Udap.Ipc.Managed.Common.BusAdapter.IEikonBus bus, Infra.IRemotingServices proxyServices, Infra.Stubs.IRemotingServices stubServices, string stubId)
 			: this(bus, proxyServices, stubServices, stubId, TimeSpan.FromSeconds(30))
 		{ }
 		#endregion
@@ -49,9 +47,9 @@ namespace CyvaVio.Zaltetro.Ipc
 		static readonly int IndexOf_OnUdapStateChanged = 0;
 		static readonly int IndexOf_OnDataServiceStateChanged = 1;
 		static readonly int IndexOf_IsAlive = 2;
-		public static global::CyvaVio.Zaltetro.Ipc.IRawUdapServiceCallback GetProxyForStubID(string stubID, global::CyvaVio.Udap.Ipc.Managed.Common.BusAdapter.IZaltetroBus bus, global::CyvaVio.Zaltetro.Ipc.Infra.IRemotingServices proxyServices, global::CyvaVio.Zaltetro.Ipc.Infra.Stubs.IRemotingServices stubServices)
+		public static global::CyvaVio.Eikon.Ipc.IRawUdapServiceCallback GetProxyForStubID(string stubID, global::CyvaVio.Udap.Ipc.Managed.Common.BusAdapter.IEikonBus bus, global::CyvaVio.Eikon.Ipc.Infra.IRemotingServices proxyServices, global::CyvaVio.Eikon.Ipc.Infra.Stubs.IRemotingServices stubServices)
 		{
-			global::CyvaVio.Zaltetro.Ipc.IRawUdapServiceCallback proxy = new global::CyvaVio.Zaltetro.Ipc.RawUdapServiceCallbackProxyImpl(bus, proxyServices, stubServices, stubID);
+			global::CyvaVio.Eikon.Ipc.IRawUdapServiceCallback proxy = new global::CyvaVio.Eikon.Ipc.RawUdapServiceCallbackProxyImpl(bus, proxyServices, stubServices, stubID);
 			return proxy;
 		}
 
@@ -67,7 +65,7 @@ namespace CyvaVio.Zaltetro.Ipc
 			{
 				IRawUdapServiceCallback_OnUdapStateChanged_Request request 
 					= new IRawUdapServiceCallback_OnUdapStateChanged_Request();
-				request.state = ((global::CyvaVio.Zaltetro.Ipc.Dto.UdapServiceStateDTO)(int)state);
+				request.state = ((global::CyvaVio.Eikon.Ipc.UdapServiceStateDTO)(int)state);
 				request.CallId = callId;
 				base.PostDto(IndexOf_OnUdapStateChanged, request);
 			}
@@ -90,7 +88,7 @@ namespace CyvaVio.Zaltetro.Ipc
 			{
 				IRawUdapServiceCallback_OnDataServiceStateChanged_Request request 
 					= new IRawUdapServiceCallback_OnDataServiceStateChanged_Request();
-				request.serviceState = serviceState == null ? null : ((global::CyvaVio.Zaltetro.Ipc.Dto.ServiceStateResultDTO)ServiceStateResultDTO.CreateDTOObjectFromAPIObject(serviceState));
+				request.serviceState = serviceState == null ? null : ((global::CyvaVio.Eikon.Ipc.ServiceStateResultDTO)ServiceStateResultDTO.CreateDTOObjectFromAPIObject(serviceState));
 				request.CallId = callId;
 				base.PostDto(IndexOf_OnDataServiceStateChanged, request);
 			}

@@ -55,9 +55,9 @@ namespace CyvaVio.Eikon.Ipc.Stubs
             try
             {
                 IRawGenericMessageSubscriptionCallback_OnImage_Request requestObject = GetDtoFromBytes<IRawGenericMessageSubscriptionCallback_OnImage_Request>(request);
-                var responseDto = new CyvaVio.Eikon.Ipc.ManagedProtoBufSerialization.BaseDTO();
+                var responseDto = new BaseDTO();
                 responseDto.CallId = requestObject.CallId;
-                implementation.OnImage(requestObject.subscriptionId, requestObject.records == null ? Enumerable.Empty<CyvaVio.Eikon.Ipc.ManagedProtoBufSerialization.RawRealtimeRecordDTO>().Select(x => x == null ? (RawRealtimeRecord)null : x.ConvertToAPIObject()).ToArray() : requestObject.records.Select(x => x == null ? (RawRealtimeRecord)null : x.ConvertToAPIObject()).ToArray());
+                implementation.OnImage(requestObject.subscriptionId, requestObject.records == null ? Enumerable.Empty<RawRealtimeRecordDTO>().Select(x => x == null ? (RawRealtimeRecord)null : x.ConvertToAPIObject()).ToArray() : requestObject.records.Select(x => x == null ? (RawRealtimeRecord)null : x.ConvertToAPIObject()).ToArray());
             }
             catch (Exception exception)
             {
@@ -72,9 +72,9 @@ namespace CyvaVio.Eikon.Ipc.Stubs
             try
             {
                 IRawGenericMessageSubscriptionCallback_OnUpdate_Request requestObject = GetDtoFromBytes<IRawGenericMessageSubscriptionCallback_OnUpdate_Request>(request);
-                var responseDto = new CyvaVio.Eikon.Ipc.ManagedProtoBufSerialization.BaseDTO();
+                var responseDto = new BaseDTO();
                 responseDto.CallId = requestObject.CallId;
-                implementation.OnUpdate(requestObject.subscriptionId, requestObject.records == null ? Enumerable.Empty<CyvaVio.Eikon.Ipc.ManagedProtoBufSerialization.RawRealtimeRecordDTO>().Select(x => x == null ? (RawRealtimeRecord)null : x.ConvertToAPIObject()).ToArray() : requestObject.records.Select(x => x == null ? (RawRealtimeRecord)null : x.ConvertToAPIObject()).ToArray());
+                implementation.OnUpdate(requestObject.subscriptionId, requestObject.records == null ? Enumerable.Empty<RawRealtimeRecordDTO>().Select(x => x == null ? (RawRealtimeRecord)null : x.ConvertToAPIObject()).ToArray() : requestObject.records.Select(x => x == null ? (RawRealtimeRecord)null : x.ConvertToAPIObject()).ToArray());
             }
             catch (Exception exception)
             {
@@ -89,7 +89,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
             try
             {
                 IRawGenericMessageSubscriptionCallback_OnStatus_Request requestObject = GetDtoFromBytes<IRawGenericMessageSubscriptionCallback_OnStatus_Request>(request);
-                var responseDto = new CyvaVio.Eikon.Ipc.ManagedProtoBufSerialization.BaseDTO();
+                var responseDto = new BaseDTO();
                 responseDto.CallId = requestObject.CallId;
                 implementation.OnStatus(requestObject.subscriptionId, (requestObject.itemStatus == null ? null : requestObject.itemStatus.ConvertToAPIObject()));
             }
@@ -106,7 +106,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
             try
             {
                 IRawGenericMessageSubscriptionCallback_OnGenericMessage_Request requestObject = GetDtoFromBytes<IRawGenericMessageSubscriptionCallback_OnGenericMessage_Request>(request);
-                var responseDto = new CyvaVio.Eikon.Ipc.ManagedProtoBufSerialization.BaseDTO();
+                var responseDto = new BaseDTO();
                 responseDto.CallId = requestObject.CallId;
                 implementation.OnGenericMessage(requestObject.subscriptionId, requestObject.messageName, requestObject.message);
             }
@@ -123,7 +123,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
             try
             {
                 IRawGenericMessageSubscriptionCallback_OnGenericMessageError_Request requestObject = GetDtoFromBytes<IRawGenericMessageSubscriptionCallback_OnGenericMessageError_Request>(request);
-                var responseDto = new CyvaVio.Eikon.Ipc.ManagedProtoBufSerialization.BaseDTO();
+                var responseDto = new BaseDTO();
                 responseDto.CallId = requestObject.CallId;
                 implementation.OnGenericMessageError(requestObject.subscriptionId, requestObject.errorCode, requestObject.errorMessage);
             }

@@ -46,7 +46,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
             try
             {
                 IRawHttpRequestCallback_OnResponseReceived_Request requestObject = GetDtoFromBytes<IRawHttpRequestCallback_OnResponseReceived_Request>(request);
-                var responseDto = new CyvaVio.Eikon.Ipc.ManagedProtoBufSerialization.BaseDTO();
+                var responseDto = new BaseDTO();
                 responseDto.CallId = requestObject.CallId;
                 implementation.OnResponseReceived((requestObject.responsePayload == null ? null : requestObject.responsePayload.ConvertToAPIObject()));
             }

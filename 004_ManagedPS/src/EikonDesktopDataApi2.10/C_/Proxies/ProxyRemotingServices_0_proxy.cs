@@ -6,7 +6,6 @@ using System.Collections.Concurrent;
 using System.Linq;
 
 using CyvaVio.Eikon.Ipc.Infra;
-using CyvaVio.Eikon.Ipc.Infra.Stubs;
 using CyvaVio.Udap.Ipc.Managed;
 using CyvaVio.Udap.Ipc.Managed.Common;
 using CyvaVio.Udap.Ipc.Managed.Common.BusAdapter;

@@ -202,7 +202,7 @@ namespace CyvaVio.Eikon.Ipc
 
         internal TSAssetTradingSessionRecord ConvertToAPIObject()
         {
-            return new TSAssetTradingSessionRecord {TimeZone = this.TimeZone, PhaseName = this.PhaseName, FromDate = this.FromDate, ToDate = this.ToDate, FromDay = (System.DayOfWeek)(int)this.FromDay, ToDay = (System.DayOfWeek)(int)this.ToDay, FromTime = this.FromTime, ToTime = this.ToTime, IsSpecialTradingDay = this.IsSpecialTradingDay};
+            return new TSAssetTradingSessionRecord {TimeZone = this.TimeZone, PhaseName = this.PhaseName, FromDate = this.FromDate, ToDate = this.ToDate, FromDay = (DayOfWeek)(int)this.FromDay, ToDay = (DayOfWeek)(int)this.ToDay, FromTime = this.FromTime, ToTime = this.ToTime, IsSpecialTradingDay = this.IsSpecialTradingDay};
         }
 
         internal static TSAssetTradingSessionRecordDTO CreateDTOObjectFromAPIObject(TSAssetTradingSessionRecord toBeCopied)

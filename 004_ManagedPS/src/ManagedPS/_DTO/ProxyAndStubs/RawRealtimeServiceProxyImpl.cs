@@ -8,7 +8,6 @@ using CyvaVio.Udap.Ipc.Managed.Common.TaskExtensions;
 using CyvaVio.Udap.Ipc.Managed.Common.DTO;
 
 using CyvaVio.Eikon.Ipc.Infra;
-using CyvaVio.Eikon.Ipc.Infra.Stubs;
 using CyvaVio.Eikon.Ipc.Stubs;
 
 using ProtoBuf;
@@ -104,7 +103,7 @@ namespace CyvaVio.Eikon.Ipc
                 new ConcurrentDictionary<UInt32, TaskCompletionSource<RTSubscriptionResult>>();
 
 
-        public RawRealtimeServiceProxyImpl(IEikonBus bus, IRemotingServices proxyServices, IRemotingServices stubServices, String stubId, TimeSpan globalReceiveTimeout)
+        public RawRealtimeServiceProxyImpl(IEikonBus bus, IRemotingServices proxyServices, Infra.Stubs.IRemotingServices stubServices, String stubId, TimeSpan globalReceiveTimeout)
             : base(bus, proxyServices, stubServices, stubId, "IRawRealtimeService")
         {
             globalTimeout = globalReceiveTimeout;
@@ -128,23 +127,23 @@ namespace CyvaVio.Eikon.Ipc
             
         }
 
-        public RawRealtimeServiceProxyImpl(IEikonBus bus, IRemotingServices proxyServices, IRemotingServices stubServices, String stubId)
+        public RawRealtimeServiceProxyImpl(IEikonBus bus, IRemotingServices proxyServices, Infra.Stubs.IRemotingServices stubServices, String stubId)
 			: this(bus, proxyServices, stubServices, stubId, TimeSpan.FromSeconds(30))
         {
         }
 
         public static new IRawRealtimeService GetProxyForStubID(
-            String stubID, IEikonBus bus, IRemotingServices proxyServices, IRemotingServices stubServices)
+            String stubID, IEikonBus bus, IRemotingServices proxyServices, Infra.Stubs.IRemotingServices stubServices)
         {
             IRawRealtimeService proxy = new RawRealtimeServiceProxyImpl(bus, proxyServices, stubServices, stubID);
             return proxy;
         }
 
-public Task<RTResult> SetClientListener(IRawRealtimeServiceCallback serviceCallback)
+public Task<RTResult> SetClientListener(Stubs.IRawRealtimeServiceCallback serviceCallback)
 {
     return this.SetClientListener(serviceCallback, this.globalTimeout);
 }
-public Task<RTResult> SetClientListener(IRawRealtimeServiceCallback serviceCallback, TimeSpan timeout)
+public Task<RTResult> SetClientListener(Stubs.IRawRealtimeServiceCallback serviceCallback, TimeSpan timeout)
 {
 
             UInt32 callId = this.CreateNewCallId();
@@ -290,11 +289,11 @@ private void OnRemoveClientListenerResponseReceived(Byte[] response)
         Logger.Warn((m) => m("Cannot set result in RemoveClientListenerResponseReceived"));
     }
 }
-public Task<RTSubscriptionResult> Subscribe(RawRealtimeRequest subscriptionRequest, IRawRealtimeSubscriptionCallback subscriptionCallback)
+public Task<RTSubscriptionResult> Subscribe(RawRealtimeRequest subscriptionRequest, Stubs.IRawRealtimeSubscriptionCallback subscriptionCallback)
 {
     return this.Subscribe(subscriptionRequest, subscriptionCallback, this.globalTimeout);
 }
-public Task<RTSubscriptionResult> Subscribe(RawRealtimeRequest subscriptionRequest, IRawRealtimeSubscriptionCallback subscriptionCallback, TimeSpan timeout)
+public Task<RTSubscriptionResult> Subscribe(RawRealtimeRequest subscriptionRequest, Stubs.IRawRealtimeSubscriptionCallback subscriptionCallback, TimeSpan timeout)
 {
 
             UInt32 callId = this.CreateNewCallId();
@@ -370,11 +369,11 @@ private void OnSubscribeResponseReceived(Byte[] response)
         }
     }
 }
-public Task<RTSubscriptionResult> SubscribeEx(RawRealtimeRequest subscriptionRequest, IRawRealtimeSubscriptionCallbackEx subscriptionCallbackEx)
+public Task<RTSubscriptionResult> SubscribeEx(RawRealtimeRequest subscriptionRequest, Stubs.IRawRealtimeSubscriptionCallbackEx subscriptionCallbackEx)
 {
     return this.SubscribeEx(subscriptionRequest, subscriptionCallbackEx, this.globalTimeout);
 }
-public Task<RTSubscriptionResult> SubscribeEx(RawRealtimeRequest subscriptionRequest, IRawRealtimeSubscriptionCallbackEx subscriptionCallbackEx, TimeSpan timeout)
+public Task<RTSubscriptionResult> SubscribeEx(RawRealtimeRequest subscriptionRequest, Stubs.IRawRealtimeSubscriptionCallbackEx subscriptionCallbackEx, TimeSpan timeout)
 {
 
             UInt32 callId = this.CreateNewCallId();
@@ -1067,11 +1066,11 @@ private void OnRemoveItemsResponseReceived(Byte[] response)
         }
     }
 }
-public Task<RTSubscriptionResult> SubscribeOrderBook(RawOrderBookRequest subscriptionRequest, IRawOrderBookSubscriptionCallback subscriptionCallback)
+public Task<RTSubscriptionResult> SubscribeOrderBook(RawOrderBookRequest subscriptionRequest, Stubs.IRawOrderBookSubscriptionCallback subscriptionCallback)
 {
     return this.SubscribeOrderBook(subscriptionRequest, subscriptionCallback, this.globalTimeout);
 }
-public Task<RTSubscriptionResult> SubscribeOrderBook(RawOrderBookRequest subscriptionRequest, IRawOrderBookSubscriptionCallback subscriptionCallback, TimeSpan timeout)
+public Task<RTSubscriptionResult> SubscribeOrderBook(RawOrderBookRequest subscriptionRequest, Stubs.IRawOrderBookSubscriptionCallback subscriptionCallback, TimeSpan timeout)
 {
 
             UInt32 callId = this.CreateNewCallId();
@@ -1147,11 +1146,11 @@ private void OnSubscribeOrderBookResponseReceived(Byte[] response)
         }
     }
 }
-public Task<RTSubscriptionResult> SubscribeGenericMessage(RawGenericMessageRequest subscriptionRequest, IRawGenericMessageSubscriptionCallback genericMessageCallback)
+public Task<RTSubscriptionResult> SubscribeGenericMessage(RawGenericMessageRequest subscriptionRequest, Stubs.IRawGenericMessageSubscriptionCallback genericMessageCallback)
 {
     return this.SubscribeGenericMessage(subscriptionRequest, genericMessageCallback, this.globalTimeout);
 }
-public Task<RTSubscriptionResult> SubscribeGenericMessage(RawGenericMessageRequest subscriptionRequest, IRawGenericMessageSubscriptionCallback genericMessageCallback, TimeSpan timeout)
+public Task<RTSubscriptionResult> SubscribeGenericMessage(RawGenericMessageRequest subscriptionRequest, Stubs.IRawGenericMessageSubscriptionCallback genericMessageCallback, TimeSpan timeout)
 {
 
             UInt32 callId = this.CreateNewCallId();
@@ -1306,11 +1305,11 @@ private void OnSendGenericMessageResponseReceived(Byte[] response)
         }
     }
 }
-public Task<RTSubscriptionResult> SubscribeGenericMessageEx(RawGenericMessageRequestEx subscriptionRequest, IRawGenericMessageSubscriptionCallbackEx genericMessageCallbackEx)
+public Task<RTSubscriptionResult> SubscribeGenericMessageEx(RawGenericMessageRequestEx subscriptionRequest, Stubs.IRawGenericMessageSubscriptionCallbackEx genericMessageCallbackEx)
 {
     return this.SubscribeGenericMessageEx(subscriptionRequest, genericMessageCallbackEx, this.globalTimeout);
 }
-public Task<RTSubscriptionResult> SubscribeGenericMessageEx(RawGenericMessageRequestEx subscriptionRequest, IRawGenericMessageSubscriptionCallbackEx genericMessageCallbackEx, TimeSpan timeout)
+public Task<RTSubscriptionResult> SubscribeGenericMessageEx(RawGenericMessageRequestEx subscriptionRequest, Stubs.IRawGenericMessageSubscriptionCallbackEx genericMessageCallbackEx, TimeSpan timeout)
 {
 
             UInt32 callId = this.CreateNewCallId();

@@ -76,12 +76,12 @@ namespace CyvaVio.Eikon.Ipc
 		private readonly ConcurrentDictionary<uint, TaskCompletionSource<bool>> pendingIsPaused
 							= new ConcurrentDictionary<uint, TaskCompletionSource<bool>>();
 
-		public Task<RTResult> SetClientListener(IRawRealtimeServiceCallback serviceCallback)
+		public Task<RTResult> SetClientListener(Stubs.IRawRealtimeServiceCallback serviceCallback)
 		{
 			return SetClientListener(serviceCallback, globalTimeout);
 		}
 
-		public Task<RTResult> SetClientListener(IRawRealtimeServiceCallback serviceCallback, TimeSpan timeout)
+		public Task<RTResult> SetClientListener(Stubs.IRawRealtimeServiceCallback serviceCallback, TimeSpan timeout)
 		{
 			uint callId = this.CreateNewCallId();
 			var tcs = new TaskCompletionSource<RTResult>();
@@ -193,12 +193,12 @@ namespace CyvaVio.Eikon.Ipc
 					Logger.Warn(CultureInfo.InvariantCulture, m => m("Cannot set result in RemoveClientListenerResponseReceived"));
 		}
 
-		public Task<RTSubscriptionResult> Subscribe(string chain, string service, OpenMode mode, RawChainRequestMode requestMode, IRawChainSubscriptionCallback subscriptionCallback, Boolean skipHeader)
+		public Task<RTSubscriptionResult> Subscribe(string chain, string service, OpenMode mode, RawChainRequestMode requestMode, Stubs.IRawChainSubscriptionCallback subscriptionCallback, Boolean skipHeader)
 		{
 			return Subscribe(chain, service, mode, requestMode, subscriptionCallback, skipHeader, globalTimeout);
 		}
 
-		public Task<RTSubscriptionResult> Subscribe(string chain, string service, OpenMode mode, RawChainRequestMode requestMode, IRawChainSubscriptionCallback subscriptionCallback, Boolean skipHeader, TimeSpan timeout)
+		public Task<RTSubscriptionResult> Subscribe(string chain, string service, OpenMode mode, RawChainRequestMode requestMode, Stubs.IRawChainSubscriptionCallback subscriptionCallback, Boolean skipHeader, TimeSpan timeout)
 		{
 			uint callId = this.CreateNewCallId();
 			var tcs = new TaskCompletionSource<RTSubscriptionResult>();
@@ -258,12 +258,12 @@ namespace CyvaVio.Eikon.Ipc
 					Logger.Warn(CultureInfo.InvariantCulture, m => m("Cannot set result in SubscribeResponseReceived"));
 		}
 
-		public Task<RTSubscriptionResult> SubscribeWithExcludedRanges(string chain, string service, OpenMode mode, RawChainRequestMode requestMode, Range[] excludedRanges, IRawChainSubscriptionCallback subscriptionCallback, Boolean skipHeader)
+		public Task<RTSubscriptionResult> SubscribeWithExcludedRanges(string chain, string service, OpenMode mode, RawChainRequestMode requestMode, Range[] excludedRanges, Stubs.IRawChainSubscriptionCallback subscriptionCallback, Boolean skipHeader)
 		{
 			return SubscribeWithExcludedRanges(chain, service, mode, requestMode, excludedRanges, subscriptionCallback, skipHeader, globalTimeout);
 		}
 
-		public Task<RTSubscriptionResult> SubscribeWithExcludedRanges(string chain, string service, OpenMode mode, RawChainRequestMode requestMode, Range[] excludedRanges, IRawChainSubscriptionCallback subscriptionCallback, Boolean skipHeader, TimeSpan timeout)
+		public Task<RTSubscriptionResult> SubscribeWithExcludedRanges(string chain, string service, OpenMode mode, RawChainRequestMode requestMode, Range[] excludedRanges, Stubs.IRawChainSubscriptionCallback subscriptionCallback, Boolean skipHeader, TimeSpan timeout)
 		{
 			uint callId = this.CreateNewCallId();
 			var tcs = new TaskCompletionSource<RTSubscriptionResult>();

@@ -5,7 +5,6 @@ namespace CyvaVio.Eikon.Ipc.Stubs
     using System.Collections.Generic;
     using System.Globalization;
     using System.Linq;
-    using CyvaVio.Common.IPC.Infra;
     using CyvaVio.Udap.Ipc.Managed.Common.BusAdapter;
     using CyvaVio.Eikon.Ipc.Infra;
     using CyvaVio.Eikon.Ipc.ManagedInfra;
