@@ -10,9 +10,6 @@ namespace CyvaVio.Udap.Ipc.Managed.Common {
     public CommunicationException(string message) : base(message) { }
     public CommunicationException(string message, Exception inner) : base(message, inner) { } }
 }
-namespace CyvaVio.Udap.Ipc.Managed.Common.TaskExtensions {
-  public static class TaskHelper { public static Task<T> TimeoutAfter<T>(this Task<T> task, TimeSpan timeout, TaskScheduler scheduler) { throw new NotImplementedException(); } }
-}
 namespace CyvaVio.Eikon.Ipc.Infra        { public interface IRemotingServices { void OnProxyDestroyed(string proxyStubID); } }
 namespace CyvaVio.Eikon.Ipc.Infra.Stubs  { public interface IRemotingServices { void OnProxyDestroyed(string proxyStubID); } }
 namespace CyvaVio.Eikon.Ipc.ManagedInfra {
