@@ -58,155 +58,136 @@ internal partial class Module1
 	public unsafe static extern void* EncodePointer(void* Ptr);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("eikonbus", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern std.locale.id* jb(std.locale.id* p0, ulong p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
+	[MethodImpl(MethodImplOptions.PreserveSig)]
 	internal unsafe static extern std._Generic_error_category* ConstructGenericErrorCategory(std._Generic_error_category* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
+	[MethodImpl(MethodImplOptions.PreserveSig)]
 	internal unsafe static extern void DestroyGenericErrorCategory(std._Generic_error_category* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
+	[MethodImpl(MethodImplOptions.PreserveSig)]
 	internal unsafe static extern std._Iostream_error_category* ConstructIostreamErrorCategory(std._Iostream_error_category* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
+	[MethodImpl(MethodImplOptions.PreserveSig)]
 	internal unsafe static extern void DestroyIostreamErrorCategory(std._Iostream_error_category* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
+	[MethodImpl(MethodImplOptions.PreserveSig)]
 	internal unsafe static extern std._System_error_category* ConstructSystemErrorCategory(std._System_error_category* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
+	[MethodImpl(MethodImplOptions.PreserveSig)]
 	internal unsafe static extern void DestroySystemErrorCategory(std._System_error_category* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
+	[MethodImpl(MethodImplOptions.PreserveSig)]
 	internal unsafe static extern std.NativeString* ConstructString(std.NativeString* p0, std.NativeString* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
+	[MethodImpl(MethodImplOptions.PreserveSig)]
 	internal unsafe static extern std.NativeString* ConstructString(std.NativeString* p0, sbyte* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
+	[MethodImpl(MethodImplOptions.PreserveSig)]
 	internal unsafe static extern void DestroyString(std.NativeString* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
+	[MethodImpl(MethodImplOptions.PreserveSig)]
 	internal unsafe static extern sbyte* GetStringChars(std.NativeString* p0);
 
-	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
+	[MethodImpl(MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern ulong GetStringLength(std.NativeString* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("eikonbus", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern eikonbus.ISubscriberEx* eikonBusCreateSubscriberEx();
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("eikonbus", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern eikonbus.ISubscriberEx* eikonBusCreateFreeThreadedSubscriberEx();
 
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("eikonbus", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern eikonbus.IPublisherEx* eikonBusCreatePublisherEx();
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("eikonbus", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal unsafe static extern int eikonBusTerminateLibrary();
 
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("eikonbus", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern eikonbus.IServer* eikonBusCreateServerEx(char* p0);
 
-	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("eikonbus", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern int eikonBusInitLibrary(char* p0);
 
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("eikonbus", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern eikonbus.IPublisher* eikonBusCreatePublisher();
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("eikonbus", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[return: MarshalAs(UnmanagedType.U1)]
 	internal unsafe static extern bool eikonBusIsServerRunningEx(char* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("eikonbus", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern void delete(void* p0);
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("eikonbus", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern void* @new(ulong p0);
 
-	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
+	[MethodImpl(MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern int InitializeCriticalSection(_RTL_CRITICAL_SECTION* p0, uint p1, uint p2);
 
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("eikonbus", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern void _CxxThrowException(void* p0, _s__ThrowInfo* p1);
 
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("eikonbus", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern void jo(void* p0);
 
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("eikonbus", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern void free(void* p0);
 
-	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
+	[MethodImpl(MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal unsafe static extern void* _getFiberPtrId();
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("eikonbus", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal static extern void _amsg_exit(int p0);
 
-	[MethodImpl(MethodImplOptions.PreserveSig | MethodImplOptions.Unmanaged)]
+	[MethodImpl(MethodImplOptions.PreserveSig)]
 	[SuppressUnmanagedCodeSecurity]
 	internal static extern void __security_init_cookie();
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("eikonbus", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal static extern void Sleep(uint p0);
 
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("eikonbus", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal static extern void _cexit();
 
 	[SuppressUnmanagedCodeSecurity]
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
+	[DllImport("eikonbus", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	internal unsafe static extern int __FrameUnwindFilter(_EXCEPTION_POINTERS* p0);
 
-	[DllImport("", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
+	[DllImport("eikonbus", CallingConvention = CallingConvention.Cdecl, SetLastError = true)]
 	[SuppressUnmanagedCodeSecurity]
-	[MethodImpl(MethodImplOptions.Unmanaged)]
 	internal static extern void terminate();
 
 	internal static int PreloadUDAPBusWrapper()

@@ -1,0 +1,8 @@
+using System;
+
+namespace CyvaVio.Udap.BusTools;
+
+/// <summary>A listener subscribed to a channel; disposing it stops the delivery.</summary>
+public interface IEikonBusSubscription : IDisposable
+{
+}
