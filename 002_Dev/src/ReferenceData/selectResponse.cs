@@ -50,10 +50,10 @@ namespace CyvaVio.Desktop.SDK.DataAccess.ReferenceData {
             set { this._offset = value; }
         }
 
-        private DateTime _cachets;
+        private ProtoDateTime _cachets;
         [global::ProtoBuf.ProtoMember(7, IsRequired =false, Name="cachets", DataFormat=global::ProtoBuf.DataFormat.Default)]
         [global::System.ComponentModel.DefaultValue(null)]
-        public DateTime cachets {
+        public ProtoDateTime cachets {
             get { return this._cachets; }
             set { this._cachets = value; }
         }

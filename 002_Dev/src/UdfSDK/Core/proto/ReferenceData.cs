@@ -2,7 +2,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.ReferenceData {
 
 
 [global::System.Serializable, global::ProtoBuf.ProtoContract(Name=@"DateTime")]
-internal class DateTime : global::ProtoBuf.IExtensible
+internal class ProtoDateTime : global::ProtoBuf.IExtensible
 {
   private long _value = default(long);
   [global::ProtoBuf.ProtoMember(1, IsRequired = false, Name=@"value", DataFormat = global::ProtoBuf.DataFormat.ZigZag)]
@@ -13,10 +13,10 @@ internal class DateTime : global::ProtoBuf.IExtensible
     set { _value = value; }
   }
 
-  private DateTime.TimeSpanScale _scale = DateTime.TimeSpanScale.DAYS;
+  private ProtoDateTime.TimeSpanScale _scale = ProtoDateTime.TimeSpanScale.DAYS;
 [global::ProtoBuf.ProtoMember(2, IsRequired = false, Name=@"scale", DataFormat = global::ProtoBuf.DataFormat.TwosComplement)]
-  [global::System.ComponentModel.DefaultValue(DateTime.TimeSpanScale.DAYS)]
-  public DateTime.TimeSpanScale scale
+  [global::System.ComponentModel.DefaultValue(ProtoDateTime.TimeSpanScale.DAYS)]
+  public ProtoDateTime.TimeSpanScale scale
   {
     get { return _scale; }
     set { _scale = value; }
@@ -357,10 +357,10 @@ internal class PointOfService : global::ProtoBuf.IExtensible
     set { _computerName = value; }
   }
 
-  private DateTime _timeStamp = null;
+  private ProtoDateTime _timeStamp = null;
 [global::ProtoBuf.ProtoMember(6, IsRequired = false, Name=@"timeStamp", DataFormat = global::ProtoBuf.DataFormat.Default)]
   [global::System.ComponentModel.DefaultValue(null)]
-  public DateTime timeStamp
+  public ProtoDateTime timeStamp
   {
     get { return _timeStamp; }
     set { _timeStamp = value; }

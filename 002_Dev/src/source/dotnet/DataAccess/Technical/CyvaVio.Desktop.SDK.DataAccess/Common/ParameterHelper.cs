@@ -4,7 +4,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Common
 {
     internal static class ParameterHelper
     {
-        internal static IEnumerable<T> ToEnumerable<T>(T item, params T[] additionalItems)
+        internal static IEnumerable<T> ToEnumerable<T>(this T item, params T[] additionalItems)
         {
             yield return item;
 
