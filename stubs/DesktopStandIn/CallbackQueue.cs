@@ -1,7 +1,8 @@
 // STAND-IN for the desktop application's callback dispatch: callbacks to a client are fired in order on one worker
-// thread, after the stub handler that caused them has returned (never from inside a blocking wait).
+// thread, a little after the stub handler that caused them has sent its reply (never from inside a blocking wait).
 using System;
 using System.Collections.Concurrent;
+using System.Diagnostics;
 using System.Threading;
 using Common.Logging;
 
@@ -16,7 +17,14 @@ namespace DesktopStandIn
 
         private static readonly ILog Logger = LogManager.GetCurrentClassLogger();
 
-        private readonly BlockingCollection<Action> actions = new BlockingCollection<Action>();
+        /// <summary>
+        /// How long a posted action waits, so that the reply of the call that posted it goes out first (the stub sends
+        /// it once the implementation has returned; reply and callbacks travel on different channels).
+        /// </summary>
+        private static readonly TimeSpan ReplyHeadStart = TimeSpan.FromMilliseconds(25);
+
+        private readonly BlockingCollection<Tuple<TimeSpan, Action>> actions = new BlockingCollection<Tuple<TimeSpan, Action>>();
+        private readonly Stopwatch clock = Stopwatch.StartNew();
 
         #endregion
 
@@ -37,14 +45,15 @@ namespace DesktopStandIn
         #region Public methods
 
         /// <summary>
-        /// Queues an action; it runs after the ones queued before it. Ignored once the queue is disposed.
+        /// Queues an action; it runs after the ones queued before it, and not before the reply head start has passed.
+        /// Ignored once the queue is disposed.
         /// </summary>
         /// <param name="action">The action.</param>
         public void Post(Action action)
         {
             try
             {
-                actions.Add(action);
+                actions.Add(Tuple.Create(clock.Elapsed + ReplyHeadStart, action));
             }
             catch (InvalidOperationException)
             {
@@ -68,9 +77,12 @@ namespace DesktopStandIn
         {
             foreach (var action in actions.GetConsumingEnumerable())
             {
+                var wait = action.Item1 - clock.Elapsed;
+                if (wait > TimeSpan.Zero)
+                    Thread.Sleep(wait);
                 try
                 {
-                    action();
+                    action.Item2();
                 }
                 catch (Exception e)
                 {

@@ -77,9 +77,8 @@ namespace DesktopStandIn
         /// <param name="udapService">The UDAP service that knows the clients.</param>
         public DataServiceStub(IEikonBus bus, CyvaVio.Eikon.Ipc.Infra.IRemotingServices remoteCoreProxy,
             CyvaVio.Eikon.Ipc.Infra.Stubs.IRemotingServices stubServices, string stubId, UdapService udapService)
-            : base(bus, remoteCoreProxy, stubServices, stubId, null)
+            : base(bus, remoteCoreProxy, stubServices, stubId, new DesktopDataService(udapService))
         {
-            CyvaVio.Udap.Ipc.Managed.Common.Ensure.ArgumentNotNull(udapService, "udapService");
             this.udapService = udapService;
         }
 

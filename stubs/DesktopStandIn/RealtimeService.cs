@@ -129,7 +129,7 @@ namespace DesktopStandIn
             }
         }
 
-        /// <summary>Adds fields to a subscription and sends an image of them.</summary>
+        /// <summary>Adds fields to a subscription and sends an image of them (unless paused: Resume sends one).</summary>
         public RTResult AddFieldNames(int subscriptionId, string[] fieldName)
         {
             var added = (fieldName ?? new string[0]).Distinct(StringComparer.OrdinalIgnoreCase).ToList();
@@ -141,7 +141,8 @@ namespace DesktopStandIn
                     if (s.Fields != null && !s.Fields.Contains(field, StringComparer.OrdinalIgnoreCase))
                         s.Fields.Add(field);
                 }
-                PostImage(s, s.Items, added, false);
+                if (!s.Paused)
+                    PostImage(s, s.Items, added, false);
             });
         }
 
@@ -159,14 +160,15 @@ namespace DesktopStandIn
             });
         }
 
-        /// <summary>Adds instruments to a subscription, with their statuses and image.</summary>
+        /// <summary>Adds instruments to a subscription, with their statuses and image (unless paused: Resume sends them).</summary>
         public RTResult AddItems(int subscriptionId, string[] item)
         {
             return Change(subscriptionId, s =>
             {
                 var added = (item ?? new string[0]).Where(i => !s.Items.Contains(i)).Distinct().ToList();
                 s.Items.AddRange(added);
-                PostImage(s, added, null, true);
+                if (!s.Paused)
+                    PostImage(s, added, null, true);
             });
         }
 
