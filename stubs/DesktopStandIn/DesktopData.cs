@@ -1,4 +1,4 @@
-// STAND-IN: the data of the desktop stand-in (instruments with their fields, symbols, daily bars and fundamentals,
+// STAND-IN for the desktop application's market data: the data of the desktop stand-in (instruments with their fields, symbols, daily bars and fundamentals,
 // chains, feeds), read from desktop-data.json beside the program.
 using System;
 using System.IO;
