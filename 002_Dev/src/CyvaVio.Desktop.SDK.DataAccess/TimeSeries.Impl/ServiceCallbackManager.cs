@@ -6,7 +6,7 @@ using System.Linq;
 using CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Extensions;
 using CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Metadata;
 using CyvaVio.Eikon.Ipc;
-using CyvaVio.Eikon.Ipc.Stubs;
+using IRawTimeSeriesServiceCallback = CyvaVio.Eikon.Ipc.Stubs.IRawTimeSeriesServiceCallback;
 using CyvaVio.Udap.Ipc.Managed.Common;
 
 namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
@@ -49,10 +49,10 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
                 Tuple<Action<DataChunk>, string, TimezoneType> correctionReceivedCallback;
                 if (correctionReceivedCallbacks.TryGetValue(requestId, out correctionReceivedCallback))
                 {
-                    bool hasNext = receptionType.HasFlag(TSDataReceptionType.HasNext);
+                    bool isLast = receptionType.HasFlag(TSDataReceptionType.LastChunk);
 
                     correctionReceivedCallback.Item1(new DataChunk(
-                        hasNext,
+                        isLast,
                         records.Select(r => new Data(r, correctionReceivedCallback.Item3)),
                         correctionReceivedCallback.Item2));
                 }
@@ -68,7 +68,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
                 if (dataUpdatedCallbacks.TryGetValue(requestId, out dataUpdatedCallback))
                 {
                     UpdateType updateType =
-                        receptionType.HasFlag(TSDataReceptionType.IsClose) ? UpdateType.EndOfTrade : UpdateType.Regular;
+                        receptionType.HasFlag(TSDataReceptionType.NewPoint) ? UpdateType.NewPoint : UpdateType.ExistingPoint;
 
                     dataUpdatedCallback.Item1(new DataUpdate(
                         updateType,
@@ -86,14 +86,14 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
                 Tuple<Action<DataChunk>, string, TimezoneType> dataReceivedCallback;
                 if (dataReceivedCallbacks.TryGetValue(requestId, out dataReceivedCallback))
                 {
-                    bool hasNext = receptionType.HasFlag(TSDataReceptionType.HasNext);
-                    if (hasNext)
+                    bool isLast = receptionType.HasFlag(TSDataReceptionType.LastChunk);
+                    if (isLast)
                     {
                         this.TryRevokeCancellation(requestId);
                     }
 
                     dataReceivedCallback.Item1(new DataChunk(
-                        hasNext,
+                        isLast,
                         records.Select(r => new Data(r, dataReceivedCallback.Item3)),
                         dataReceivedCallback.Item2));
                 }
@@ -112,12 +112,12 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
 
         public void OnAssetTradingSessionReceived(int requestId, TSAssetTradingSessionRecord[] records, TSDataReceptionType receptionType)
         {
-            DispatchResponse(requestId, records == null ? null : records.ToTradingSessions(), receptionType.HasFlag(TSDataReceptionType.HasNext));
+            DispatchResponse(requestId, records == null ? null : records.ToTradingSessions(), receptionType.HasFlag(TSDataReceptionType.LastChunk));
         }
 
         public void OnAssetHolidayReceived(int requestId, TSAssetHolidayRecord[] records, TSDataReceptionType receptionType)
         {
-            DispatchResponse(requestId, records == null ? null : records.ToHolidays(), receptionType.HasFlag(TSDataReceptionType.HasNext));
+            DispatchResponse(requestId, records == null ? null : records.ToHolidays(), receptionType.HasFlag(TSDataReceptionType.LastChunk));
         }
 
         public void OnAssetQualifierReceived(int requestId, TSAssetQualifierRecord[] records, TSDataReceptionType receptionType)
@@ -126,42 +126,42 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
 
         public void OnAssetEconDataReceived(int requestId, TSAssetEconDataRecord[] records, TSDataReceptionType receptionType)
         {
-            DispatchResponse(requestId, records == null ? null : records.ToEconomicDatas(), receptionType.HasFlag(TSDataReceptionType.HasNext));
+            DispatchResponse(requestId, records == null ? null : records.ToEconomicDatas(), receptionType.HasFlag(TSDataReceptionType.LastChunk));
         }
 
         public void OnAssetConversionReceived(int requestId, TSAssetConversionRecord[] records, TSDataReceptionType receptionType)
         {
-            DispatchResponse(requestId, records == null ? null : records.ToConversionFactors(), receptionType.HasFlag(TSDataReceptionType.HasNext));
+            DispatchResponse(requestId, records == null ? null : records.ToConversionFactors(), receptionType.HasFlag(TSDataReceptionType.LastChunk));
         }
 
         public void OnAssetDataReceived(int requestId, TSAssetDataRecord record, TSDataReceptionType receptionType)
         {
-            DispatchResponse(requestId, record != null ? new[] { new CommonMetadata(record) } : null, receptionType.HasFlag(TSDataReceptionType.HasNext));
+            DispatchResponse(requestId, record != null ? new[] { new CommonMetadata(record) } : null, receptionType.HasFlag(TSDataReceptionType.LastChunk));
         }
 
         public void OnAssetCurrencyReceived(int requestId, TSAssetCurrencyRecord record, TSDataReceptionType receptionType)
         {
-            DispatchResponse(requestId, record != null ? new[] { new Currency(record) } : null, receptionType.HasFlag(TSDataReceptionType.HasNext));
+            DispatchResponse(requestId, record != null ? new[] { new Currency(record) } : null, receptionType.HasFlag(TSDataReceptionType.LastChunk));
         }
 
         public void OnAssetUnitReceived(int requestId, TSAssetUnitRecord record, TSDataReceptionType receptionType)
         {
-            DispatchResponse(requestId, record != null ? new[] { new Unit(record) } : null, receptionType.HasFlag(TSDataReceptionType.HasNext));
+            DispatchResponse(requestId, record != null ? new[] { new Unit(record) } : null, receptionType.HasFlag(TSDataReceptionType.LastChunk));
         }
 
         public void OnAssetTimezoneReceived(int requestId, TSAssetTimezoneRecord record, TSDataReceptionType receptionType)
         {
-            DispatchResponse(requestId, record != null ? new[] { new Timezone(record) } : null, receptionType.HasFlag(TSDataReceptionType.HasNext));
+            DispatchResponse(requestId, record != null ? new[] { new Timezone(record) } : null, receptionType.HasFlag(TSDataReceptionType.LastChunk));
         }
 
         public void OnAssetExchangeReceived(int requestId, TSAssetExchangeRecord record, TSDataReceptionType receptionType)
         {
-            DispatchResponse(requestId, record != null ? new[] { new Exchange(record) } : null, receptionType.HasFlag(TSDataReceptionType.HasNext));
+            DispatchResponse(requestId, record != null ? new[] { new Exchange(record) } : null, receptionType.HasFlag(TSDataReceptionType.LastChunk));
         }
 
         public void OnFeedsReceived(int requestId, TSFeedRecord[] records, TSDataReceptionType receptionType) 
         {
-            DispatchResponse(requestId, records == null ? null : records.ToFeeds(), receptionType.HasFlag(TSDataReceptionType.HasNext));
+            DispatchResponse(requestId, records == null ? null : records.ToFeeds(), receptionType.HasFlag(TSDataReceptionType.LastChunk));
         }
 
         public void OnError(int requestId, TSErrorType errorType, string errorMessage)
@@ -219,7 +219,8 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
                 }
 
                 var request = requestReference.Target as RequestBase;
-                if (request != null)
+                var subscription = request as DataRequestBase;
+                if (request != null && (subscription == null || !subscription.WithContinuation))
                 {
                     request.RevokeCancellation();
                 }

@@ -2,7 +2,6 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries
 {
     using System.Collections.Generic;
     using System.Linq;
-    using Proto;
 
     public static class DataExtensions
     {

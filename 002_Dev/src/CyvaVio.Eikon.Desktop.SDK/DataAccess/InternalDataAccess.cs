@@ -1,9 +1,6 @@
 using CyvaVio.Desktop.SDK.DataAccess.Common;
-using CyvaVio.Desktop.SDK.DataAccess.Common.Impl;
 using CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl;
 using CyvaVio.Eikon.Ipc;
-using CyvaVio.Desktop.SDK.Ipc;
-using CyvaVio.Desktop.SDK.Ipc.TimeSeriesApi.Impl;
 
 namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries
 {

@@ -61,9 +61,10 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
                 {
                     if (requestFilter.Filters.Any(
                         f =>
-                        f.FilterType != TasFilterType.NonBlocked
-                        && f.FilterType != TasFilterType.CorrectionCode
-                        && f.FilterType != TasFilterType.Qualifier))
+                        f.FilterType != TasFilterType.OutOfSessionRecords
+                        && f.FilterType != TasFilterType.IncludeQualifier
+                        && f.FilterType != TasFilterType.ExcludeQualifier
+                        && f.FilterType != TasFilterType.ExcludeAllQualifiers))
                     {
                         throw new InvalidOperationException(string.Format(CultureInfo.InvariantCulture,
                                                                           "Invalid filters on the selected interval {0}",
@@ -259,6 +260,8 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
             request.View = this.view;
             request.From = this.from ?? DateTime.MaxValue;
             request.To = this.to ?? DateTime.MaxValue;
+            request.HasNullFromValue = !this.from.HasValue;
+            request.HasNullToValue = !this.to.HasValue;
             request.RIC = this.ric;
             request.AdjustedPrice = this.adjustedPrice;
             request.TimeZoneFlag = this.timeZone.ToTSTimeZone();

@@ -20,6 +20,18 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
 
         private bool callbackRegistered;
 
+        /// <summary>
+        /// Initializes a new instance of the <see cref="FeedListRequest"/> class.
+        /// </summary>
+        /// <param name="feedsCallback">Called with the feeds.</param>
+        /// <param name="errorCallback">Called when the request fails; may be null.</param>
+        /// <param name="dataService">The time series service.</param>
+        public FeedListRequest(Action<IEnumerable<Feed>> feedsCallback, Action<TimeSeriesError> errorCallback, IInternalTimeSeriesService dataService)
+            : base(false, ToStatusAction(errorCallback), dataService, null)
+        {
+            this.feedsAction = feedsCallback;
+        }
+
         #region IFeedListRequest Members
 
         public IFeedListRequest Cancel()

@@ -284,13 +284,13 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
             Ensure.ArgumentNotNull(requestTask, "requestTask");
 
             return requestTask.TimeoutAfter(Settings.UdaConnectionTimeout, DataAccessTaskScheduler.Instance)
-                .Then(task =>
+                .ContinueWith(task =>
                 {
                     if (!task.TryHandleFaultedTask(aggEx =>
                     {
                         Logger.Error(CultureInfo.InvariantCulture, m => m("Request {0} failed.", aggEx, this.RequestId));
                         this.RaiseStatusUpdatedAction(aggEx.GetBaseException().GetType() == typeof(TimeoutException)
-                            ? RequestErrorType.RequestTimeout
+                            ? RequestErrorType.Timeout
                             : RequestErrorType.Unspecified);
                     }))
                     {
@@ -315,6 +315,27 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
             {
                 StatusUpdatedAction(new RequestStatus(requestErrorType, ric));
             }
+        }
+
+        /// <summary>
+        /// Turns an error callback into a status callback that calls it for the statuses carrying an error.
+        /// </summary>
+        /// <param name="errorCallback">The error callback; may be null.</param>
+        /// <returns>The status callback, or null when <paramref name="errorCallback"/> is null.</returns>
+        protected static Action<IRequestStatus> ToStatusAction(Action<TimeSeriesError> errorCallback)
+        {
+            if (errorCallback == null)
+            {
+                return null;
+            }
+
+            return status =>
+            {
+                if (status.Error != RequestErrorType.None)
+                {
+                    errorCallback(new TimeSeriesError(status.Error, status.Error.ToString()));
+                }
+            };
         }
 
         /// <summary>

@@ -132,7 +132,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries
 
 			if (record.TryGetValue("PRDTCK_1", out value))
 			{
-				this.priceTick = (int)value == 1 ? TickDirection.PlusTick : TickDirection.MinusTick;
+				this.priceTick = (int)value == 1 ? TickDirection.Up : TickDirection.Down;
 			}
 
 			if (record.TryGetValue("COUNT", out value))

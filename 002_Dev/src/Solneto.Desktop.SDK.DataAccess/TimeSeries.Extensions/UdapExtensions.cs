@@ -56,15 +56,15 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Extensions
             {
                 case TSInstrumentType.Cash:
                     return InstrumentType.Cash;
-                case TSInstrumentType.CashOption:
+                case TSInstrumentType.CashOpt:
                     return InstrumentType.CashOption;
                 case TSInstrumentType.Fund:
                     return InstrumentType.Fund;
                 case TSInstrumentType.Futures:
                     return InstrumentType.Futures;
-                case TSInstrumentType.FuturesOption:
+                case TSInstrumentType.FuturesOpt:
                     return InstrumentType.FuturesOption;
-                case TSInstrumentType.LargePage:
+                case TSInstrumentType.LargePG:
                     return InstrumentType.LargePage;
                 case TSInstrumentType.LinkedRecord:
                     return InstrumentType.LinkedRecord;
@@ -72,9 +72,9 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Extensions
                     return InstrumentType.MarketIndex;
                 case TSInstrumentType.MarketStats:
                     return InstrumentType.MarketStats;
-                case TSInstrumentType.SmallMonitorPage:
+                case TSInstrumentType.SmallMonPG:
                     return InstrumentType.SmallMonitorPage;
-                case TSInstrumentType.SmallNonMonitorPage:
+                case TSInstrumentType.SmallNonMonPG:
                     return InstrumentType.SmallNonMonitorPage;
                 case TSInstrumentType.SpreadData:
                     return InstrumentType.SpreadData;
@@ -144,15 +144,15 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Extensions
         {
             switch (type)
             {
-                case TSMarketType.CommoditiesBaseMetals:
+                case TSMarketType.CommodB:
                     return MarketSector.CommoditiesBaseMetals;
-                case TSMarketType.CommoditiesGrainsAndOilSeeds:
+                case TSMarketType.CommodG:
                     return MarketSector.CommoditiesGrainsAndOilSeeds;
-                case TSMarketType.CommoditiesCoinsAndPreciousMetals:
+                case TSMarketType.CommodP:
                     return MarketSector.CommoditiesCoinsAndPreciousMetals;
-                case TSMarketType.CommoditiesSofts:
+                case TSMarketType.CommodS:
                     return MarketSector.CommoditiesSofts;
-                case TSMarketType.CorporateDebt:
+                case TSMarketType.CorpDebt:
                     return MarketSector.CorporateDebt;
                 case TSMarketType.Energy:
                     return MarketSector.Energy;
@@ -162,13 +162,13 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Extensions
                     return MarketSector.EquityLinked;
                 case TSMarketType.Forex:
                     return MarketSector.Forex;
-                case TSMarketType.MoneyMarkets:
+                case TSMarketType.Moneymkts:
                     return MarketSector.MoneyMarkets;
                 case TSMarketType.MortgageDebt:
                     return MarketSector.MortgageDebt;
-                case TSMarketType.SovereignDebt:
+                case TSMarketType.SovDebt:
                     return MarketSector.SovereignDebt;
-                case TSMarketType.TreasuryDebt:
+                case TSMarketType.TreasDebt:
                     return MarketSector.TreasuryDebt;
                 default:
                     return MarketSector.None;
@@ -404,23 +404,23 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Extensions
             switch (intervalType)
             {
                 case IntervalType.Daily:
-                    return TSIntervalType.Day;
+                    return TSIntervalType.Daily;
                 case IntervalType.Monthly:
-                    return TSIntervalType.Month;
+                    return TSIntervalType.Monthly;
                 case IntervalType.Quarterly:
-                    return TSIntervalType.Quarter;
+                    return TSIntervalType.Quarterly;
                 case IntervalType.Quotes:
-                    return TSIntervalType.Quotes;
+                    return TSIntervalType.TAQ;
                 case IntervalType.Trades:
-                    return TSIntervalType.Trades;
+                    return TSIntervalType.TAS;
                 case IntervalType.TradeAndQuotes:
-                    return TSIntervalType.TradesAndQuotes;
+                    return TSIntervalType.TASTAQ;
                 case IntervalType.Tick:
                     return TSIntervalType.Tick;
                 case IntervalType.Weekly:
-                    return TSIntervalType.Week;
+                    return TSIntervalType.Weekly;
                 case IntervalType.Yearly:
-                    return TSIntervalType.Year;
+                    return TSIntervalType.Yearly;
                 case IntervalType.Minute:
                     return TSIntervalType.Minute;
                 default:
@@ -440,25 +440,25 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Extensions
         {
             switch (internalType)
             {
-                case TSIntervalType.Year:
+                case TSIntervalType.Yearly:
                     return IntervalType.Yearly;
-                case TSIntervalType.Quarter:
+                case TSIntervalType.Quarterly:
                     return IntervalType.Quarterly;
-                case TSIntervalType.Month:
+                case TSIntervalType.Monthly:
                     return IntervalType.Monthly;
-                case TSIntervalType.Week:
+                case TSIntervalType.Weekly:
                     return IntervalType.Weekly;
                 case TSIntervalType.Tick:
                     return IntervalType.Tick;
-                case TSIntervalType.TradesAndQuotes:
+                case TSIntervalType.TASTAQ:
                     return IntervalType.TradeAndQuotes;
-                case TSIntervalType.Trades:
+                case TSIntervalType.TAS:
                     return IntervalType.Trades;
-                case TSIntervalType.Quotes:
+                case TSIntervalType.TAQ:
                     return IntervalType.Quotes;
                 case TSIntervalType.Minute:
                     return IntervalType.Minute;
-                case TSIntervalType.Day:
+                case TSIntervalType.Daily:
                     return IntervalType.Daily;
                 default:
                     return IntervalType.None;
@@ -513,7 +513,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Extensions
             {
                 case TSValueType.Discount:
                     return ValueType.Discount;
-                case TSValueType.Open_Interest:
+                case TSValueType.OpenInterest:
                     return ValueType.OpenInterest;
                 case TSValueType.Price:
                     return ValueType.Price;
@@ -575,27 +575,27 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Extensions
             var types = TSAssetType.None;
             if (instrumentType.HasFlag(InstrumentMetadataTypes.ConversionFactor))
             {
-                types |= TSAssetType.ConversionFactorList;
+                types |= TSAssetType.Conversion;
             }
 
             if (instrumentType.HasFlag(InstrumentMetadataTypes.Economic))
             {
-                types |= TSAssetType.EconomicDataList;
+                types |= TSAssetType.EconData;
             }
 
             if (instrumentType.HasFlag(InstrumentMetadataTypes.Holiday))
             {
-                types |= TSAssetType.HolidayList;
+                types |= TSAssetType.Holidays;
             }
 
             if (instrumentType.HasFlag(InstrumentMetadataTypes.TradingSession))
             {
-                types |= TSAssetType.TradingSessionList;
+                types |= TSAssetType.TradingSessions;
             }
 
             if (instrumentType.HasFlag(InstrumentMetadataTypes.Common))
             {
-                types |= TSAssetType.AssetSummary;
+                types |= TSAssetType.Data;
             }
 
             return types;
@@ -647,23 +647,23 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Extensions
         {
             switch (errorType)
             {
-                case TSErrorType.Max_Rics:
+                case TSErrorType.MaxRics:
                     return RequestErrorType.MaxRics;
-                case TSErrorType.No_Such_Field:
+                case TSErrorType.NoSuchFact:
                     return RequestErrorType.NoSuchField;
-                case TSErrorType.No_Such_Feed:
+                case TSErrorType.NoSuchFeed:
                     return RequestErrorType.NoSuchFeed;
-                case TSErrorType.No_Such_Interval:
+                case TSErrorType.NoSuchInterval:
                     return RequestErrorType.NoSuchInterval;
-                case TSErrorType.No_Such_Ric:
+                case TSErrorType.NoSuchRic:
                     return RequestErrorType.NoSuchRic;
-                case TSErrorType.Not_Permissioned:
+                case TSErrorType.NotPermissioned:
                     return RequestErrorType.NotPermissioned;
-                case TSErrorType.Out_Of_Range:
+                case TSErrorType.OutOfRange:
                     return RequestErrorType.OutOfRange;
-                case TSErrorType.No_Such_View:
+                case TSErrorType.NoSuchView:
                     return RequestErrorType.NoSuchView;
-                case TSErrorType.Too_Many_Requests:
+                case TSErrorType.TooManyRequests:
                     return RequestErrorType.TooManyRequests;
                 default:
                     return RequestErrorType.Unspecified;
@@ -719,7 +719,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Extensions
                 case TimezoneType.GMT:
                     return TSTimeZone.GMT;
                 case TimezoneType.Instrument:
-                    return TSTimeZone.Instrument;
+                    return TSTimeZone.Local;
                 default:
                     return TSTimeZone.User;
             }

@@ -3,7 +3,8 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
     using System.Threading.Tasks;
     using Common;
     using Eikon.Ipc;
-    using Eikon.Ipc.Stubs;
+    using IRawTimeSeriesService = Eikon.Ipc.IRawTimeSeriesService;
+    using IRawTimeSeriesServiceCallback = Eikon.Ipc.Stubs.IRawTimeSeriesServiceCallback;
 
     internal class DeferredRawTimeSeriesService : DeferredService<IRawTimeSeriesService>, IRawTimeSeriesService
     {

@@ -90,8 +90,8 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
 
         public IRequestFilter IncludeOutOfSessionRecords( bool include )
         {
-            this.filters.RemoveAll( f => f.FilterType == TasFilterType.OutsideMarketHours );
-            this.filters.Add( new TSTasFilter { BoolValue = include, FilterType = TasFilterType.OutsideMarketHours } );
+            this.filters.RemoveAll( f => f.FilterType == TasFilterType.OutOfSessionRecords );
+            this.filters.Add( new TSTasFilter { BoolValue = include, FilterType = TasFilterType.OutOfSessionRecords } );
             return this;
         }
 
@@ -112,7 +112,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
             {
                 this.requestFilter.filters.RemoveAll
                 (
-                    f => f.Fact.Equals( this.fieldName, StringComparison.Ordinal ) && f.FilterType == TasFilterType.Gte
+                    f => string.Equals( f.Fact, this.fieldName, StringComparison.Ordinal ) && f.FilterType == TasFilterType.SetMinValue
                 );
 
                 this.requestFilter.filters.Add
@@ -120,7 +120,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
                     new TSTasFilter
                     {
                         DoubleValue = compareValue,
-                        FilterType = TasFilterType.Gte,
+                        FilterType = TasFilterType.SetMinValue,
                         Fact = this.fieldName
                     }
                 );
@@ -133,7 +133,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
                 this.requestFilter.filters.RemoveAll
                 (
                     f =>
-                    f.Fact.Equals( this.fieldName, StringComparison.Ordinal ) && f.FilterType == TasFilterType.Lte
+                    string.Equals( f.Fact, this.fieldName, StringComparison.Ordinal ) && f.FilterType == TasFilterType.SetMaxValue
                 );
 
                 this.requestFilter.filters.Add
@@ -141,7 +141,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
                     new TSTasFilter
                     {
                         DoubleValue = compareValue,
-                        FilterType = TasFilterType.Lte,
+                        FilterType = TasFilterType.SetMaxValue,
                         Fact = this.fieldName
                     }
                 );
@@ -180,8 +180,8 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
                             f =>
                             string.Equals( f.Fact, this.fieldName, StringComparison.Ordinal ) &&
                             string.Equals( f.StringValue, fieldValue, StringComparison.Ordinal ) &&
-                            ( f.FilterType == TasFilterType.NotEqualTo ||
-                              f.FilterType == TasFilterType.EqualTo )
+                            ( f.FilterType == TasFilterType.ExcludeSource ||
+                              f.FilterType == TasFilterType.IncludeSource )
                         )
                     )
                     {
@@ -192,7 +192,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
                             (
                                 f =>
                                 string.Equals( f.Fact, this.fieldName, StringComparison.Ordinal ) &&
-                                f.FilterType == TasFilterType.StartEqualTo
+                                f.FilterType == TasFilterType.ExcludeAllSources
                             )
                         )
                         {
@@ -201,7 +201,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
                                 0,
                                 new TSTasFilter
                                 {
-                                    FilterType = TasFilterType.StartEqualTo,
+                                    FilterType = TasFilterType.ExcludeAllSources,
                                     Fact = this.fieldName
                                 }
                             );
@@ -212,7 +212,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
                             new TSTasFilter
                             {
                                 StringValue = fieldValue,
-                                FilterType = TasFilterType.EqualTo,
+                                FilterType = TasFilterType.IncludeSource,
                                 Fact = this.fieldName
                             }
                         );
@@ -242,7 +242,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
                     );
 
                     // If we have a filter with '=' find it to remove it.
-                    if ( ( filter != null ) && ( filter.FilterType == TasFilterType.EqualTo ) )
+                    if ( ( filter != null ) && ( filter.FilterType == TasFilterType.IncludeSource ) )
                     {
                         this.requestFilter.filters.Remove( filter );
                     }
@@ -255,7 +255,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
                             !this.requestFilter.filters.Any
                             (
                                 f =>
-                                f.FilterType == TasFilterType.StartEqualTo &&
+                                f.FilterType == TasFilterType.ExcludeAllSources &&
                                 string.Equals( f.Fact, this.fieldName, StringComparison.Ordinal )
                             )
                         )
@@ -265,7 +265,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
                                 new TSTasFilter
                                 {
                                     StringValue = fieldValue,
-                                    FilterType = TasFilterType.NotEqualTo,
+                                    FilterType = TasFilterType.ExcludeSource,
                                     Fact = this.fieldName
                                 }
                             );

@@ -10,7 +10,6 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
     using Common;
     using global::Common.Logging;
     using Eikon.Ipc;
-    using Eikon.Ipc.Stubs;
     using Exceptions;
     using Metadata;
     using Metadata.Impl;
@@ -153,7 +152,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
         private void EnsureValidState()
         {
             Ensure.ObjectNotDisposed(this, this.disposed);
-            Ensure.Is<TimeSeriesException>(this.ServiceInformation.State == ServiceState.Up || (this.ServiceInformation.State == ServiceState.NotSet && this.deferred),
+            Ensure.Is<TimeSeriesException>(this.ServiceInformation.State == ServiceState.Up || (this.ServiceInformation.State == ServiceState.None && this.deferred),
                 string.Format(CultureInfo.InvariantCulture, "Service not up (currently {0})", this.ServiceInformation.State));
         }
 
@@ -165,7 +164,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
                 .Then(
                     timeoutTask =>
                         {
-                            if (timeoutTask.Result.ErrorType != ErrorType.None)
+                            if (timeoutTask.Result.ErrorType != ErrorType.NoError)
                             {
                                 var message = new StringBuilder();
                                 message.AppendFormat(CultureInfo.InvariantCulture, "SetClientListener has failed for Time Series service.\n");

@@ -19,6 +19,23 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
         private bool callbackRegistered;
 
         /// <summary>
+        /// Initializes a new instance of the <see cref="ViewListRequest"/> class.
+        /// </summary>
+        /// <param name="ric">The instrument whose views are requested.</param>
+        /// <param name="feed">The feed, or null for the default feed.</param>
+        /// <param name="viewsCallback">Called with the views.</param>
+        /// <param name="errorCallback">Called when the request fails; may be null.</param>
+        /// <param name="dataService">The time series service.</param>
+        public ViewListRequest(string ric, string feed, Action<IEnumerable<View>> viewsCallback, Action<TimeSeriesError> errorCallback,
+                               IInternalTimeSeriesService dataService)
+            : base(false, ToStatusAction(errorCallback), dataService, ric)
+        {
+            this.Ric = ric;
+            this.Feed = feed;
+            this.viewsAction = viewsCallback;
+        }
+
+        /// <summary>
         /// Gets the feed name for this request.
         /// </summary>
         public string Feed { get; private set; }
@@ -75,7 +92,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
 
             TSViewListRequest request = new TSViewListRequest
             {
-                Feed = this.Feed,
+                Feed = this.Feed ?? "",
                 RIC = this.Ric
             };
 

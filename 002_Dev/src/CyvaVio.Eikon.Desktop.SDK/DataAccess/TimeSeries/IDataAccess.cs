@@ -7,7 +7,6 @@ using CyvaVio.Desktop.SDK.DataAccess.ReferenceData;
 using CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl;
 using CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Metadata;
 using CyvaVio.Desktop.SDK.Tools;
-using TRTimeDependent = CyvaVio.Eikon.Ipc.TimeSeries.TimeDependent;
 using CyvaVio.Eikon.Ipc;
 
 namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries

@@ -1,21 +1,6 @@
 using System;
 using System.Collections.Generic;
 using TRTime = System.DateTime;
-using TRInterval = CyvaVio.Eikon.Ipc.TimeSeries.Interval;
-using TRCommonMetadata = CyvaVio.Eikon.Ipc.TimeSeries.CommonMetadata;
-using TRTradingSession = CyvaVio.Eikon.Ipc.TimeSeries.TradingSession;
-using TRConversionFactor = CyvaVio.Eikon.Ipc.TimeSeries.ConversionFactor;
-using TRTradingSessionPhase = CyvaVio.Eikon.Ipc.TimeSeries.TradingSessionPhase;
-using TREconomicData = CyvaVio.Eikon.Ipc.TimeSeries.EconomicData;
-using TRFeed = CyvaVio.Eikon.Ipc.TimeSeries.Feed;
-using TRFeedInfo = CyvaVio.Eikon.Ipc.TimeSeries.FeedInfo;
-using TRHoliday = CyvaVio.Eikon.Ipc.TimeSeries.Holiday;
-using TRTimezone = CyvaVio.Eikon.Ipc.TimeSeries.Timezone;
-using TRHolidayFeed = CyvaVio.Eikon.Ipc.TimeSeries.HolidayFeed;
-using TRCurrency = CyvaVio.Eikon.Ipc.TimeSeries.Currency;
-using TRUnit = CyvaVio.Eikon.Ipc.TimeSeries.Unit;
-using TRExchange = CyvaVio.Eikon.Ipc.TimeSeries.Exchange;
-using TRUserHoliday = CyvaVio.Eikon.Ipc.TimeSeries.UserHoliday;
 
 namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Metadata
 {

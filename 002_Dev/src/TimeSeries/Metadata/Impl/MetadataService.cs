@@ -3,8 +3,9 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Metadata.Impl
     using System.Collections.Generic;
     using System.Globalization;
     using System.Linq;
-    using Common.Logging;
+    using global::Common.Logging;
     using Udap.Ipc.Managed.Common;
+    using Udap.Ipc.Managed.Common.TaskExtensions;
 
     /// <summary>
     /// <para>Metadata service allows to access InstrumentMetadata objects for desired RIC.</para>

@@ -26,7 +26,24 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Metadata.Impl
 
         private static readonly ILog Logger = LogManager.GetCurrentClassLogger();
 
-        public IInternalTimeSeriesService DataService { get; set; }
+        /// <summary>
+        ///     Initializes a new instance of the <see cref="FeedMetadataRequest" /> class.
+        /// </summary>
+        /// <param name="feed">The feed, or null for the default feed.</param>
+        /// <param name="types">The metadata types to request.</param>
+        /// <param name="responseCallback">Called with the response once every type has been received.</param>
+        /// <param name="errorCallback">Called when the request fails; may be null.</param>
+        /// <param name="dataService">The time series service.</param>
+        public FeedMetadataRequest(string feed, FeedMetadataTypes types, Action<IFeedMetadataResponse> responseCallback,
+            Action<TimeSeriesError> errorCallback, IInternalTimeSeriesService dataService)
+            : base(false, ToStatusAction(errorCallback), dataService, null)
+        {
+            this.feed = feed;
+            Types = types;
+            fifoMetadataTypes = types;
+            responseAction = responseCallback;
+            responseObject = new FeedMetadataResponse();
+        }
 
         protected FeedMetadataTypes Types { get; private set; }
 
@@ -69,7 +86,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Metadata.Impl
             RegisterCallbacks();
             var request = new TSAssetListRequest
             {
-                Feed = Feed,
+                Feed = Feed ?? "",
                 Type = Types.ToTSAssetListRequestType(),
             };
 
@@ -183,6 +200,15 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Metadata.Impl
     {
         private static readonly ILog Logger = LogManager.GetCurrentClassLogger();
         private static readonly FeedMetadataTypes MetadataType = GetFeedMetadataType();
+
+        /// <summary>
+        ///     Initializes a new instance of the <see cref="FeedMetadataRequest{TRecord}" /> class.
+        /// </summary>
+        public FeedMetadataRequest(string feed, Action<System.Collections.Generic.IEnumerable<TRecord>> recordsCallback,
+            Action<TimeSeriesError> errorCallback, IInternalTimeSeriesService dataService)
+            : base(feed, MetadataType, r => OnSingleMetadataRequestReceived(r, recordsCallback), errorCallback, dataService)
+        {
+        }
 
         private static FeedMetadataTypes GetFeedMetadataType()
         {
