@@ -183,8 +183,8 @@ namespace CyvaVio.Desktop.SDK.DataAccess
 
             switch (serviceState.State)
             {
-                case CyvaVio.Eikon.Ipc.DataServiceState.Opened:
-                case CyvaVio.Eikon.Ipc.DataServiceState.Closed:
+                case CyvaVio.Eikon.Ipc.DataServiceState.Up:
+                case CyvaVio.Eikon.Ipc.DataServiceState.Down:
                 case CyvaVio.Eikon.Ipc.DataServiceState.Closing:
                     switch (serviceState.Service)
                     {
@@ -317,7 +317,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess
 
                         return new CyvaVio.Desktop.SDK.DataAccess.Common.ServiceInformation(CyvaVio.Desktop.SDK.DataAccess.Common.ServiceState.Down, description);
                     }
-                case CyvaVio.Eikon.Ipc.DataServiceState.Opened:
+                case CyvaVio.Eikon.Ipc.DataServiceState.Up:
                     {
                         var description = string.Format(CultureInfo.InvariantCulture, "{0} service is running.", serviceStateResult.Service);
                         Logger.Info(CultureInfo.InvariantCulture, m => m(description));

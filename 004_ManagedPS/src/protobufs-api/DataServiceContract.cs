@@ -86,6 +86,16 @@ namespace CyvaVio.Eikon.Ipc
         /// Defines that the service is Timeseries service.
         /// </summary>
         TimeSeries,
+
+        /// <summary>
+        /// Defines that the service is the UDF web service (its availability is relayed by UDAP).
+        /// </summary>
+        Udf,
+
+        /// <summary>
+        /// Defines that the service is the EWF web service (its availability is relayed by UDAP).
+        /// </summary>
+        Ewf,
     }
 
     [ProtoContract]
@@ -102,6 +112,12 @@ namespace CyvaVio.Eikon.Ipc
 
         [ProtoEnum(Name = "DataServiceDTO_TimeSeries", Value = 3)]
         DataServiceDTO_TimeSeries = 3,
+
+        [ProtoEnum(Name = "DataServiceDTO_Udf", Value = 4)]
+        DataServiceDTO_Udf = 4,
+
+        [ProtoEnum(Name = "DataServiceDTO_Ewf", Value = 5)]
+        DataServiceDTO_Ewf = 5,
     }
 
     /// <summary>

@@ -10,13 +10,13 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Common
             {
                 case Eikon.Ipc.UdapServiceState.None:
                     return DataServicesState.None;
-                case Eikon.Ipc.UdapServiceState.Up:
+                case Eikon.Ipc.UdapServiceState.Online:
                     return DataServicesState.Up;
-                case Eikon.Ipc.UdapServiceState.Down:
+                case Eikon.Ipc.UdapServiceState.Offline:
                     return DataServicesState.Down;
                 case Eikon.Ipc.UdapServiceState.LocalMode:
                     return DataServicesState.LocalMode;
-                case Eikon.Ipc.UdapServiceState.EikonClosing:
+                case Eikon.Ipc.UdapServiceState.Closing:
                     return DataServicesState.EikonClosing;
                 case Eikon.Ipc.UdapServiceState.Error:
                     return DataServicesState.Error;
