@@ -15,6 +15,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
     using Metadata.Impl;
     using Udap.Ipc.Managed.Common;
     using Udap.Ipc.Managed.Common.TaskExtensions;
+    using ServiceState = Common.ServiceState;
 
     internal class TimeSeriesDataService : AbstractDataService, IInternalTimeSeriesService
     {
