@@ -30,7 +30,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries
         double? Volume { get; }
 
         /// <summary>Gets the 'COUNT' field.</summary>
-        int? Count { get; }
+        new int? Count { get; }
     }
 
     /// <summary>
