@@ -4,6 +4,13 @@ using CyvaVio.Desktop.SDK.DataAccess.Common;
 using CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl;
 using CyvaVio.Eikon.Ipc;
 using CyvaVio.Eikon.Ipc.Stubs;
+using IRawGenericMessageSubscriptionCallback = CyvaVio.Eikon.Ipc.Stubs.IRawGenericMessageSubscriptionCallback;
+using IRawGenericMessageSubscriptionCallbackEx = CyvaVio.Eikon.Ipc.Stubs.IRawGenericMessageSubscriptionCallbackEx;
+using IRawOrderBookSubscriptionCallback = CyvaVio.Eikon.Ipc.Stubs.IRawOrderBookSubscriptionCallback;
+using IRawRealtimeService = CyvaVio.Eikon.Ipc.IRawRealtimeService;
+using IRawRealtimeServiceCallback = CyvaVio.Eikon.Ipc.Stubs.IRawRealtimeServiceCallback;
+using IRawRealtimeSubscriptionCallback = CyvaVio.Eikon.Ipc.Stubs.IRawRealtimeSubscriptionCallback;
+using IRawRealtimeSubscriptionCallbackEx = CyvaVio.Eikon.Ipc.Stubs.IRawRealtimeSubscriptionCallbackEx;
 
 namespace CyvaVio.Desktop.SDK.DataAccess.Realtime
 {

@@ -6,6 +6,13 @@ using System.Threading;
 using CyvaVio.Desktop.SDK.DataAccess.Common;
 namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl {
     internal class SingleDataRequest : SingleDataRequestBase, IRealtimeSingleDataRequest, IRealtimeSingleDataProperties {
+        /// <summary>
+        /// Initializes a single-value request; errors reach <paramref name="onError"/> as <see cref="SingleDataRequestError"/>.
+        /// </summary>
+        public SingleDataRequest(CyvaVio.Eikon.Ipc.IRawRealtimeService realtimeService, ISubscriptionWatchdog watchdog, string ric, string field, string feed, Action<SingleFieldValue> onDataReceived, Action<SingleDataRequestError> onError)
+            : base(realtimeService, watchdog, ric, field, feed, onDataReceived, error => InvokeErrorCallback(onError, error)) {
+        }
+
         #region IRealtimeSingleDataRequest Members
 
         public IRealtimeSingleDataRequest Cancel() {
@@ -20,18 +27,6 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl {
         }
 
         #endregion IRealtimeSingleDataRequest Members
-
-        #region IRealtimeSingleDataProperties Members
-
-        public new IRealtimeSingleDataProperties OnError(Action<SingleDataRequestError> onError) {
-            var request = base.OnError(
-                (error) => {
-                    InvokeErrorCallback(onError, error);
-                });
-            return this;
-        }
-
-        #endregion IRealtimeSingleDataProperties Members
 
         #region disposable members
 

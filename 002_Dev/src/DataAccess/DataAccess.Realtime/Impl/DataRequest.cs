@@ -36,7 +36,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
         {
             ThrowIfDisposed();
 
-            base.Subscribe(OpenMode.PagingRequest)
+            base.Subscribe(OpenMode.Snapshot)
                 .Finally(ex => Logger.Error(CultureInfo.InvariantCulture, m => m("An error occured while sending data request."), ex),
                     DataAccessTaskScheduler.Instance);
 

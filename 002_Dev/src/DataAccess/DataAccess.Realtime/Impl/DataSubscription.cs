@@ -110,7 +110,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
                 }
                 else if (string.IsNullOrEmpty(this.DataModel))
                 {
-                    base.Subscribe(OpenMode.StreamingRequest)
+                    base.Subscribe(OpenMode.Normal)
                         .Finally(ex => Logger.Error(CultureInfo.InvariantCulture, m => m("An error occured while starting data subscription."), ex),
                             DataAccessTaskScheduler.Instance);
                 }

@@ -8,6 +8,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
     using global::Common.Logging;
     using CyvaVio.Udap.Ipc.Managed.Common;
     using CyvaVio.Eikon.Ipc;
+    using TimeAndDateMode = CyvaVio.Desktop.SDK.DataAccess.Realtime.TimeAndDateMode;
 
     /// <summary>
     /// Creates a combination of Realtime and Chain data requests for a given Chain.

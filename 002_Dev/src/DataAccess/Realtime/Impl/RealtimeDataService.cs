@@ -14,6 +14,9 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
     using CyvaVio.Udap.Ipc.Managed.Common.TaskExtensions;
     using CyvaVio.Eikon.Ipc;
     using CyvaVio.Eikon.Ipc.Stubs;
+    using IRawDataService = CyvaVio.Eikon.Ipc.IRawDataService;
+    using IRawRealtimeService = CyvaVio.Eikon.Ipc.IRawRealtimeService;
+    using IRawRealtimeServiceCallback = CyvaVio.Eikon.Ipc.Stubs.IRawRealtimeServiceCallback;
     using ServiceInformation = Desktop.SDK.DataAccess.Common.ServiceInformation;
     using ServiceState = CyvaVio.Eikon.Ipc.ServiceState;
 
@@ -83,7 +86,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
         /// <summary>
         /// Returns the type of the service.
         /// </summary>
-        protected override DataService DataService => DataService.RealtimeDataService;
+        protected override DataService DataService => DataService.Realtime;
 
         /// <summary>
         /// Returns the name of the service for logging purposes.
@@ -225,7 +228,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
             Ensure.ArgumentNotNull(onDataReceived, "onDataReceived");
 
             var request = new SingleDataRequest(this.deferredRealtimeService, this.SubscriptionWatchdog, ric, field, feed ?? "Q", onDataReceived, onError);
-            request.Subscribe(OpenMode.Streaming)
+            request.Subscribe(OpenMode.Normal)
                 .Finally(
                     ex => Logger.Error(CultureInfo.InvariantCulture, m => m("An error ocurred while processing realtime subscribe request."), ex),
                     DataAccessTaskScheduler.Instance);

@@ -83,7 +83,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
         {
             if (!IsRunning)
             {
-                this.Subscribe(OpenMode.Streaming).Finally(exception =>
+                this.Subscribe(OpenMode.Normal).Finally(exception =>
                     Logger.Error(CultureInfo.InvariantCulture, m => m("An error occured while sending chain request."), exception),
                     DataAccessTaskScheduler.Instance);
             }

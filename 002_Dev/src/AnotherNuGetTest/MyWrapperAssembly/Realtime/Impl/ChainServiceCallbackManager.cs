@@ -66,7 +66,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
         {
             Logger.Trace(CultureInfo.InvariantCulture, m => m("OnStatus for subId:{0} status:{1}", subscriptionId, status.ToString()));
 
-            if (status == (int)ServiceStatus.STALE)
+            if (status == (int)ItemStatus.Stale)
             {
                 this.SendError(new ChainError(ChainErrorType.Stale, "All chain constituents are not available now."));
             }
@@ -100,11 +100,11 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
         {
             switch (changeType)
             {
-                case Eikon.Ipc.ChangeType.DELETED:
+                case Eikon.Ipc.ChangeType.Removed:
                     return UpdateType.Removed;
-                case Eikon.Ipc.ChangeType.UPDATED:
+                case Eikon.Ipc.ChangeType.Changed:
                     return UpdateType.Changed;
-                case Eikon.Ipc.ChangeType.ADDED:
+                case Eikon.Ipc.ChangeType.Added:
                     return UpdateType.Added;
                 default:
                     throw new ArgumentOutOfRangeException("changeType");
@@ -115,26 +115,26 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
         {
             switch (chainError)
             {
-                case Eikon.Ipc.ChainError.EMPTY:
+                case Eikon.Ipc.ChainError.PIXL_CHAIN_EMPTY:
                     return ChainErrorType.Empty;
-                case Eikon.Ipc.ChainError.INVALID_CHAIN:
+                case Eikon.Ipc.ChainError.PIXL_CHAIN_NOT_A_CHAIN:
                     return ChainErrorType.NotAChain;
-                case Eikon.Ipc.ChainError.ENTITLEMENT:
+                case Eikon.Ipc.ChainError.PIXL_CHAIN_NO_PERMISSION:
                     return ChainErrorType.NoPermission;
-                case Eikon.Ipc.ChainError.OVERFLOW:
+                case Eikon.Ipc.ChainError.PIXL_CHAIN_OPENED_SUBSCRIPTION_LIMIT_EXCEEDED:
                     return ChainErrorType.OpenedSubscriptionLimitExceeded;
-                case Eikon.Ipc.ChainError.NO_ID:
-                case Eikon.Ipc.ChainError.INVALID_NAME:
-                case Eikon.Ipc.ChainError.LICENSE:
-                case Eikon.Ipc.ChainError.LOST_RECORDS:
-                case Eikon.Ipc.ChainError.INVALID_CHAIN_TYPE:
-                case Eikon.Ipc.ChainError.INVALID_DB:
-                case Eikon.Ipc.ChainError.INVALID_PARAMETER:
-                case Eikon.Ipc.ChainError.INVALID_REQUEST:
-                case Eikon.Ipc.ChainError.INVALID_CHAIN_REF:
-                case Eikon.Ipc.ChainError.INVALID_LINK_COUNT:
-                case Eikon.Ipc.ChainError.DUPLICATE:
-                case Eikon.Ipc.ChainError.DISABLED_TICK_HISTORY:
+                case Eikon.Ipc.ChainError.PIXL_CHAIN_BAD_NAME:
+                case Eikon.Ipc.ChainError.PIXL_CHAIN_END_NOT_FOUND:
+                case Eikon.Ipc.ChainError.PIXL_CHAIN_BEGIN_NOT_FOUND:
+                case Eikon.Ipc.ChainError.PIXL_CHAIN_ERROR:
+                case Eikon.Ipc.ChainError.PIXL_CHAIN_NONE:
+                case Eikon.Ipc.ChainError.PIXL_CHAIN_PREEMPTED:
+                case Eikon.Ipc.ChainError.PIXL_CHAIN_BAD_LINE:
+                case Eikon.Ipc.ChainError.PIXL_CHAIN_NO_RESOURCES:
+                case Eikon.Ipc.ChainError.PIXL_CHAIN_LAST_CHAIN_RIC_INVALID:
+                case Eikon.Ipc.ChainError.PIXL_CHAIN_CONTENDED_ACCESS_PENDING_TOKEN:
+                case Eikon.Ipc.ChainError.PIXL_CHAIN_CONTENDED_ACCESS_NO_PERMISSION:
+                case Eikon.Ipc.ChainError.PIXL_CHAIN_CONTENDED_ACCESS_NOT_AVAILABLE:
                     return ChainErrorType.Other;
                 default:
                     throw new ArgumentOutOfRangeException("chainError");

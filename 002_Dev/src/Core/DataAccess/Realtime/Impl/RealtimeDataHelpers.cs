@@ -6,8 +6,45 @@ using RawFieldType = CyvaVio.Eikon.Ipc.FieldType;
 
 namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
 {
-    internal class RealtimeDataHelpers
+    internal static class RealtimeDataHelpers
     {
+        #region Raw field types of the values (RawRealtimeRecord.Type)
+
+        /// <summary>The field was not found.</summary>
+        internal const RawFieldType NotFoundFieldType = RawFieldType.None;
+
+        /// <summary>An integer, in ValueInt.</summary>
+        internal const RawFieldType IntValueFieldType = RawFieldType.Pixl_ValInt;
+
+        /// <summary>A text, in ValueAlpha.</summary>
+        internal const RawFieldType AlphaValueFieldType = RawFieldType.Pixl_ValAlpha;
+
+        /// <summary>A price, as decimal text in ValueAlpha.</summary>
+        internal const RawFieldType DecimalValueFieldType = RawFieldType.Pixl_ValPrice;
+
+        /// <summary>A fraction, in ValueFraction*.</summary>
+        internal const RawFieldType FractionValueFieldType = RawFieldType.Pixl_ValFraction;
+
+        /// <summary>A date, in ValueDate; ValueInt holds the invalid parts (<see cref="RealtimeDateField" />).</summary>
+        internal const RawFieldType DateValueFieldType = RawFieldType.Pixl_ValDate;
+
+        /// <summary>A time, in ValueDate; ValueInt holds the invalid parts (<see cref="RealtimeTimeField" />).</summary>
+        internal const RawFieldType TimeValueFieldType = RawFieldType.Pixl_ValTime;
+
+        /// <summary>A 64-bit integer, in ValueInt64.</summary>
+        internal const RawFieldType Int64ValueFieldType = RawFieldType.Pixl_ValInt64;
+
+        /// <summary>A partial (erroneous) value.</summary>
+        internal const RawFieldType ErrorValueFieldType = RawFieldType.Pixl_ValPartial;
+
+        /// <summary>An enumerated value: its number in ValueInt, its text in ValueAlpha.</summary>
+        internal const RawFieldType EnumIntValueFieldType = RawFieldType.Pixl_ValEnum;
+
+        /// <summary>An empty value.</summary>
+        internal const RawFieldType EmptyFieldType = RawFieldType.Pixl_ValNull;
+
+        #endregion
+
         internal static InstrumentState ConvertItemStatusToInstrumentState(int itemStatus)
         {
             switch (itemStatus)
@@ -33,29 +70,29 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
             }
         }
 
-        internal static FieldType FieldTypeConversion(RawFieldType fieldType)
+        internal static FieldType FieldTypeConversion(this RawFieldType fieldType)
         {
             switch (fieldType)
             {
                 case RawFieldType.None:
                     return FieldType.None;
-                case RawFieldType.Int:
+                case RawFieldType.Pixl_ValInt:
                     return FieldType.Int;
-                case RawFieldType.Alpha:
+                case RawFieldType.Pixl_ValAlpha:
                     return FieldType.Alpha;
-                case RawFieldType.Price:
+                case RawFieldType.Pixl_ValPrice:
                     return FieldType.Price;
-                case RawFieldType.Fraction:
+                case RawFieldType.Pixl_ValFraction:
                     return FieldType.Fraction;
-                case RawFieldType.Date:
+                case RawFieldType.Pixl_ValDate:
                     return FieldType.Date;
-                case RawFieldType.Time:
+                case RawFieldType.Pixl_ValTime:
                     return FieldType.Time;
-                case RawFieldType.Int64:
+                case RawFieldType.Pixl_ValInt64:
                     return FieldType.Int64;
-                case RawFieldType.Enum:
+                case RawFieldType.Pixl_ValEnum:
                     return FieldType.Enum;
-                case RawFieldType.Null:
+                case RawFieldType.Pixl_ValNull:
                     return FieldType.Null;
                 default:
                     throw new ArgumentOutOfRangeException("fieldType");
@@ -69,23 +106,23 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
             case FieldType.None:
                 return RawFieldType.None;
             case FieldType.Int:
-                return RawFieldType.Int;
+                return RawFieldType.Pixl_ValInt;
             case FieldType.Alpha:
-                return RawFieldType.Alpha;
+                return RawFieldType.Pixl_ValAlpha;
             case FieldType.Price:
-                return RawFieldType.Price;
+                return RawFieldType.Pixl_ValPrice;
             case FieldType.Fraction:
-                return RawFieldType.Fraction;
+                return RawFieldType.Pixl_ValFraction;
                 case FieldType.Date:
-                return RawFieldType.Date;
+                return RawFieldType.Pixl_ValDate;
             case FieldType.Time:
-                return RawFieldType.Time;
+                return RawFieldType.Pixl_ValTime;
             case FieldType.Int64:
-                return RawFieldType.Int64;
+                return RawFieldType.Pixl_ValInt64;
             case FieldType.Enum:
-                return RawFieldType.Enum;
+                return RawFieldType.Pixl_ValEnum;
             case FieldType.Null:
-                return RawFieldType.Null;
+                return RawFieldType.Pixl_ValNull;
             default:
                 throw new ArgumentOutOfRangeException("fieldType");
         }

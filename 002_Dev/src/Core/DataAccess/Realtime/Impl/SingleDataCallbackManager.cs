@@ -7,6 +7,8 @@ using Common.Logging;
 using System.Diagnostics.CodeAnalysis;
 using CyvaVio.Eikon.Ipc;
 using CyvaVio.Eikon.Ipc.Stubs;
+using IRawGenericMessageSubscriptionCallback = CyvaVio.Eikon.Ipc.Stubs.IRawGenericMessageSubscriptionCallback;
+using IRawRealtimeSubscriptionCallback = CyvaVio.Eikon.Ipc.Stubs.IRawRealtimeSubscriptionCallback;
 using RawFieldType = CyvaVio.Eikon.Ipc.FieldType;
 
 namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
@@ -85,7 +87,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
         {
             if (!stopped)
             {
-                var singleFieldValue = new SingleFieldValue(new RawRealtimeRecord { Type = RawFieldType.Null }, instrumentState);
+                var singleFieldValue = new SingleFieldValue(new RawRealtimeRecord { Type = RawFieldType.Pixl_ValNull }, instrumentState);
                 dataUpdatedCallback(singleFieldValue);
             }
         }

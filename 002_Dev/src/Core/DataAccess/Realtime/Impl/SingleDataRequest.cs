@@ -17,7 +17,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
         private readonly string ric;
 
         protected SingleDataRequestBase(IRawRealtimeService realtimeService, ISubscriptionWatchdog watchdog, string ric, string field, string feed, Action<SingleFieldValue> onDataReceived, Action<RealtimeDataError> onError) :
-            base(realtimeService, watchdog, ric, field, feed, new SingleDataCallbackManager(onDataReceived), onError)
+            base(realtimeService, watchdog, new[] { ric }, new[] { field }, false, feed, TimeAndDateMode.UserLocalTimeAndDate, new SingleDataCallbackManager(onDataReceived), onError)
         {
             this.ric = ric;
             this.field = field;
@@ -37,6 +37,14 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
     internal class SingleDataSubscription : SingleDataRequestBase, IRealtimeSingleDataSubscription
     {
         /// <summary>
+        /// Initializes a single-value subscription; errors reach <paramref name="onError"/> as <see cref="SingleDataSubscriptionError"/>.
+        /// </summary>
+        public SingleDataSubscription(IRawRealtimeService realtimeService, ISubscriptionWatchdog watchdog, string ric, string field, string feed, Action<SingleFieldValue> onDataReceived, Action<SingleDataSubscriptionError> onError)
+            : base(realtimeService, watchdog, ric, field, feed, onDataReceived, error => InvokeErrorCallback(onError, error))
+        {
+        }
+
+        /// <summary>
         /// Starts market data subscription.
         /// </summary>
         public IRealtimeSingleDataSubscription Start()
@@ -51,7 +59,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
                 }
                 else
                 {
-                    Subscribe().Finally(ex => Logger.Error(CultureInfo.InvariantCulture, m => m("An error occured while starting data subscription."), ex), DataAccessTaskScheduler.Instance);
+                    Subscribe(OpenMode.Normal).Finally(ex => Logger.Error(CultureInfo.InvariantCulture, m => m("An error occured while starting data subscription."), ex), DataAccessTaskScheduler.Instance);
                 }
             }
 

@@ -4,6 +4,10 @@ using System.Threading.Tasks;
 using CyvaVio.Desktop.SDK.DataAccess.Common;
 using CyvaVio.Eikon.Ipc;
 using CyvaVio.Eikon.Ipc.Stubs;
+using IRawChainService = CyvaVio.Eikon.Ipc.IRawChainService;
+using IRawChainSubscriptionCallback = CyvaVio.Eikon.Ipc.Stubs.IRawChainSubscriptionCallback;
+using IRawRealtimeServiceCallback = CyvaVio.Eikon.Ipc.Stubs.IRawRealtimeServiceCallback;
+using Range = CyvaVio.Eikon.Ipc.Range;
 
 namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Chain.Impl
 {

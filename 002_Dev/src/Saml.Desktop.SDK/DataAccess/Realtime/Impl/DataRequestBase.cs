@@ -9,6 +9,7 @@ using Common.Logging;
 using CyvaVio.Desktop.SDK.DataAccess.Common;
 using CyvaVio.Eikon.Ipc;
 using CyvaVio.Eikon.Ipc.Stubs;
+using IRawRealtimeService = CyvaVio.Eikon.Ipc.IRawRealtimeService;
 using CyvaVio.Udap.Ipc.Managed.Common;
 using OpenMode = CyvaVio.Eikon.Ipc.OpenMode;
 using RawTimeAndDateMode = CyvaVio.Eikon.Ipc.TimeAndDateMode;
@@ -198,7 +199,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
                             // Only flush commands if not cancelled
                             FlushCommands();
 
-                            if (openMode == OpenMode.Stream)
+                            if (openMode == OpenMode.Normal)
                             {
                                 watchdog.AddRealtimeReference(subId, this, realtimeService);
                                 watchdogged = true;
@@ -491,8 +492,8 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
 
             if (!SubscriptionId.HasValue)
             {
-                var tcs = new TaskCompletionSource<TaskExtensions.AsyncVoid>();
-                tcs.TrySetResult(default(TaskExtensions.AsyncVoid));
+                var tcs = new TaskCompletionSource<CyvaVio.Udap.Ipc.Managed.Common.TaskExtensions.AsyncVoid>();
+                tcs.TrySetResult(default(CyvaVio.Udap.Ipc.Managed.Common.TaskExtensions.AsyncVoid));
                 return tcs.Task;
             }
             return realtimeService.Pause(SubscriptionId.Value)
@@ -512,8 +513,8 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
 
             if (!SubscriptionId.HasValue)
             {
-                var tcs = new TaskCompletionSource<TaskExtensions.AsyncVoid>();
-                tcs.TrySetResult(default(TaskExtensions.AsyncVoid));
+                var tcs = new TaskCompletionSource<CyvaVio.Udap.Ipc.Managed.Common.TaskExtensions.AsyncVoid>();
+                tcs.TrySetResult(default(CyvaVio.Udap.Ipc.Managed.Common.TaskExtensions.AsyncVoid));
                 return tcs.Task;
             }
             return realtimeService.Resume(SubscriptionId.Value)
@@ -548,7 +549,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
         {
             return new RawGenericMessageRequest
             {
-                DataModel = DataModelType.Enriched,
+                DataModel = (int)CyvaVio.Eikon.Ipc.DataModel.EikonGenericMessage,
                 DataModelName = dataModel,
                 AllFields = IsAllFields,
                 DateAndTimeMode = ToRawTimeAndDateMode(TimeAndDateMode),

@@ -4,6 +4,10 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl {
     using global::Common.Logging;
     using Eikon.Ipc;
     using Eikon.Ipc.Stubs;
+    using ChainError = CyvaVio.Desktop.SDK.DataAccess.Realtime.ChainError;
+    using IRawChainService = CyvaVio.Eikon.Ipc.IRawChainService;
+    using IRawDataService = CyvaVio.Eikon.Ipc.IRawDataService;
+    using IRawRealtimeServiceCallback = CyvaVio.Eikon.Ipc.Stubs.IRawRealtimeServiceCallback;
     using Exceptions;
     using System;
     using System.Collections.ObjectModel;
@@ -32,7 +36,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl {
             this.chainService = new DeferredRawChainService();
         }
 
-        protected override DataService DataService { get { return DataService.RealtimeChain; } }
+        protected override DataService DataService { get { return DataService.Chain; } }
 
         protected override string Name { get { return "Realtime Chain"; } }
 

@@ -4,6 +4,7 @@ using System.Globalization;
 using System.Linq;
 using CyvaVio.Eikon.Ipc;
 using CyvaVio.Eikon.Ipc.Stubs;
+using IRawRealtimeSubscriptionCallback = CyvaVio.Eikon.Ipc.Stubs.IRawRealtimeSubscriptionCallback;
 using Common.Logging;
 
 namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
@@ -136,7 +137,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
                 FieldId = 0,
                 FieldName = messageName,
                 Item = rics != null ? rics.First() : "",
-                Type = CyvaVio.Eikon.Ipc.FieldType.ALPHA,
+                Type = CyvaVio.Eikon.Ipc.FieldType.Pixl_ValAlpha,
                 ValueAlpha = message
             };
             var fieldUpdate = new FieldUpdate(
