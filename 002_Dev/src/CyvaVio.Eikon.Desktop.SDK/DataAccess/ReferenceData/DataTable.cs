@@ -114,13 +114,6 @@ namespace CyvaVio.Desktop.SDK.DataAccess.ReferenceData
         IDataTableRequestSetup WithNumberOfPoints(int numberOfPoints);
     }
 
-    interface IDataTableFromRelativeQuarterSetup
-    {
-        IDataTableRequestSetup To(int numberOfQuarters);
-        IDataTableRequestSetup ToNow();
-        IDataTableRequestSetup WithNumberOfPoints(int numberOfPoints);
-    }
-
     interface IDataTableFromRelativeSemiAnnualSetup
     {
         IDataTableRequestSetup To(int numberOfSemiAnnuals);
