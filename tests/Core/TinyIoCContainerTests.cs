@@ -1,7 +1,7 @@
 using System;
 using CyvaVio.Desktop.SDK.DataAccess;
 using Xunit;
-using Ipc = CyvaVio.Eikon.Ipc;
+using EikonIpc = CyvaVio.Eikon.Ipc;
 
 namespace Tests.Core
 {
@@ -13,8 +13,8 @@ namespace Tests.Core
             container.Register<IIocContainer>((a, b) => a.Resolve<TinyIoCContainer>());
             container.Register<CyvaVio.Desktop.SDK.Tools.IEikonEnvironment, CyvaVio.Desktop.SDK.Tools.EikonEnvironment>().AsSingleton();
             container.Register<IConnection, Connection>().AsSingleton();
-            container.Register<Lazy<Ipc.IRawUdapService>>((a, b) => new Lazy<Ipc.IRawUdapService>(() => throw new InvalidOperationException("not resolved")));
-            container.Register<Lazy<Ipc.Infra.Stubs.RemotingServicesStubImpl>>((a, b) => new Lazy<Ipc.Infra.Stubs.RemotingServicesStubImpl>(() => null));
+            container.Register<Lazy<EikonIpc.IRawUdapService>>((a, b) => new Lazy<EikonIpc.IRawUdapService>(() => throw new InvalidOperationException("not resolved")));
+            container.Register<Lazy<EikonIpc.Infra.Stubs.RemotingServicesStubImpl>>((a, b) => new Lazy<EikonIpc.Infra.Stubs.RemotingServicesStubImpl>(() => null));
             container.Register<IUdapService, UdapService>().AsSingleton();
             container.Register<IConnection, Connection>("Multi").AsMultiInstance();
             return container;
