@@ -104,6 +104,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess
 
         private void Poll(Action<IConnectionInformation> connectionCallback, TaskCompletionSource<AsyncVoid> tcs, int attempt)
         {
+            var started = DateTime.UtcNow;
             Task<bool> isAlive;
             try
             {
@@ -132,7 +133,9 @@ namespace CyvaVio.Desktop.SDK.DataAccess
                     }
                     else
                     {
-                        Task.Delay(Settings.UdaIsAliveTimeout).ContinueWith(
+                        // UdaIsAliveTimeout is the least time between two checks: a check that timed out has waited it already.
+                        var wait = Settings.UdaIsAliveTimeout - (DateTime.UtcNow - started);
+                        Task.Delay(wait > TimeSpan.Zero ? wait : TimeSpan.Zero).ContinueWith(
                             _ => Poll(connectionCallback, tcs, attempt + 1),
                             CancellationToken.None,
                             TaskContinuationOptions.None,
