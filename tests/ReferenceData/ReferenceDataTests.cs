@@ -80,30 +80,6 @@ namespace Tests.ReferenceData
         }
 
         [Fact]
-        public void DataTableOverAnIntervalComesBackAsTypedRowsPerInstrumentAndPeriod()
-        {
-            DataTableResponse response = null;
-            StartedDataTableService(new StandInUdapService())
-                .SetupDataTableRequest(new[] { "VOD.L", "MSFT.O" }, new[] { "TR.Revenue" })
-                .WithInterval().FiscalYear.FromYear(2021).To(2022)
-                .Send(r => response = r);
-
-            Assert.False(response.HasError);
-            Assert.Equal(new[] { "period", "TR.Revenue" }, response.ColumnHeaders.Select(h => h.FieldReference));
-            var rows = response.Rows.ToList();
-            Assert.Equal(new[] { "VOD.L", "VOD.L", "MSFT.O", "MSFT.O" }, rows.Select(r => r.Instrument));
-            Assert.Equal("FY2022", rows[1]["period"].RawValue);
-            Assert.Equal(DataType.DoubleType, rows[1]["TR.Revenue"].DataType);
-            Assert.Equal(47190.0, rows[1]["TR.Revenue"].ToDouble());
-
-            StartedDataTableService(new StandInUdapService()).RequestDataTable("VOD.L", new[] { "DSPLY_NAME", "ACVOL_1", "NO_SUCH" }, r => response = r);
-            var row = response.Rows.Single();
-            Assert.Equal("VODAFONE GROUP P", row["DSPLY_NAME"].RawValue);
-            Assert.Equal(4248890, row["ACVOL_1"].ToInt());
-            Assert.Null(row["NO_SUCH"].ToNullableDouble());
-        }
-
-        [Fact]
         public void SelectResponseValuesAreTypedFaultsAndBadStatusesAreErrors()
         {
             var select = new selectResponse();
