@@ -42,7 +42,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime
         /// </summary>
         public string Field
         {
-            get { return field; }
+            get { return this.field; }
         }
 
         /// <summary>

@@ -30,7 +30,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
 
         public string Field
         {
-            get { return field; }
+            get { return this.field; }
         }
     }
 
