@@ -25,6 +25,7 @@ namespace DesktopStandIn
             public readonly HashSet<string> RemovedFields = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
             public OpenMode Mode;
             public bool Paused;
+            public bool Imaged;             // its first image has gone: updates may follow
             public int UpdateNumber;
             public IRawRealtimeSubscriptionCallback Callback;
             public IRawRealtimeSubscriptionCallbackEx CallbackEx;
@@ -277,6 +278,7 @@ namespace DesktopStandIn
                     foreach (var item in itemList.Where(i => DesktopData.FindInstrument(i) != null))
                         foreach (var field in FieldsOf(subscription, item).Where(f => onlyFields == null || onlyFields.Contains(f, StringComparer.OrdinalIgnoreCase)))
                             records.Add(RealtimeFields.Record(item, field, subscription.UpdateNumber));
+                    subscription.Imaged = true;
                 }
 
                 if (withStatus)
@@ -311,7 +313,7 @@ namespace DesktopStandIn
             var updates = new List<KeyValuePair<Subscription, RawRealtimeRecord[]>>();
             lock (sync)
             {
-                foreach (var subscription in subscriptions.Values.Where(s => s.Mode == OpenMode.Normal && !s.Paused))
+                foreach (var subscription in subscriptions.Values.Where(s => s.Mode == OpenMode.Normal && !s.Paused && s.Imaged))
                 {
                     var number = ++subscription.UpdateNumber;
                     var records = subscription.Items.Where(i => DesktopData.FindInstrument(i) != null)
