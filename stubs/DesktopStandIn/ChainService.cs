@@ -23,6 +23,7 @@ namespace DesktopStandIn
 
         private readonly object sync = new object();
         private readonly Dictionary<int, bool> subscriptions = new Dictionary<int, bool>();    // id -> paused
+        private readonly Dictionary<int, Tuple<string, IRawChainSubscriptionCallback>> opened = new Dictionary<int, Tuple<string, IRawChainSubscriptionCallback>>();
         private readonly CallbackQueue callbacks;
         private bool disposed;
 
@@ -71,6 +72,7 @@ namespace DesktopStandIn
                 if (disposed)
                     return new RTSubscriptionResult { IsError = true, Message = "The client is gone." };
                 subscriptions[id] = false;
+                opened[id] = Tuple.Create(chain, subscriptionCallback);
             }
 
             var links = Links(chain, skipHeader);
@@ -105,7 +107,10 @@ namespace DesktopStandIn
         public RTResult Unsubscribe(int subscriptionId)
         {
             lock (sync)
+            {
+                opened.Remove(subscriptionId);
                 return Result(subscriptions.Remove(subscriptionId), subscriptionId);
+            }
         }
 
         /// <summary>Pauses a chain subscription.</summary>
@@ -133,6 +138,22 @@ namespace DesktopStandIn
         #region Public methods
 
         /// <summary>
+        /// Changes a chain as the desktop's chains change: the changes (then OnComplete) go to its running subscriptions.
+        /// </summary>
+        /// <param name="chain">The chain RIC.</param>
+        /// <param name="changes">The added, removed or changed links.</param>
+        public void ChangeChain(string chain, params RawChainUpdateRecord[] changes)
+        {
+            lock (sync)
+                foreach (var subscription in opened.Where(o => !subscriptions[o.Key] && string.Equals(o.Value.Item1, chain, StringComparison.OrdinalIgnoreCase)).ToList())
+                    callbacks.Post(() =>
+                    {
+                        subscription.Value.Item2.OnUpdate(subscription.Key, changes);
+                        subscription.Value.Item2.OnComplete(subscription.Key);
+                    });
+        }
+
+        /// <summary>
         /// Drops every chain subscription and stops the callback worker.
         /// </summary>
         public void Dispose()
@@ -141,6 +162,7 @@ namespace DesktopStandIn
             {
                 disposed = true;
                 subscriptions.Clear();
+                opened.Clear();
             }
             callbacks.Dispose();
         }

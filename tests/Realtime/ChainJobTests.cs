@@ -2,7 +2,10 @@ using System.Collections.Concurrent;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Threading.Tasks;
+using CyvaVio.Desktop.SDK.DataAccess;
 using CyvaVio.Desktop.SDK.DataAccess.Realtime;
+using CyvaVio.Desktop.SDK.DataAccess.TimeSeries;
+using CyvaVio.Eikon.Ipc;
 using Tests.EndToEnd;
 using Xunit;
 using static Tests.Realtime.RealtimeJobTests;
@@ -13,10 +16,12 @@ namespace Tests.Realtime
     [Collection("Desktop")]
     public class ChainJobTests
     {
+        private readonly DesktopFixture desktop;
         private readonly IRealtimeService realtime;
 
         public ChainJobTests(DesktopFixture desktop)
         {
+            this.desktop = desktop;
             realtime = desktop.UpServices().Realtime;
         }
 
@@ -62,6 +67,28 @@ namespace Tests.Realtime
                 Assert.Equal(new[] { "BARC.L", "HSBA.L", "VOD.L" }, image.Keys.OrderBy(k => k));
                 Assert.Equal((150.12m, 150.16m), (image["BARC.L"]["BID"].Value.ToDecimal(), image["BARC.L"]["ASK"].Value.ToDecimal()));
                 Assert.False(Next(data).IsImage);
+            }
+        }
+
+        [Fact]
+        public void DataFromAChainFollowsItsChanges()
+        {
+            var data = new BlockingCollection<IRealtimeUpdateDictionary>();
+            var chains = new BlockingCollection<ChainWithDataChunk>();
+            using (realtime.SetupDataFromChainSubscription("0#UKTEST.L").WithField("BID")
+                .OnDataUpdated(data.Add).OnChainUpdated(chains.Add).CreateAndStart())
+            {
+                Next(data, d => d.IsImage);
+                var cookie = ((IInternalTimeSeriesService)DataServices.Instance.TimeSeries).ClientCookie;
+                desktop.Host.UdapService.GetClient(cookie).Chain.ChangeChain("0#UKTEST.L",
+                    new RawChainUpdateRecord { Link = "VOD.L", Position = 0, ChangeReason = ChangeType.Removed },
+                    new RawChainUpdateRecord { Link = "AAPL.O", Position = 1, ChangeReason = ChangeType.Changed },
+                    new RawChainUpdateRecord { Link = "MSFT.O", Position = 2, ChangeReason = ChangeType.Added });
+
+                var chunk = Next(chains, c => c.Updates.Any(u => u.Ric == "MSFT.O"));
+                Assert.Equal(new[] { "VOD.L Removed", "AAPL.O Changed", "MSFT.O Added" }, chunk.Updates.Select(u => u.Ric + " " + u.UpdateType));
+                Assert.Equal(new[] { "AAPL.O", "MSFT.O" }, Next(data, d => d.IsImage).Keys.OrderBy(k => k));
+                Assert.Equal(new[] { "AAPL.O", "BARC.L", "MSFT.O" }, Next(data, d => !d.IsImage && d.ContainsKey("MSFT.O")).Keys.OrderBy(k => k));
             }
         }
 
