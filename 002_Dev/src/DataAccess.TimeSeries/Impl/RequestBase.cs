@@ -200,7 +200,8 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
                     {
                         Logger.Trace(CultureInfo.InvariantCulture, m => m("Send CancelRequest({0}, {1}) to server.", RequestId, this.DataService.ClientCookie));
                         var cancelTask = DataService.Proxy.CancelRequest(RequestId, DataService.ClientCookie);
-                        ((AbstractDataService)DataService).SubscriptionWatchdog.RemoveTimeSeriesReference(RequestId, DataService.ClientCookie, this.DataService.Proxy);
+                        if (DataService.ClientCookie != null) // no cookie before the service is up: nothing was added to the watchdog yet
+                            ((AbstractDataService)DataService).SubscriptionWatchdog.RemoveTimeSeriesReference(RequestId, DataService.ClientCookie, this.DataService.Proxy);
 
                         if (cancelTask != null)
                         {
