@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 namespace Dex2
 {
     [Guid("A5AE81CA-B1A1-4521-8346-4714890C9B47")]
-    [TypeIdentifier("89cb9aa2-9658-4d64-a86f-c6a4d89778bf", "Dex2.DEX2_DataStatus")]
     public enum DEX2_DataStatus
     {
         DE_DS_FULL = 1,
@@ -16,7 +15,6 @@ namespace Dex2
     }
 
     [Guid("CA349B32-C754-446E-9EA5-FB779DD84C4F")]
-    [TypeIdentifier("89cb9aa2-9658-4d64-a86f-c6a4d89778bf", "Dex2.DEX2_MetadataCaller")]
     public enum DEX2_MetadataCaller
     {
         DE_MC_UNKNOWN,
@@ -29,7 +27,6 @@ namespace Dex2
         DE_MC_ADC_RKWM
     }
 
-    [TypeIdentifier]
     [CompilerGenerated]
     [Guid("F66C903B-D93F-49FE-B7C6-294A01B3239B")]
     [ComImport]
@@ -40,7 +37,6 @@ namespace Dex2
         int Initialize([In] DEX2_MetadataCaller a_caller, [In][Optional][MarshalAs(UnmanagedType.Struct)] object varILogger);
     }
 
-    [TypeIdentifier]
     [CompilerGenerated]
     [Guid("DDEAD50E-4D36-4713-A553-6B365A7621EC")]
     [ComImport]
@@ -120,6 +116,43 @@ namespace Dex2
         void Refresh();
     }
 
-    [TypeIdentifier("89cb9aa2-9658-4d64-a86f-c6a4d89778bf", "Dex2._IRDataEvents_OnUpdateEventHandler")]
     public delegate void _IRDataEvents_OnUpdateEventHandler(DEX2_DataStatus DataStatus, [MarshalAs(UnmanagedType.Struct)] object Error);
+
+    /// <summary>
+    /// The Dex2 manager object (declared here without [TypeIdentifier]).
+    /// </summary>
+    public interface Dex2Mgr : IDex2Mgr, IDex2Mgr2
+    {
+    }
+
+    /// <summary>
+    /// The Dex2 manager: creates data requests.
+    /// </summary>
+    public interface IDex2Mgr
+    {
+        /// <summary>
+        /// Creates a data request for the cookie returned by <see cref="IDex2Mgr2.Initialize"/>.
+        /// </summary>
+        /// <param name="lCookie">The cookie.</param>
+        /// <returns>The data request.</returns>
+        RData CreateRData([In] int lCookie);
+    }
+
+    /// <summary>
+    /// A Dex2 data request (declared here without [TypeIdentifier]).
+    /// </summary>
+    public interface RData : IRData, _IRDataEvents_Event
+    {
+    }
+
+    /// <summary>
+    /// The events of a Dex2 data request.
+    /// </summary>
+    public interface _IRDataEvents_Event
+    {
+        /// <summary>
+        /// Raised when the data (<see cref="IRData.Data"/>) has arrived or failed.
+        /// </summary>
+        event _IRDataEvents_OnUpdateEventHandler OnUpdate;
+    }
 }

@@ -5,7 +5,6 @@ using System.Runtime.InteropServices;
 namespace EikonDesktopDataAPI
 {
     [Guid("60107A75-F787-432C-9016-78F91C727EC6")]
-    [TypeIdentifier("CF3E8564-F9F5-4852-8297-BC0A2CFADFAD", "EikonDesktopDataAPI.EEikonStatus")]
     public enum EEikonStatus
     {
         Disconnected = 0,
@@ -15,6 +14,47 @@ namespace EikonDesktopDataAPI
         Disconnected_No_license_agreement_sign_off = 8
     }
 
-    [TypeIdentifier("CF3E8564-F9F5-4852-8297-BC0A2CFADFAD", "EikonDesktopDataAPI._IEikonDesktopDataAPIEvents_OnStatusChangedEventHandler")]
     public delegate void _IEikonDesktopDataAPIEvents_OnStatusChangedEventHandler([In] EEikonStatus EStatus);
+
+    /// <summary>
+    /// The desktop data API object (declared here without [TypeIdentifier]).
+    /// </summary>
+    public interface EikonDesktopDataAPI : IEikonDesktopDataAPI, _IEikonDesktopDataAPIEvents_Event
+    {
+    }
+
+    /// <summary>
+    /// The methods of the desktop data API object.
+    /// </summary>
+    public interface IEikonDesktopDataAPI
+    {
+        /// <summary>
+        /// Connects to the desktop; the status arrives through the OnStatusChanged event.
+        /// </summary>
+        /// <returns>The status of the call.</returns>
+        EEikonStatus Initialize();
+
+        /// <summary>
+        /// Creates a Dex2 manager (a <see cref="Dex2.Dex2Mgr"/>).
+        /// </summary>
+        /// <returns>The manager.</returns>
+        object CreateDex2Mgr();
+
+        /// <summary>
+        /// Creates a search manager (an <see cref="RSearch.IRSearchMgr"/>).
+        /// </summary>
+        /// <returns>The manager.</returns>
+        object CreateRSearchMgr();
+    }
+
+    /// <summary>
+    /// The events of the desktop data API object.
+    /// </summary>
+    public interface _IEikonDesktopDataAPIEvents_Event
+    {
+        /// <summary>
+        /// Raised when the connection status changes.
+        /// </summary>
+        event _IEikonDesktopDataAPIEvents_OnStatusChangedEventHandler OnStatusChanged;
+    }
 }

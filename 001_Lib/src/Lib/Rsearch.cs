@@ -6,7 +6,6 @@ using System.Runtime.InteropServices;
 namespace RSearch
 {
     [Guid("1848049D-3B91-4AE3-94B0-67B010FEC37D")]
-    [TypeIdentifier]
     [ComImport]
     public interface IRSearchInstrumentsList
     {
@@ -30,7 +29,6 @@ namespace RSearch
 
     [Guid("6C2DB3DC-2E9E-4CEA-84F9-D225455F6400")]
     [DefaultMember("Code")]
-    [TypeIdentifier]
     [ComImport]
     public interface IRSearchInstrument
     {
@@ -44,11 +42,9 @@ namespace RSearch
         }
     }
 
-    [TypeIdentifier("3e8472b6-0a07-441d-82fd-4ee4bf7f8401", "RSearch._IRSearchQueryEvents_OnUpdateEventHandler")]
     public delegate void _IRSearchQueryEvents_OnUpdateEventHandler([In][MarshalAs(UnmanagedType.Interface)] IRSearchResponse pIRSearchResponse);
 
     [Guid("99AD6584-E1F1-4C65-BA4F-09D34B35B8A6")]
-    [TypeIdentifier]
     [ComImport]
     public interface IRSearchResponse
     {
@@ -63,7 +59,6 @@ namespace RSearch
     }
 
     [Guid("9AC9348C-68B6-4D43-8719-8809A74F8494")]
-    [TypeIdentifier]
     [ComImport]
     public interface IRSearchMgr
     {
@@ -78,11 +73,43 @@ namespace RSearch
     }
 
     [Guid("B4DC0501-F7C9-4FBE-94E0-8B2523BE2E15")]
-    [TypeIdentifier("3e8472b6-0a07-441d-82fd-4ee4bf7f8401", "RSearch.RSearch_ClientType")]
     public enum RSearch_ClientType
     {
         RS_CT_EIKONEXCEL = 1,
         RS_CT_EIKONEXCELWM,
         RS_CT_EIKON
+    }
+
+    /// <summary>
+    /// A search query: started with <see cref="Query"/>, answered through <see cref="_IRSearchQueryEvents_Event.OnUpdate"/>.
+    /// Declared here without [TypeIdentifier] (the fragment names it only as the result of <see cref="IRSearchMgr.CreateRSearchQuery"/>).
+    /// </summary>
+    public interface RSearchQuery : IRSearchQuery, _IRSearchQueryEvents_Event
+    {
+    }
+
+    /// <summary>
+    /// The methods of a search query.
+    /// </summary>
+    public interface IRSearchQuery
+    {
+        /// <summary>
+        /// Starts the query; the response arrives through the OnUpdate event.
+        /// </summary>
+        /// <param name="assetClass">The asset class searched, e.g. EQUITY.</param>
+        /// <param name="criteria">The criteria, e.g. <c>Search:'vod' </c>.</param>
+        /// <param name="options">The options, e.g. <c>NBROWS:2000</c>.</param>
+        void Query([In] string assetClass, [In] string criteria, [In] string options);
+    }
+
+    /// <summary>
+    /// The events of a search query.
+    /// </summary>
+    public interface _IRSearchQueryEvents_Event
+    {
+        /// <summary>
+        /// Raised with the response of the query.
+        /// </summary>
+        event _IRSearchQueryEvents_OnUpdateEventHandler OnUpdate;
     }
 }
