@@ -1,26 +1,18 @@
 using System;
 using System.IO;
-using DesktopStandIn;
 using EikonConnect.Properties;
-using Tests.Core;
 using Xunit;
-using EikonBus = CyvaVio.Udap.Ipc.Managed.Common.BusAdapter.EikonBus;
 
 namespace Tests.EikonConnect
 {
     /// <summary>
     /// The verbs of EikonConnect, each run through Program.Main with its output captured. View and TimeSeries go
-    /// through the SDK to the desktop stand-in, hosted here on the SDK's bus once for the test run.
+    /// through the SDK to the desktop stand-in of the "Desktop" collection.
     /// </summary>
+    [Collection("Desktop")]
     public class EikonConnectTests
     {
         private static readonly object ConsoleLock = new object();
-
-        private static readonly Lazy<DesktopHost> Desktop = new Lazy<DesktopHost>(() =>
-        {
-            SdkDispatcher.EnsureStarted();
-            return new DesktopHost(EikonBus.UdapBusName);
-        });
 
         private static string RunMain(params string[] args)
         {
@@ -53,16 +45,12 @@ namespace Tests.EikonConnect
         [Fact]
         public void View_PrintsTheViewsOfTheSeries()
         {
-            Assert.NotNull(Desktop.Value);
-
             Assert.Equal("BAR!|%Bars!|%Open, high, low, close and volume of the trade price" + Environment.NewLine, RunMain("View", "VOD.L"));
         }
 
         [Fact]
         public void TimeSeries_PrintsTheBarsOfTheRange()
         {
-            Assert.NotNull(Desktop.Value);
-
             // VOD.L's daily bars of desktop-data.json: date, open, high, low, close, volume, then the stand-in's COUNT.
             Assert.Equal(
                 "2024-01-02!|%71.32!|%72.02!|%70.72!|%71.47!|%4524341!|%4524%|!"
