@@ -28,7 +28,6 @@ namespace DesktopStandIn
             public bool Imaged;             // its first image has gone: updates may follow
             public int UpdateNumber;
             public IRawRealtimeSubscriptionCallback Callback;
-            public IRawRealtimeSubscriptionCallbackEx CallbackEx;
         }
 
         #endregion
@@ -45,7 +44,6 @@ namespace DesktopStandIn
         private readonly object sync = new object();
         private readonly Dictionary<int, Subscription> subscriptions = new Dictionary<int, Subscription>();
         private readonly CallbackQueue callbacks;
-        private IRawRealtimeServiceCallback listener;
         private Timer updateTimer;
         private bool disposed;
 
@@ -67,34 +65,30 @@ namespace DesktopStandIn
         #region IRawRealtimeService
 
         /// <summary>
-        /// Stores the service listener and announces the feeds of the data file (and their aliases) to it.
+        /// Announces the feeds of the data file (and their aliases) to the service listener.
         /// </summary>
         public RTResult SetClientListener(IRawRealtimeServiceCallback serviceCallback)
         {
-            lock (sync)
-                listener = serviceCallback;
             if (serviceCallback != null)
                 callbacks.Post(() => AnnounceFeeds(serviceCallback));
             return new RTResult { IsError = false };
         }
 
-        /// <summary>Forgets the service listener.</summary>
+        /// <summary>Nothing to forget (the listener is only told the feeds).</summary>
         public void RemoveClientListener()
         {
-            lock (sync)
-                listener = null;
         }
 
         /// <summary>Opens a subscription (statuses, image, and updates in Normal mode).</summary>
         public RTSubscriptionResult Subscribe(RawRealtimeRequest subscriptionRequest, IRawRealtimeSubscriptionCallback subscriptionCallback)
         {
-            return Open(subscriptionRequest, subscriptionCallback, null);
+            return Open(subscriptionRequest, subscriptionCallback);
         }
 
-        /// <summary>Opens a subscription whose statuses come through OnStatusEx.</summary>
+        /// <summary>Not served by the stand-in (the SDK subscribes through Subscribe).</summary>
         public RTSubscriptionResult SubscribeEx(RawRealtimeRequest subscriptionRequest, IRawRealtimeSubscriptionCallbackEx subscriptionCallbackEx)
         {
-            return Open(subscriptionRequest, null, subscriptionCallbackEx);
+            return NotServed("Ex subscriptions");
         }
 
         /// <summary>Closes a subscription.</summary>
@@ -216,7 +210,6 @@ namespace DesktopStandIn
             {
                 disposed = true;
                 subscriptions.Clear();
-                listener = null;
                 if (updateTimer != null)
                     updateTimer.Dispose();
             }
@@ -227,7 +220,7 @@ namespace DesktopStandIn
 
         #region Private methods
 
-        private RTSubscriptionResult Open(RawRealtimeRequest request, IRawRealtimeSubscriptionCallback callback, IRawRealtimeSubscriptionCallbackEx callbackEx)
+        private RTSubscriptionResult Open(RawRealtimeRequest request, IRawRealtimeSubscriptionCallback callback)
         {
             if (request == null || request.Items == null || request.Items.Length == 0)
                 return new RTSubscriptionResult { IsError = true, Message = "No item to subscribe." };
@@ -243,8 +236,7 @@ namespace DesktopStandIn
                 Items = request.Items.Distinct().ToList(),
                 Fields = fields,
                 Mode = request.Mode,
-                Callback = callback,
-                CallbackEx = callbackEx
+                Callback = callback
             };
 
             lock (sync)
@@ -282,25 +274,10 @@ namespace DesktopStandIn
                 }
 
                 if (withStatus)
-                {
-                    var statuses = itemList.Select(i => new RawRealtimeStatus
-                    {
-                        Item = i,
-                        StatusCode = (int)(DesktopData.FindInstrument(i) != null ? ItemStatus.Ok : ItemStatus.Closed),
-                        StatusText = DesktopData.FindInstrument(i) != null ? "OK" : "The record could not be found"
-                    }).ToArray();
-                    if (subscription.CallbackEx != null)
-                        subscription.CallbackEx.OnStatusEx(subscription.Id, statuses);
-                    else
-                        foreach (var status in statuses)
-                            subscription.Callback.OnStatus(subscription.Id, status.Item, status.StatusCode);
-                }
+                    foreach (var item in itemList)
+                        subscription.Callback.OnStatus(subscription.Id, item, (int)(DesktopData.FindInstrument(item) != null ? ItemStatus.Ok : ItemStatus.Closed));
 
-                if (records.Count == 0)
-                    return;
-                if (subscription.CallbackEx != null)
-                    subscription.CallbackEx.OnImage(subscription.Id, records.ToArray());
-                else
+                if (records.Count > 0)
                     subscription.Callback.OnImage(subscription.Id, records.ToArray());
             });
         }
@@ -325,12 +302,7 @@ namespace DesktopStandIn
             }
 
             foreach (var update in updates)
-            {
-                if (update.Key.CallbackEx != null)
-                    update.Key.CallbackEx.OnUpdate(update.Key.Id, update.Value);
-                else
-                    update.Key.Callback.OnUpdate(update.Key.Id, update.Value);
-            }
+                update.Key.Callback.OnUpdate(update.Key.Id, update.Value);
         }
 
         private static IEnumerable<string> FieldsOf(Subscription subscription, string item)
