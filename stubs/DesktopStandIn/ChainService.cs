@@ -15,6 +15,17 @@ namespace DesktopStandIn
     /// </summary>
     public class ChainService : CyvaVio.Eikon.Ipc.Stubs.IRawChainService, IDisposable
     {
+        #region Nested types
+
+        private sealed class Subscription
+        {
+            public string Chain;
+            public IRawChainSubscriptionCallback Callback;
+            public bool Paused;
+        }
+
+        #endregion
+
         #region Fields
 
         private static readonly ILog Logger = LogManager.GetCurrentClassLogger();
@@ -22,8 +33,7 @@ namespace DesktopStandIn
         private static int lastSubscriptionId;
 
         private readonly object sync = new object();
-        private readonly Dictionary<int, bool> subscriptions = new Dictionary<int, bool>();    // id -> paused
-        private readonly Dictionary<int, Tuple<string, IRawChainSubscriptionCallback>> opened = new Dictionary<int, Tuple<string, IRawChainSubscriptionCallback>>();
+        private readonly Dictionary<int, Subscription> subscriptions = new Dictionary<int, Subscription>();
         private readonly CallbackQueue callbacks;
         private bool disposed;
 
@@ -59,25 +69,15 @@ namespace DesktopStandIn
         public RTSubscriptionResult Subscribe(string chain, string service, OpenMode mode, RawChainRequestMode requestMode,
             IRawChainSubscriptionCallback subscriptionCallback, bool skipHeader)
         {
-            return SubscribeWithExcludedRanges(chain, service, mode, requestMode, null, subscriptionCallback, skipHeader);
-        }
-
-        /// <summary>Opens a chain without the constituents at the excluded positions (Begin..End, inclusive).</summary>
-        public RTSubscriptionResult SubscribeWithExcludedRanges(string chain, string service, OpenMode mode, RawChainRequestMode requestMode,
-            CyvaVio.Eikon.Ipc.Range[] excludedRanges, IRawChainSubscriptionCallback subscriptionCallback, bool skipHeader)
-        {
             var id = Interlocked.Increment(ref lastSubscriptionId);
             lock (sync)
             {
                 if (disposed)
                     return new RTSubscriptionResult { IsError = true, Message = "The client is gone." };
-                subscriptions[id] = false;
-                opened[id] = Tuple.Create(chain, subscriptionCallback);
+                subscriptions[id] = new Subscription { Chain = chain, Callback = subscriptionCallback };
             }
 
             var links = Links(chain, skipHeader);
-            if (links != null)
-                links = links.Where((link, position) => excludedRanges == null || !excludedRanges.Any(r => r != null && position >= r.Begin && position <= r.End)).ToList();
             Logger.Debug(m => m("Chain subscription {0}: {1}, {2} links.", id, chain, links == null ? "not a chain" : links.Count.ToString()));
 
             callbacks.Post(() =>
@@ -103,14 +103,18 @@ namespace DesktopStandIn
             return new RTSubscriptionResult { SubscriptionId = id, IsError = false };
         }
 
+        /// <summary>Not served by the stand-in (the SDK opens chains through Subscribe).</summary>
+        public RTSubscriptionResult SubscribeWithExcludedRanges(string chain, string service, OpenMode mode, RawChainRequestMode requestMode,
+            CyvaVio.Eikon.Ipc.Range[] excludedRanges, IRawChainSubscriptionCallback subscriptionCallback, bool skipHeader)
+        {
+            return new RTSubscriptionResult { IsError = true, Message = "Excluded ranges are not served by the desktop stand-in." };
+        }
+
         /// <summary>Closes a chain subscription.</summary>
         public RTResult Unsubscribe(int subscriptionId)
         {
             lock (sync)
-            {
-                opened.Remove(subscriptionId);
                 return Result(subscriptions.Remove(subscriptionId), subscriptionId);
-            }
         }
 
         /// <summary>Pauses a chain subscription.</summary>
@@ -128,9 +132,9 @@ namespace DesktopStandIn
         /// <summary>True when the chain subscription is paused.</summary>
         public bool IsPaused(int subscriptionId)
         {
-            bool paused;
+            Subscription subscription;
             lock (sync)
-                return subscriptions.TryGetValue(subscriptionId, out paused) && paused;
+                return subscriptions.TryGetValue(subscriptionId, out subscription) && subscription.Paused;
         }
 
         #endregion
@@ -145,11 +149,11 @@ namespace DesktopStandIn
         public void ChangeChain(string chain, params RawChainUpdateRecord[] changes)
         {
             lock (sync)
-                foreach (var subscription in opened.Where(o => !subscriptions[o.Key] && string.Equals(o.Value.Item1, chain, StringComparison.OrdinalIgnoreCase)).ToList())
+                foreach (var subscription in subscriptions.Where(s => !s.Value.Paused && string.Equals(s.Value.Chain, chain, StringComparison.OrdinalIgnoreCase)).ToList())
                     callbacks.Post(() =>
                     {
-                        subscription.Value.Item2.OnUpdate(subscription.Key, changes);
-                        subscription.Value.Item2.OnComplete(subscription.Key);
+                        subscription.Value.Callback.OnUpdate(subscription.Key, changes);
+                        subscription.Value.Callback.OnComplete(subscription.Key);
                     });
         }
 
@@ -162,7 +166,6 @@ namespace DesktopStandIn
             {
                 disposed = true;
                 subscriptions.Clear();
-                opened.Clear();
             }
             callbacks.Dispose();
         }
@@ -194,9 +197,10 @@ namespace DesktopStandIn
         {
             lock (sync)
             {
-                if (!subscriptions.ContainsKey(subscriptionId))
+                Subscription subscription;
+                if (!subscriptions.TryGetValue(subscriptionId, out subscription))
                     return Result(false, subscriptionId);
-                subscriptions[subscriptionId] = paused;
+                subscription.Paused = paused;
                 return Result(true, subscriptionId);
             }
         }
