@@ -29,6 +29,9 @@ namespace DesktopStandIn
         /// <summary>Number of records per OnDataReceived call.</summary>
         private const int ChunkSize = 20;
 
+        /// <summary>Time between two updates of a subscription.</summary>
+        private static readonly TimeSpan UpdatePeriod = TimeSpan.FromMilliseconds(500);
+
         private readonly ConcurrentDictionary<string, IRawTimeSeriesServiceCallback> clients =
             new ConcurrentDictionary<string, IRawTimeSeriesServiceCallback>();
         private readonly Dictionary<Tuple<string, int>, ActiveRequest> requests = new Dictionary<Tuple<string, int>, ActiveRequest>();
@@ -45,17 +48,9 @@ namespace DesktopStandIn
         /// </summary>
         public TimeSeriesService()
         {
-            UpdatePeriod = TimeSpan.FromMilliseconds(500);
             worker = new Thread(Work) { IsBackground = true, Name = "TimeSeriesService" };
             worker.Start();
         }
-
-        #endregion
-
-        #region [ Properties ]
-
-        /// <summary>Time between two updates of a subscription (500 ms unless set).</summary>
-        public TimeSpan UpdatePeriod { get; set; }
 
         #endregion
 
@@ -138,8 +133,6 @@ namespace DesktopStandIn
                         Send(r, cb => cb.OnAssetHolidayReceived(r.Id, TimeSeriesData.Holidays(instrument), TSDataReceptionType.LastChunk));
                     if (types.HasFlag(TSAssetType.EconData))
                         Send(r, cb => cb.OnAssetEconDataReceived(r.Id, TimeSeriesData.EconData(), TSDataReceptionType.LastChunk));
-                    if (types.HasFlag(TSAssetType.Qualifier))
-                        Send(r, cb => cb.OnAssetQualifierReceived(r.Id, new TSAssetQualifierRecord[0], TSDataReceptionType.LastChunk));
                     if (types.HasFlag(TSAssetType.Conversion))
                         Send(r, cb => cb.OnAssetConversionReceived(r.Id, TimeSeriesData.Conversions(), TSDataReceptionType.LastChunk));
                 }
