@@ -40,9 +40,6 @@ namespace DesktopStandIn
         /// <summary>True when the client came through AddClient (false for a cookie only seen by the data service).</summary>
         public bool IsRegistered { get; private set; }
 
-        /// <summary>The UDAP callback given to AddClient.</summary>
-        public CyvaVio.Eikon.Ipc.IRawUdapServiceCallback UdapCallback { get; set; }
-
         /// <summary>The HTTP listener given to SetHttpRequestListener, or null.</summary>
         public CyvaVio.Eikon.Ipc.IRawHttpRequestCallback HttpCallback { get; set; }
 

@@ -21,6 +21,7 @@ namespace DesktopStandIn
 
         private static readonly ILog Logger = LogManager.GetCurrentClassLogger();
 
+        private readonly string busName;
         private readonly EikonBus bus;
         private readonly UdapService udapService = new UdapService();
         private readonly IDisposable[] stubs;
@@ -37,7 +38,7 @@ namespace DesktopStandIn
         public DesktopHost(string busName)
         {
             CyvaVio.Udap.Ipc.Managed.Common.Ensure.ArgumentNotNullOrEmpty(busName, "busName");
-            BusName = busName;
+            this.busName = busName;
             bus = new EikonBus(false, busName);
 
             var stubManager = new StubManager();
@@ -56,9 +57,6 @@ namespace DesktopStandIn
         #endregion
 
         #region Properties
-
-        /// <summary>The bus name.</summary>
-        public string BusName { get; private set; }
 
         /// <summary>The UDAP service (it knows the clients).</summary>
         public UdapService UdapService
@@ -82,7 +80,7 @@ namespace DesktopStandIn
                 stub.Dispose();
             udapService.Dispose();
             bus.Dispose();
-            Logger.Info(m => m("Desktop stand-in on bus {0} stopped.", BusName));
+            Logger.Info(m => m("Desktop stand-in on bus {0} stopped.", busName));
         }
 
         #endregion

@@ -45,7 +45,7 @@ namespace DesktopStandIn
                 return new AddClientResult { State = UdapServiceState.Error, ErrorMessage = "An application code is required." };
             }
 
-            var client = new DesktopClient(Guid.NewGuid().ToString("N"), true) { UdapCallback = udapServiceCallback };
+            var client = new DesktopClient(Guid.NewGuid().ToString("N"), true);
             clients[client.Cookie] = client;
             Logger.Info(m => m("Client {0} ({1} {2}) added.", client.Cookie, appCode, clientVersion));
 
