@@ -37,10 +37,10 @@ namespace EikonDesktopDataAPIStandIn
         /// <summary>Raised when the data has arrived or failed.</summary>
         public event _IRDataEvents_OnUpdateEventHandler OnUpdate;
 
-        /// <summary>The instruments: an array or a comma-separated string.</summary>
+        /// <summary>The instruments (an array).</summary>
         public object InstrumentIDList { get; set; }
 
-        /// <summary>The fields: an array or a comma-separated string.</summary>
+        /// <summary>The fields (an array).</summary>
         public object FieldList { get; set; }
 
         /// <summary>Request parameters (kept, not used).</summary>
@@ -91,11 +91,7 @@ namespace EikonDesktopDataAPIStandIn
 
         private static string[] ToList(object value)
         {
-            object[] array = value as object[];
-            if (array != null)
-                return array.Select(v => Convert.ToString(v)).ToArray();
-            string text = value as string;
-            return text == null ? new string[0] : text.Split(',').Select(s => s.Trim()).Where(s => s.Length > 0).ToArray();
+            return ((object[])value).Select(v => Convert.ToString(v)).ToArray();
         }
     }
 }
