@@ -35,22 +35,8 @@ namespace DesktopStandIn
         private readonly ConcurrentDictionary<string, IRawTimeSeriesServiceCallback> clients =
             new ConcurrentDictionary<string, IRawTimeSeriesServiceCallback>();
         private readonly Dictionary<Tuple<string, int>, ActiveRequest> requests = new Dictionary<Tuple<string, int>, ActiveRequest>();
-        private readonly BlockingCollection<Action> queue = new BlockingCollection<Action>();
-        private readonly Thread worker;
+        private readonly CallbackQueue callbacks = new CallbackQueue("TimeSeriesService");
         private bool disposed;
-
-        #endregion
-
-        #region [ ctor ]
-
-        /// <summary>
-        /// Creates the service and starts its worker thread.
-        /// </summary>
-        public TimeSeriesService()
-        {
-            worker = new Thread(Work) { IsBackground = true, Name = "TimeSeriesService" };
-            worker.Start();
-        }
 
         #endregion
 
@@ -384,35 +370,11 @@ namespace DesktopStandIn
 
         private void Post(ActiveRequest r, Action action)
         {
-            if (r.Stopped || queue.IsAddingCompleted)
-                return;
-            try
+            callbacks.Post(() =>
             {
-                queue.Add(() =>
-                {
-                    if (!r.Stopped)
-                        action();
-                });
-            }
-            catch (InvalidOperationException)
-            {
-                // disposed meanwhile
-            }
-        }
-
-        private void Work()
-        {
-            foreach (var action in queue.GetConsumingEnumerable())
-            {
-                try
-                {
+                if (!r.Stopped)
                     action();
-                }
-                catch (Exception ex)
-                {
-                    Logger.Error(CultureInfo.InvariantCulture, m => m("A time-series answer failed."), ex);
-                }
-            }
+            });
         }
 
         #endregion
@@ -430,9 +392,7 @@ namespace DesktopStandIn
                 foreach (var key in requests.Keys.ToList())
                     Stop(key);
             }
-            queue.CompleteAdding();
-            if (Thread.CurrentThread != worker)
-                worker.Join(TimeSpan.FromSeconds(5));
+            callbacks.Dispose();
         }
 
         #endregion
