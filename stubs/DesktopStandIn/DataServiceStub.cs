@@ -1,64 +1,16 @@
 // STAND-IN for the desktop application's data service (stub id "RawDataService"): exports one realtime and one
 // chain service per client cookie, through the two hooks of 004's RawDataServiceStubImpl.
-using System;
-using CyvaVio.Eikon.Ipc;
 using CyvaVio.Eikon.Ipc.Stubs;
 using CyvaVio.Udap.Ipc.Managed.Common.BusAdapter;
 
 namespace DesktopStandIn
 {
     /// <summary>
-    /// The "RawDataService" stub: its hooks give the stub id of the client's realtime or chain service, creating the
-    /// stub on first use (and counting one more use of it afterwards, as 004's generated factories do).
+    /// The "RawDataService" stub: its hooks give the stub id of the client's realtime or chain service, exported
+    /// through 004's GetStubIdForImplementation (one stub per service, one more use of it on each later call).
     /// </summary>
     public class DataServiceStub : RawDataServiceStubImpl
     {
-        #region Nested types
-
-        /// <summary>A client's realtime stub; forgets itself in the client when the stub manager disposes it.</summary>
-        private sealed class ClientRealtimeStub : RawRealtimeServiceStubImpl
-        {
-            private readonly DesktopClient client;
-
-            public ClientRealtimeStub(IEikonBus bus, CyvaVio.Eikon.Ipc.Infra.IRemotingServices remoteCoreProxy,
-                CyvaVio.Eikon.Ipc.Infra.Stubs.IRemotingServices stubServices, string stubId, DesktopClient client)
-                : base(bus, remoteCoreProxy, stubServices, stubId, client.Realtime)
-            {
-                this.client = client;
-            }
-
-            protected override void Dispose(bool disposing)
-            {
-                lock (client)
-                    if (client.RealtimeStubId == StubId)
-                        client.RealtimeStubId = null;
-                base.Dispose(disposing);
-            }
-        }
-
-        /// <summary>A client's chain stub; forgets itself in the client when the stub manager disposes it.</summary>
-        private sealed class ClientChainStub : RawChainServiceStubImpl
-        {
-            private readonly DesktopClient client;
-
-            public ClientChainStub(IEikonBus bus, CyvaVio.Eikon.Ipc.Infra.IRemotingServices remoteCoreProxy,
-                CyvaVio.Eikon.Ipc.Infra.Stubs.IRemotingServices stubServices, string stubId, DesktopClient client)
-                : base(bus, remoteCoreProxy, stubServices, stubId, client.Chain)
-            {
-                this.client = client;
-            }
-
-            protected override void Dispose(bool disposing)
-            {
-                lock (client)
-                    if (client.ChainStubId == StubId)
-                        client.ChainStubId = null;
-                base.Dispose(disposing);
-            }
-        }
-
-        #endregion
-
         #region Fields
 
         private readonly UdapService udapService;
@@ -89,35 +41,13 @@ namespace DesktopStandIn
         /// <summary>The stub id of the client's realtime service.</summary>
         public override string GetStubIdFor_GetRawRealTimeService(string clientCookie)
         {
-            var client = udapService.GetClient(clientCookie);
-            lock (client)
-            {
-                if (client.RealtimeStubId != null)
-                {
-                    StubLocalInfraServices.IncrementStubUsageCount(client.RealtimeStubId);
-                    return client.RealtimeStubId;
-                }
-                var stubId = GenerateUniqueStubId("IRawRealtimeService");
-                new ClientRealtimeStub(Bus, ProxyRemoteInfraServices, StubLocalInfraServices, stubId, client);
-                return client.RealtimeStubId = stubId;
-            }
+            return RawRealtimeServiceStubImpl.GetStubIdForImplementation(udapService.GetClient(clientCookie).Realtime, Bus, ProxyRemoteInfraServices, StubLocalInfraServices);
         }
 
         /// <summary>The stub id of the client's chain service.</summary>
         public override string GetStubIdFor_GetRawChainService(string clientCookie)
         {
-            var client = udapService.GetClient(clientCookie);
-            lock (client)
-            {
-                if (client.ChainStubId != null)
-                {
-                    StubLocalInfraServices.IncrementStubUsageCount(client.ChainStubId);
-                    return client.ChainStubId;
-                }
-                var stubId = GenerateUniqueStubId("IRawChainService");
-                new ClientChainStub(Bus, ProxyRemoteInfraServices, StubLocalInfraServices, stubId, client);
-                return client.ChainStubId = stubId;
-            }
+            return RawChainServiceStubImpl.GetStubIdForImplementation(udapService.GetClient(clientCookie).Chain, Bus, ProxyRemoteInfraServices, StubLocalInfraServices);
         }
 
         #endregion

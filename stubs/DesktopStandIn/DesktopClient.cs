@@ -43,12 +43,6 @@ namespace DesktopStandIn
         /// <summary>The HTTP listener given to SetHttpRequestListener, or null.</summary>
         public CyvaVio.Eikon.Ipc.IRawHttpRequestCallback HttpCallback { get; set; }
 
-        /// <summary>The stub id of the client's realtime service, once exported.</summary>
-        public string RealtimeStubId { get; set; }
-
-        /// <summary>The stub id of the client's chain service, once exported.</summary>
-        public string ChainStubId { get; set; }
-
         /// <summary>The client's realtime service (created on first use).</summary>
         public RealtimeService Realtime
         {
