@@ -15,7 +15,6 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
 
         private readonly IRealtimeDataService realtimeDataService;
         private readonly IChainService chainService;
-        private readonly bool deferred;
 
         #endregion
 
@@ -39,7 +38,6 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
 
             this.realtimeDataService = realtimeDataService;
             this.chainService = chainService;
-            this.deferred = deferred;
 
             this.realtimeDataService.ServiceInformationChanged += OnInnerServiceInformationChanged;
             this.chainService.ServiceInformationChanged += OnInnerServiceInformationChanged;
