@@ -71,8 +71,8 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries
             get { return this.fields.Values; }
         }
 
-        /// <summary>Gets the number of fields.</summary>
-        public int Count
+        /// <summary>Gets the number of fields (explicit: a bar's Count is its 'COUNT' field).</summary>
+        int ICollection<KeyValuePair<string, object>>.Count
         {
             get { return this.fields.Count; }
         }
