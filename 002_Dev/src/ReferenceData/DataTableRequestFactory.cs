@@ -39,6 +39,10 @@ namespace CyvaVio.Desktop.SDK.DataAccess.ReferenceData
 
         #region Constructors
 
+        /// <summary>
+        /// Initializes a new instance of the <see cref="DataTableRequestFactory"/> class.
+        /// </summary>
+        /// <param name="webRequestService">The web request service the requests go through.</param>
         public DataTableRequestFactory(IWebRequestService webRequestService)
         {
             Ensure.ArgumentNotNull(webRequestService, "webRequestService");

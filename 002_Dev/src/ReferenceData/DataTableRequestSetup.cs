@@ -23,6 +23,10 @@ namespace CyvaVio.Desktop.SDK.DataAccess.ReferenceData
 
         #region Constructors
 
+        /// <summary>
+        /// Initializes a new instance of the <see cref="DataTableRequestSetup"/> class.
+        /// </summary>
+        /// <param name="dataTableRequestFactory">The factory that sends the request.</param>
         public DataTableRequestSetup(DataTableRequestFactory dataTableRequestFactory)
         {
             this.dataTableRequestFactory = dataTableRequestFactory;

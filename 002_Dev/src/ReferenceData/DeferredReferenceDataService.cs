@@ -10,6 +10,12 @@ namespace CyvaVio.Desktop.SDK.DataAccess.ReferenceData
     {
         #region Constructors
 
+        /// <summary>
+        /// Initializes a new instance of the <see cref="DeferredReferenceDataService"/> class.
+        /// </summary>
+        /// <param name="webRequestService">The deferred web request service the requests go through.</param>
+        /// <param name="symbologyService">The symbology service.</param>
+        /// <param name="dataTableService">The data table service.</param>
         public DeferredReferenceDataService(IWebRequestService webRequestService, ISymbologyService symbologyService, IDataTableService dataTableService)
             : base(webRequestService, symbologyService, dataTableService)
         {

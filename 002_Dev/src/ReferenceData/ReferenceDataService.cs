@@ -27,6 +27,12 @@ namespace CyvaVio.Desktop.SDK.DataAccess.ReferenceData
 
         #region Constructors
 
+        /// <summary>
+        /// Initializes a new instance of the <see cref="ReferenceDataService"/> class.
+        /// </summary>
+        /// <param name="webRequestService">The web request service the requests go through.</param>
+        /// <param name="symbologyService">The symbology service.</param>
+        /// <param name="dataTableService">The data table service.</param>
         public ReferenceDataService(IWebRequestService webRequestService, ISymbologyService symbologyService, IDataTableService dataTableService)
         {
             Ensure.ArgumentNotNull(webRequestService, "webRequestService");
@@ -70,61 +76,73 @@ namespace CyvaVio.Desktop.SDK.DataAccess.ReferenceData
                 .Then(t => SetServiceInformation(new ServiceInformation(ServiceState.Up, "Reference data service is running.")), DataAccessTaskScheduler.Instance);
         }
 
+        /// <inheritdoc />
         public SymbolsRequest RequestSymbols(string symbol, SymbolType fromSymbolType, Action<SymbolsResponse> symbolsResponse)
         {
             return symbologyService.RequestSymbols(symbol, fromSymbolType, symbolsResponse);
         }
 
+        /// <inheritdoc />
         public SymbolsRequest RequestSymbols(IEnumerable<string> symbols, SymbolType fromSymbolType, Action<SymbolsResponse> symbolsResponse)
         {
             return symbologyService.RequestSymbols(symbols, fromSymbolType, symbolsResponse);
         }
 
+        /// <inheritdoc />
         public SymbolsRequest RequestSymbols(string symbol, SymbolType fromSymbolType, SymbolType toSymbolType, Action<SymbolsResponse> symbolsResponse)
         {
             return symbologyService.RequestSymbols(symbol, fromSymbolType, toSymbolType, symbolsResponse);
         }
 
+        /// <inheritdoc />
         public SymbolsRequest RequestSymbols(IEnumerable<string> symbols, SymbolType fromSymbolType, SymbolType toSymbolType, Action<SymbolsResponse> symbolsResponse)
         {
             return symbologyService.RequestSymbols(symbols, fromSymbolType, toSymbolType, symbolsResponse);
         }
 
+        /// <inheritdoc />
         public SymbolsRequest RequestSymbols(IEnumerable<string> symbols, SymbolType fromSymbolType, IEnumerable<SymbolType> toSymbolTypes, Action<SymbolsResponse> symbolsResponse)
         {
             return symbologyService.RequestSymbols(symbols, fromSymbolType, toSymbolTypes, symbolsResponse);
         }
 
+        /// <inheritdoc />
         public IDataTableRequest RequestDataTable(string instrument, string field, Action<DataTableResponse> dataTableResponse, bool normalized = true)
         {
             return dataTableService.RequestDataTable(instrument, field, dataTableResponse, normalized);
         }
 
+        /// <inheritdoc />
         public IDataTableRequest RequestDataTable(string instrument, IEnumerable<string> fields, Action<DataTableResponse> dataTableResponse, bool normalized = true)
         {
             return dataTableService.RequestDataTable(instrument, fields, dataTableResponse, normalized);
         }
 
+        /// <inheritdoc />
         public IDataTableRequest RequestDataTable(IEnumerable<string> instruments, IEnumerable<string> fields, Action<DataTableResponse> dataTableResponse, bool normalized = true)
         {
             return dataTableService.RequestDataTable(instruments, fields, dataTableResponse, normalized);
         }
 
+        /// <inheritdoc />
         public IDataTableRequestSetup SetupDataTableRequest(string instrument, string field)
         {
             return dataTableService.SetupDataTableRequest(instrument, field);
         }
 
+        /// <inheritdoc />
         public IDataTableRequestSetup SetupDataTableRequest(string instrument, IEnumerable<string> fields)
         {
             return dataTableService.SetupDataTableRequest(instrument, fields);
         }
 
+        /// <inheritdoc />
         public IDataTableRequestSetup SetupDataTableRequest(IEnumerable<string> instruments, IEnumerable<string> fields)
         {
             return dataTableService.SetupDataTableRequest(instruments, fields);
         }
 
+        /// <inheritdoc />
         public IDataTableRequestSetup SetupDataTableRequest()
         {
             return dataTableService.SetupDataTableRequest();

@@ -37,6 +37,10 @@ namespace CyvaVio.Desktop.SDK.DataAccess.ReferenceData
 
         #region Constructors
 
+        /// <summary>
+        /// Initializes a new instance of the <see cref="SymbologyService"/> class.
+        /// </summary>
+        /// <param name="webRequestService">The web request service the requests go through.</param>
         public SymbologyService(IWebRequestService webRequestService)
         {
             Ensure.ArgumentNotNull(webRequestService, "webRequestService");

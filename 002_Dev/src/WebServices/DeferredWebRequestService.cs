@@ -19,6 +19,10 @@ namespace CyvaVio.Desktop.SDK.DataAccess.WebServices
 
         #region Constructors
 
+        /// <summary>
+        /// Initializes a new instance of the <see cref="DeferredWebRequestService"/> class.
+        /// </summary>
+        /// <param name="udapService">The UDAP service the requests go through.</param>
         public DeferredWebRequestService(IUdapService udapService)
             : base(udapService)
         {

@@ -19,6 +19,10 @@ namespace CyvaVio.Desktop.SDK.DataAccess.WebServices
 
         #region Constructors
 
+        /// <summary>
+        /// Initializes a new instance of the <see cref="WebRequestService"/> class.
+        /// </summary>
+        /// <param name="udapService">The UDAP service the requests go through.</param>
         public WebRequestService(IUdapService udapService)
         {
             Ensure.ArgumentNotNull(udapService, "udapService");

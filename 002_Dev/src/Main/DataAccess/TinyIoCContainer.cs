@@ -204,20 +204,34 @@ namespace CyvaVio.Desktop.SDK.DataAccess
             }
         }
 
+        /// <summary>
+        ///     One registration: how its instance is built and whether it is kept.
+        /// </summary>
         internal sealed class Registration : IDisposable
         {
             private readonly object syncRoot = new object();
             private readonly Func<object> create;
             private object instance;
 
+            /// <summary>
+            ///     Initializes a new instance of the <see cref="Registration" /> class.
+            /// </summary>
+            /// <param name="create">Builds an instance.</param>
+            /// <param name="isSingleton">Whether one instance is kept and given on every resolution.</param>
             public Registration(Func<object> create, bool isSingleton)
             {
                 this.create = create;
                 IsSingleton = isSingleton;
             }
 
+            /// <summary>
+            ///     Gets or sets whether one instance is kept and given on every resolution.
+            /// </summary>
             public bool IsSingleton { get; set; }
 
+            /// <summary>
+            ///     Gets the kept instance (built on first use) of a singleton, otherwise a new one.
+            /// </summary>
             public object GetInstance()
             {
                 if (!IsSingleton)
@@ -229,6 +243,9 @@ namespace CyvaVio.Desktop.SDK.DataAccess
                 }
             }
 
+            /// <summary>
+            ///     Disposes the kept instance, if any; the next resolution builds a new one.
+            /// </summary>
             public void Dispose()
             {
                 object created;
