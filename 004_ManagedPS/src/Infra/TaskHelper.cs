@@ -131,31 +131,6 @@ namespace CyvaVio.Udap.Ipc.Managed.Common.TaskExtensions
 
         #endregion
 
-        #region TryHandleFaultedTask
-
-        /// <summary>
-        /// Calls <paramref name="handler"/> with the exception of <paramref name="task"/> when it faulted or was cancelled.
-        /// </summary>
-        /// <returns>true when the task faulted or was cancelled (the handler was called); false otherwise.</returns>
-        public static bool TryHandleFaultedTask(this Task task, Action<AggregateException> handler)
-        {
-            if (task.IsFaulted)
-            {
-                handler(task.Exception);
-                return true;
-            }
-
-            if (task.IsCanceled)
-            {
-                handler(new AggregateException(new TaskCanceledException(task)));
-                return true;
-            }
-
-            return false;
-        }
-
-        #endregion
-
         #region Private Methods
 
         private static Task<T> Propagate<T>(Task failed)
