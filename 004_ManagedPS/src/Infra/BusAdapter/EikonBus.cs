@@ -48,12 +48,6 @@ namespace CyvaVio.Udap.Ipc.Managed.Common.BusAdapter
         #region IEikonBus
 
         /// <inheritdoc />
-        public bool IsServerRunning()
-        {
-            return bus.IsServerRunning();
-        }
-
-        /// <inheritdoc />
         public void Publish(string channelName, byte[] message)
         {
             Ensure.ArgumentNotNullOrEmpty(channelName, "channelName");

@@ -8,9 +8,6 @@ namespace CyvaVio.Udap.Ipc.Managed.Common.BusAdapter
     /// </summary>
     public interface IEikonBus : IDisposable
     {
-        /// <summary>Whether the server (broker) of this bus runs.</summary>
-        bool IsServerRunning();
-
         /// <summary>Publishes <paramref name="message"/> to every current listener of <paramref name="channelName"/> on the bus.</summary>
         void Publish(string channelName, byte[] message);
 
