@@ -53,14 +53,6 @@ namespace System.Windows.Threading
         /// </summary>
         public Thread Thread { get; }
 
-        /// <summary>
-        /// Gets whether <see cref="InvokeShutdown"/> has been called.
-        /// </summary>
-        public bool HasShutdownStarted
-        {
-            get { lock (syncRoot) return shutdownStarted; }
-        }
-
         #endregion
 
         #region Public Methods
@@ -71,25 +63,6 @@ namespace System.Windows.Threading
         public static void Run()
         {
             CurrentDispatcher.RunLoop();
-        }
-
-        /// <summary>
-        /// Queues <paramref name="method"/> to run with <paramref name="args"/> at normal priority on the dispatcher thread.
-        /// </summary>
-        public void BeginInvoke(Delegate method, params object[] args)
-        {
-            BeginInvoke(DispatcherPriority.Normal, method, args);
-        }
-
-        /// <summary>
-        /// Queues <paramref name="method"/> to run with <paramref name="args"/> at <paramref name="priority"/> on the dispatcher thread.
-        /// Work queued after shutdown has started is dropped, as in WPF.
-        /// </summary>
-        public void BeginInvoke(DispatcherPriority priority, Delegate method, params object[] args)
-        {
-            if (method == null)
-                throw new ArgumentNullException(nameof(method));
-            Enqueue(priority, () => method.DynamicInvoke(args));
         }
 
         /// <summary>

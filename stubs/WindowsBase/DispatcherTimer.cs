@@ -38,12 +38,6 @@ namespace System.Windows.Threading
         /// <summary>Gets the time between ticks.</summary>
         public TimeSpan Interval { get; }
 
-        /// <summary>Gets whether the timer is running.</summary>
-        public bool IsEnabled
-        {
-            get { lock (syncRoot) return timer != null; }
-        }
-
         /// <summary>Starts the timer; the first tick comes one interval later.</summary>
         public void Start()
         {
