@@ -14,10 +14,7 @@ public partial class EikonBusDotNet
 	/// </summary>
 	public unsafe void InitializeEikonBus([MarshalAs(UnmanagedType.U1)] bool excludeServer, string busName)
 	{
-		if (m_isDisposed)
-		{
-			throw new ObjectDisposedException("IsServerRunning called on disposed object");
-		}
+		ThrowIfDisposed();
 		_busName = busName;
 		fixed (char* name = busName)
 		{
