@@ -115,7 +115,7 @@ namespace CyvaVio.Eikon.Ipc
             {
                 Target = StubId,
                 MethodIndex = methodIndex,
-                ReplyTo = IsTwoWay(methodIndex) ? OpenReplyChannel() : null,
+                ReplyTo = ResponseHandler(methodIndex) != null ? OpenReplyChannel() : null,
                 Payload = WireEnvelope.Serialize(dto)
             };
             Ensure.ObjectNotDisposed(this, disposed);
@@ -165,10 +165,10 @@ namespace CyvaVio.Eikon.Ipc
 
         #region Private Methods
 
-        private bool IsTwoWay(int methodIndex)
+        private Action<byte[]> ResponseHandler(int methodIndex)
         {
             lock (syncRoot)
-                return methodIndex >= 0 && methodIndex < responseHandlers.Count && responseHandlers[methodIndex] != null;
+                return methodIndex >= 0 && methodIndex < responseHandlers.Count ? responseHandlers[methodIndex] : null;
         }
 
         private string OpenReplyChannel()
@@ -188,9 +188,7 @@ namespace CyvaVio.Eikon.Ipc
         private void OnReplyReceived(byte[] message)
         {
             var envelope = WireEnvelope.Deserialize<WireEnvelope>(message);
-            Action<byte[]> handler;
-            lock (syncRoot)
-                handler = envelope.MethodIndex >= 0 && envelope.MethodIndex < responseHandlers.Count ? responseHandlers[envelope.MethodIndex] : null;
+            var handler = ResponseHandler(envelope.MethodIndex);
             if (handler == null)
             {
                 Logger.Warn(CultureInfo.InvariantCulture, m => m("{0} proxy to {1}: reply for unknown method {2} dropped.", interfaceName, StubId, envelope.MethodIndex));
