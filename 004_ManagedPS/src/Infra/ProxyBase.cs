@@ -149,16 +149,8 @@ namespace CyvaVio.Eikon.Ipc
             }
             if (subscription != null)
                 subscription.Dispose();
-            if (ProxyRemoteInfraServices == null)
-                return;
-            try
-            {
+            if (ProxyRemoteInfraServices != null)
                 ProxyRemoteInfraServices.OnProxyDestroyed(StubId);
-            }
-            catch (Exception ex)
-            {
-                Logger.Warn(CultureInfo.InvariantCulture, m => m("Could not tell the remote side that the proxy to {0} is destroyed.", StubId), ex);
-            }
         }
 
         #endregion
