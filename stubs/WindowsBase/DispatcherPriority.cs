@@ -1,4 +1,4 @@
-// STAND-IN for WindowsBase's System.Windows.Threading.DispatcherPriority: the priorities of WPF, in the same order.
+// STAND-IN for WindowsBase's System.Windows.Threading.DispatcherPriority: the WPF priorities the code uses, with WPF's values.
 namespace System.Windows.Threading
 {
     /// <summary>
@@ -6,17 +6,13 @@ namespace System.Windows.Threading
     /// </summary>
     public enum DispatcherPriority
     {
-        Invalid = -1,
-        Inactive = 0,
-        SystemIdle,
-        ApplicationIdle,
-        ContextIdle,
-        Background,
-        Input,
-        Loaded,
-        Render,
-        DataBind,
-        Normal,
-        Send
+        /// <summary>Background work: runs once no operation of a higher priority is queued.</summary>
+        Background = 4,
+
+        /// <summary>The priority of posted work.</summary>
+        Normal = 9,
+
+        /// <summary>The highest priority, that of <see cref="Dispatcher.Invoke"/>.</summary>
+        Send = 10
     }
 }
