@@ -1,6 +1,6 @@
 // The wire protocol of the proxies and stubs (the generated code fixes the method index, the CallId and the DTOs;
 // the rest is decided here and in StubBase):
-// - Every message is a WireEnvelope {1 Target (stub id), 2 MethodIndex, 3 ReplyTo, 4 Payload}, serialized with
+// - Every message is a WireEnvelope {2 MethodIndex, 3 ReplyTo, 4 Payload}, serialized with
 //   protobuf-net; Payload is the DTO (IRawX_M_Request / _Response / BaseDTO), serialized with protobuf-net.
 // - The method index is the order of AddMethod, the same in a proxy and its stub.
 // - A stub listens on the channel "stub/<stub id>" (WireEnvelope.StubChannel). A request is published there.
@@ -113,7 +113,6 @@ namespace CyvaVio.Eikon.Ipc
         {
             var envelope = new WireEnvelope
             {
-                Target = StubId,
                 MethodIndex = methodIndex,
                 ReplyTo = ResponseHandler(methodIndex) != null ? OpenReplyChannel() : null,
                 Payload = WireEnvelope.Serialize(dto)

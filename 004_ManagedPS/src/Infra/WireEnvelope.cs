@@ -20,10 +20,6 @@ namespace CyvaVio.Eikon.Ipc
 
         #region Properties
 
-        /// <summary>The id of the stub a request is for; null on replies.</summary>
-        [ProtoMember(1)]
-        internal string Target { get; set; }
-
         /// <summary>The method slot: the order of <c>AddMethod</c> on both sides.</summary>
         [ProtoMember(2)]
         internal int MethodIndex { get; set; }
