@@ -1,6 +1,6 @@
 // The wire protocol of the proxies and stubs (the generated code fixes the method index, the CallId and the DTOs;
 // the rest is decided here and in StubBase):
-// - Every message is a WireEnvelope {1 Target (stub id), 2 MethodIndex, 3 ReplyTo, 4 Payload}, serialized with
+// - Every message is a WireEnvelope {2 MethodIndex, 3 ReplyTo, 4 Payload}, serialized with
 //   protobuf-net; Payload is the DTO (IRawX_M_Request / _Response / BaseDTO), serialized with protobuf-net.
 // - The method index is the order of AddMethod, the same in a proxy and its stub.
 // - A stub listens on the channel "stub/<stub id>" (WireEnvelope.StubChannel). A request is published there.
@@ -113,9 +113,8 @@ namespace CyvaVio.Eikon.Ipc
         {
             var envelope = new WireEnvelope
             {
-                Target = StubId,
                 MethodIndex = methodIndex,
-                ReplyTo = IsTwoWay(methodIndex) ? OpenReplyChannel() : null,
+                ReplyTo = ResponseHandler(methodIndex) != null ? OpenReplyChannel() : null,
                 Payload = WireEnvelope.Serialize(dto)
             };
             Ensure.ObjectNotDisposed(this, disposed);
@@ -149,26 +148,18 @@ namespace CyvaVio.Eikon.Ipc
             }
             if (subscription != null)
                 subscription.Dispose();
-            if (ProxyRemoteInfraServices == null)
-                return;
-            try
-            {
+            if (ProxyRemoteInfraServices != null)
                 ProxyRemoteInfraServices.OnProxyDestroyed(StubId);
-            }
-            catch (Exception ex)
-            {
-                Logger.Warn(CultureInfo.InvariantCulture, m => m("Could not tell the remote side that the proxy to {0} is destroyed.", StubId), ex);
-            }
         }
 
         #endregion
 
         #region Private Methods
 
-        private bool IsTwoWay(int methodIndex)
+        private Action<byte[]> ResponseHandler(int methodIndex)
         {
             lock (syncRoot)
-                return methodIndex >= 0 && methodIndex < responseHandlers.Count && responseHandlers[methodIndex] != null;
+                return methodIndex >= 0 && methodIndex < responseHandlers.Count ? responseHandlers[methodIndex] : null;
         }
 
         private string OpenReplyChannel()
@@ -188,9 +179,7 @@ namespace CyvaVio.Eikon.Ipc
         private void OnReplyReceived(byte[] message)
         {
             var envelope = WireEnvelope.Deserialize<WireEnvelope>(message);
-            Action<byte[]> handler;
-            lock (syncRoot)
-                handler = envelope.MethodIndex >= 0 && envelope.MethodIndex < responseHandlers.Count ? responseHandlers[envelope.MethodIndex] : null;
+            var handler = ResponseHandler(envelope.MethodIndex);
             if (handler == null)
             {
                 Logger.Warn(CultureInfo.InvariantCulture, m => m("{0} proxy to {1}: reply for unknown method {2} dropped.", interfaceName, StubId, envelope.MethodIndex));
