@@ -46,7 +46,7 @@ namespace Tests.TimeSeries
             Assert.Equal("VOD.L", sent.RIC);
             Assert.Equal(TSIntervalType.Daily, sent.Interval);
             Assert.Equal(30, sent.NumberOfPoints);
-            Assert.True(sent.HasNullFromValue && sent.HasNullToValue);
+            Assert.Equal(new[] { DateTime.MaxValue, DateTime.MaxValue }, new[] { sent.From, sent.To });
             Assert.Equal(new[] { "CLOSE" }, sent.Facts);
         }
     }

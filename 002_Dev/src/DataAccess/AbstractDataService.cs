@@ -37,7 +37,6 @@ namespace CyvaVio.Desktop.SDK.DataAccess
 
             this.udapService = udapService;
             SubscriptionWatchdog = watchdog;
-            this.udapService.ServiceInformationChanged += OnUdapServiceInformationChanged;
         }
 
         #endregion
@@ -145,23 +144,6 @@ namespace CyvaVio.Desktop.SDK.DataAccess
         /// <param name="disposing">True when called from <see cref="Dispose()" />.</param>
         protected virtual void Dispose(bool disposing)
         {
-            if (disposing)
-            {
-                udapService.ServiceInformationChanged -= OnUdapServiceInformationChanged;
-            }
-        }
-
-        #endregion
-
-        #region Private Methods
-
-        private void OnUdapServiceInformationChanged(object sender, ServiceInformationChangedEventArgs e)
-        {
-            // The UDAP connection closing (Eikon closing) closes every data service.
-            if (e.ServiceInformation.State == Common.ServiceState.Closing)
-            {
-                ServiceInformation = e.ServiceInformation;
-            }
         }
 
         #endregion

@@ -260,8 +260,6 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
             request.View = this.view;
             request.From = this.from ?? DateTime.MaxValue;
             request.To = this.to ?? DateTime.MaxValue;
-            request.HasNullFromValue = !this.from.HasValue;
-            request.HasNullToValue = !this.to.HasValue;
             request.RIC = this.ric;
             request.AdjustedPrice = this.adjustedPrice;
             request.TimeZoneFlag = this.timeZone.ToTSTimeZone();

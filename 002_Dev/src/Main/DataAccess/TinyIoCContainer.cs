@@ -71,16 +71,6 @@ namespace CyvaVio.Desktop.SDK.DataAccess
             return AddRegistration(typeof(T), name, new Registration(() => factory(this, NamedParameterOverloads.Default), false));
         }
 
-        /// <summary>
-        ///     Registers <paramref name="instance"/> as the singleton of type <typeparamref name="T"/>.
-        /// </summary>
-        public RegisterOptions Register<T>(T instance) where T : class
-        {
-            Udap.Ipc.Managed.Common.Ensure.ArgumentNotNull(instance, "instance");
-            var registration = new Registration(() => instance, true);
-            return AddRegistration(typeof(T), string.Empty, registration);
-        }
-
         /// <inheritdoc />
         public RegisterOptions Register<T1, T2>() where T1 : class where T2 : class, T1
         {

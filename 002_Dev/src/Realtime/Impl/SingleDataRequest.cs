@@ -10,7 +10,8 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl {
         /// Initializes a single-value request; errors reach <paramref name="onError"/> as <see cref="SingleDataRequestError"/>.
         /// </summary>
         public SingleDataRequest(CyvaVio.Eikon.Ipc.IRawRealtimeService realtimeService, ISubscriptionWatchdog watchdog, string ric, string field, string feed, Action<SingleFieldValue> onDataReceived, Action<SingleDataRequestError> onError)
-            : base(realtimeService, watchdog, ric, field, feed, onDataReceived, error => InvokeErrorCallback(onError, error)) {
+            : base(realtimeService, watchdog, ric, field, feed, onDataReceived, null) {
+            OnError(onError);
         }
 
         #region IRealtimeSingleDataRequest Members
@@ -27,6 +28,18 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl {
         }
 
         #endregion IRealtimeSingleDataRequest Members
+
+        #region IRealtimeSingleDataProperties Members
+
+        public new IRealtimeSingleDataProperties OnError(Action<SingleDataRequestError> onError) {
+            var request = base.OnError(
+                (error) => {
+                    InvokeErrorCallback(onError, error);
+                });
+            return this;
+        }
+
+        #endregion IRealtimeSingleDataProperties Members
 
         #region disposable members
 

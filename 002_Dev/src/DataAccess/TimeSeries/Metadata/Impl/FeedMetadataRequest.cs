@@ -26,6 +26,8 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Metadata.Impl
 
         private static readonly ILog Logger = LogManager.GetCurrentClassLogger();
 
+        public IInternalTimeSeriesService DataService { get; set; }
+
         /// <summary>
         ///     Initializes a new instance of the <see cref="FeedMetadataRequest" /> class.
         /// </summary>
@@ -43,6 +45,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Metadata.Impl
             fifoMetadataTypes = types;
             responseAction = responseCallback;
             responseObject = new FeedMetadataResponse();
+            DataService = dataService;
         }
 
         protected FeedMetadataTypes Types { get; private set; }

@@ -28,7 +28,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
         private readonly string feed;
         private readonly bool isAllFields;
         private readonly IList<Tuple<string, string>> listMessagesToSend;
-        private readonly Action<RealtimeDataError> requestErrorCallback;
+        private Action<RealtimeDataError> requestErrorCallback;
         private readonly ISet<string> requestedFields;
         private readonly ISet<string> requestedRics;
         private readonly IServiceCallbackManager serviceCallbackManager;
@@ -136,6 +136,17 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
                     Logger,
                     error => SendError(error.Message, error.Type),
                     RealtimeErrorType.SendGenericMessageFailed);
+        }
+
+        /// <summary>
+        ///     Sets the callback that receives the errors of the request.
+        /// </summary>
+        /// <param name="onError">The error callback; may be null.</param>
+        /// <returns>This request.</returns>
+        protected DataRequestBase OnError(Action<RealtimeDataError> onError)
+        {
+            requestErrorCallback = onError;
+            return this;
         }
 
         internal void SendError(string message, RealtimeErrorType realtimeErrorType)
