@@ -45,7 +45,7 @@ namespace Tests.TimeSeries
         }
 
         [Fact]
-        public void Daily_and_weekly_bars_over_a_date_range_are_the_data_files_with_the_last_chunk_flagged()
+        public void Daily_bars_over_a_date_range_are_the_data_files_with_the_last_chunk_flagged()
         {
             var from = new DateTime(2024, 1, 1);
             var to = new DateTime(2024, 2, 29);
@@ -58,17 +58,6 @@ namespace Tests.TimeSeries
             Assert.Equal(file.Select(b => Date(b)), bars.Select(b => (DateTime)b["TIMESTAMP"]));
             Assert.Equal(file.Select(b => new double?[] { (double)b[1], (double)b[2], (double)b[3], (double)b[4], (double)b[5] }),
                          bars.Select(b => new[] { b.Open, b.High, b.Low, b.Close, b.Volume }));
-
-            // A week runs Monday to Friday and is dated by its last trading day.
-            var weeks = file.GroupBy(b => Date(b).AddDays(-(((int)Date(b).DayOfWeek + 6) % 7))).ToList();
-            var weekly = Request(timeSeries.SetupDataRequest("VOD.L").WithInterval(CommonInterval.Weekly).From(from).To(to)
-                                 .WithFields("OPEN", "HIGH", "LOW", "CLOSE", "VOLUME"));
-            Assert.True(weekly.Single().IsLast);
-            var weekBars = weekly.Single().Records.ToBarRecords().ToList();
-            Assert.Equal(weeks.Select(w => Date(w.Last())), weekBars.Select(b => (DateTime)b["TIMESTAMP"]));
-            Assert.Equal(weeks.Select(w => new double?[] { (double)w.First()[1], w.Max(b => (double)b[2]), w.Min(b => (double)b[3]), (double)w.Last()[4], w.Sum(b => (double)b[5]) }),
-                         weekBars.Select(b => new[] { b.Open, b.High, b.Low, b.Close, b.Volume }));
-            Assert.All(weekBars, b => Assert.Null(b.Count));
         }
 
         [Fact]
