@@ -1,6 +1,7 @@
 using System.Collections.Concurrent;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Threading;
 using System.Threading.Tasks;
 using CyvaVio.Desktop.SDK.DataAccess;
 using CyvaVio.Desktop.SDK.DataAccess.Realtime;
@@ -39,6 +40,26 @@ namespace Tests.Realtime
         {
             Assert.Equal(new[] { "VOD.L", "BARC.L", "HSBA.L" }, GetChain("0#UKTEST.L", false));
             Assert.Equal(new[] { ".UKBANKS", "BARC.L", "HSBA.L" }, GetChain("0#UKBANKS.L", true));
+        }
+
+        [Fact]
+        public void GetChainKeepsTheListItHandedOnWhenTheChainChanges()
+        {
+            var constituents = new TaskCompletionSource<ReadOnlyCollection<string>>();
+            var chunks = new BlockingCollection<ChainChunk>();
+            var request = realtime.GetChain("0#UKTEST.L", c => constituents.TrySetResult(c));
+            using (realtime.SetupChainSubscription("0#UKTEST.L").OnDataUpdated(chunks.Add).CreateAndStart())
+            {
+                var handedOn = DesktopFixture.Wait(constituents.Task);
+                Next(chunks, c => c.IsLast);
+                var cookie = ((IInternalTimeSeriesService)DataServices.Instance.TimeSeries).ClientCookie;
+                desktop.Host.UdapService.GetClient(cookie).Chain.ChangeChain("0#UKTEST.L",
+                    new RawChainUpdateRecord { Link = "VOD.L", Position = 0, ChangeReason = ChangeType.Removed });
+                Next(chunks, c => c.Updates.Any(u => u.Ric == "VOD.L"));
+                Thread.Sleep(200);
+                Assert.Equal(new[] { "VOD.L", "BARC.L", "HSBA.L" }, handedOn);
+            }
+            request.Cancel();
         }
 
         [Fact]

@@ -70,7 +70,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
                                if (firstCall)
                                {
                                    firstCall = false;
-                                   constituentsAction(new ReadOnlyCollection<string>(constituents));
+                                   constituentsAction(new ReadOnlyCollection<string>(new List<string>(constituents)));
                                }
                            }
                        };
