@@ -24,21 +24,17 @@ namespace CyvaVio.Desktop.SDK
 		        throw new ArgumentException(message, "source");
 		    }
 
-            if (!source.ContainsKey(key))
+            // this is needed in case the source class's SyncRoot implementation behaves the way ICollection.SyncRoot documentation describes. 
+            lock (collection.SyncRoot)
             {
-                var value = valueFactory(key);
-
-                // this is needed in case the source class's SyncRoot implementation behaves the way ICollection.SyncRoot documentation describes. 
-                lock (collection.SyncRoot)
+                if (!source.ContainsKey(key))
                 {
-                    if (!source.ContainsKey(key))
-                    {
-                        source.Add(key, value);
-                    }
+                    var value = valueFactory(key);
+                    source.Add(key, value);
                 }
-            }
 
-		    return source[key];
+                return source[key];
+            }
 		}
 
         internal static bool TryGetValue<TKey, TValue, TCastedValue>(this IDictionary<TKey, TValue> source, TKey key, out TCastedValue value)
