@@ -160,7 +160,8 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
 
                 updateDictionary.Add(ric, updates);
             }
-            dataUpdatedCallback.Invoke(new DataUpdateDictionary(updateDictionary, false));
+            if (dataUpdatedCallback != null)
+                dataUpdatedCallback.Invoke(new DataUpdateDictionary(updateDictionary, false));
         }
 
         public void OnGenericMessageError(int subscriptionId, int errorCode, String errorMessage)
