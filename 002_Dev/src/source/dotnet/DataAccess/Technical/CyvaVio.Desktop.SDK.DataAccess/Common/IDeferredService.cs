@@ -76,7 +76,18 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Common
                         result.TrySetException(this.exception);
                         return;
                     }
-                    func(this.deferredService, cookie).ContinueWith(
+                    Task<TResult> task;
+                    try
+                    {
+                        task = func(this.deferredService, cookie);
+                    }
+                    catch (ObjectDisposedException exc)
+                    {
+                        result.TrySetException(exc);
+                        throw;
+                    }
+
+                    task.ContinueWith(
                         (t) =>
                         {
                             if (t.IsFaulted)
