@@ -286,7 +286,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
                 return;
             }
 
-            this.ConstituentsManagement.UpdateConstituents(chainChunk, out var ricsToRemove, out var ricsToAdd);
+            this.ConstituentsManagement.UpdateConstituents(chainChunk, out var ricsToAdd, out var ricsToRemove);
 
             if (this.dataSubscriptionSetup == null)
             {
@@ -295,7 +295,7 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
 
             if (this.dataSubscription != null)
             {
-                this.ModifySybscription(ricsToAdd, ricsToRemove);
+                this.ModifySybscription(ricsToRemove, ricsToAdd);
             }
             else if (chainChunk.IsLast)
             {
