@@ -13,7 +13,7 @@ using Xunit;
 
 namespace Tests.TimeSeries
 {
-    /// <summary>Issue 11: data requests, subscriptions, view and feed lists through DataServices against the desktop stand-in.</summary>
+    /// <summary>Data requests, subscriptions, view and feed lists through DataServices against the desktop stand-in.</summary>
     [Collection("Desktop")]
     public class EndToEndDataTests
     {

@@ -11,7 +11,7 @@ using Xunit;
 
 namespace Tests.TimeSeries
 {
-    /// <summary>Issue 12: feed and instrument metadata through DataServices against the desktop stand-in's "metadata".</summary>
+    /// <summary>Feed and instrument metadata through DataServices against the desktop stand-in's "metadata".</summary>
     [Collection("Desktop")]
     public class EndToEndMetadataTests
     {
