@@ -50,11 +50,11 @@ namespace EikonDesktopDataAPIStandIn
             string property;
             if (!FieldAliases.TryGetValue(field, out property))
                 property = field;
-            JToken token = instrument.GetValue(property, StringComparison.OrdinalIgnoreCase) as JValue;
+            JValue token = instrument.GetValue(property, StringComparison.OrdinalIgnoreCase) as JValue;
             JObject fields = instrument["fields"] as JObject;
             if (token == null && fields != null)
                 token = fields.GetValue(field, StringComparison.OrdinalIgnoreCase) as JValue;
-            return token == null ? null : ((JValue)token).Value;
+            return token == null ? null : token.Value;
         }
 
         /// <summary>True if at least one instrument has the field.</summary>

@@ -44,7 +44,7 @@ namespace Tests.Core
             ISubscriptionWatchdog watchdog = null;
             dispatcher.Invoke(() => watchdog = new SubscriptionWatchdog(10000));
             var raw = DispatchProxy.Create<IRawRealtimeService, RawRealtimeFake>();
-            var fake = (RawRealtimeFake)(object)raw;
+            var fake = (RawRealtimeFake)raw;
 
             var subscription = new DataSubscriptionSetup(raw, watchdog)
                 .WithRics("A.PA", "B.PA").WithFields("BID")

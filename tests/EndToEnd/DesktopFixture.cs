@@ -17,7 +17,7 @@
 //   context). Never block inside a callback; wait on the test thread with DesktopFixture.Wait (bounded by Timeout).
 // - A test that disposes or resets DataServices.Instance leaves it so: the next UpServices() starts a new one.
 // - Hold on to subscriptions while waiting: the SDK's watchdog unsubscribes the ones nobody references.
-// - Don't run `dotnet run --project stubs/DesktopStandIn` (or another worktree's tests) at the same time: same bus.
+// - Don't run `dotnet run --project stubs/DesktopStandIn` (or another test run) at the same time: same bus.
 //   On a shared machine isolate a run: unshare -n sh -c 'ip link set lo up; dotnet test Backend.slnx'
 using System;
 using System.Threading.Tasks;
