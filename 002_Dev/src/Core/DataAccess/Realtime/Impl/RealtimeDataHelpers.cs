@@ -49,21 +49,21 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime.Impl
         {
             switch (itemStatus)
             {
-                case 0:
+                case (int)ItemStatus.Pending:
                     return InstrumentState.Pending;
-                case 1:
+                case (int)ItemStatus.Ok:
                     return InstrumentState.Ok;
-                case 2:
+                case (int)ItemStatus.Stale:
                     return InstrumentState.Stale;
-                case 3:
+                case (int)ItemStatus.Closed:
                     return InstrumentState.Closed;
-                case 4:
+                case (int)ItemStatus.Info:
                     return InstrumentState.Info;
-                case 5:
+                case (int)ItemStatus.Delayed:
                     return InstrumentState.Delayed;
-                case 6:
+                case (int)ItemStatus.NoPermission:
                     return InstrumentState.NoPermission;
-                case 7:
+                case (int)ItemStatus.OpenedSubscriptionsLimitExceeded:
                     return InstrumentState.OpenedSubscriptionsLimitExceeded;
                 default:
                     throw new ArgumentOutOfRangeException("itemStatus");
