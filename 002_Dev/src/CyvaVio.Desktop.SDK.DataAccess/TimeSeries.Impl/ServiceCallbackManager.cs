@@ -49,10 +49,10 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
                 Tuple<Action<DataChunk>, string, TimezoneType> correctionReceivedCallback;
                 if (correctionReceivedCallbacks.TryGetValue(requestId, out correctionReceivedCallback))
                 {
-                    bool hasNext = receptionType.HasFlag(TSDataReceptionType.LastChunk);
+                    bool isLast = receptionType.HasFlag(TSDataReceptionType.LastChunk);
 
                     correctionReceivedCallback.Item1(new DataChunk(
-                        hasNext,
+                        isLast,
                         records.Select(r => new Data(r, correctionReceivedCallback.Item3)),
                         correctionReceivedCallback.Item2));
                 }
@@ -86,14 +86,14 @@ namespace CyvaVio.Desktop.SDK.DataAccess.TimeSeries.Impl
                 Tuple<Action<DataChunk>, string, TimezoneType> dataReceivedCallback;
                 if (dataReceivedCallbacks.TryGetValue(requestId, out dataReceivedCallback))
                 {
-                    bool hasNext = receptionType.HasFlag(TSDataReceptionType.LastChunk);
-                    if (hasNext)
+                    bool isLast = receptionType.HasFlag(TSDataReceptionType.LastChunk);
+                    if (isLast)
                     {
                         this.TryRevokeCancellation(requestId);
                     }
 
                     dataReceivedCallback.Item1(new DataChunk(
-                        hasNext,
+                        isLast,
                         records.Select(r => new Data(r, dataReceivedCallback.Item3)),
                         dataReceivedCallback.Item2));
                 }
