@@ -193,11 +193,10 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime
         {
             if (this.rawRealtimeRecord.Type == RealtimeDataHelpers.DecimalValueFieldType)
             {
-                decimal num1;
-                bool flag = decimal.TryParse(this.rawRealtimeRecord.ValueAlpha, NumberStyles.Any, CultureInfo.InvariantCulture, out num1);
-                if (flag)
+                decimal value;
+                if (decimal.TryParse(this.rawRealtimeRecord.ValueAlpha, NumberStyles.Any, CultureInfo.InvariantCulture, out value))
                 {
-                    return num1;
+                    return value;
                 }
                 else
                 {
@@ -216,11 +215,10 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime
         {
             if (this.rawRealtimeRecord.Type == RealtimeDataHelpers.DecimalValueFieldType)
             {
-                double num = 0;
-                bool flag = double.TryParse(this.rawRealtimeRecord.ValueAlpha, NumberStyles.Any, CultureInfo.InvariantCulture, out num);
-                if (flag)
+                double value = 0;
+                if (double.TryParse(this.rawRealtimeRecord.ValueAlpha, NumberStyles.Any, CultureInfo.InvariantCulture, out value))
                 {
-                    return num;
+                    return value;
                 }
                 else
                 {
@@ -295,11 +293,10 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime
         {
             if (this.rawRealtimeRecord.Type == RealtimeDataHelpers.DecimalValueFieldType)
             {
-                decimal num;
-                bool flag = decimal.TryParse(this.rawRealtimeRecord.ValueAlpha, NumberStyles.Any, CultureInfo.InvariantCulture, out num);
-                if (flag)
+                decimal value;
+                if (decimal.TryParse(this.rawRealtimeRecord.ValueAlpha, NumberStyles.Any, CultureInfo.InvariantCulture, out value))
                 {
-                    return num;
+                    return value;
                 }
                 else
                 {
@@ -318,11 +315,10 @@ namespace CyvaVio.Desktop.SDK.DataAccess.Realtime
         {
             if (this.rawRealtimeRecord.Type == RealtimeDataHelpers.DecimalValueFieldType)
             {
-                double num;
-                bool flag = double.TryParse(this.rawRealtimeRecord.ValueAlpha, NumberStyles.Any, CultureInfo.InvariantCulture, out num);
-                if (flag)
+                double value;
+                if (double.TryParse(this.rawRealtimeRecord.ValueAlpha, NumberStyles.Any, CultureInfo.InvariantCulture, out value))
                 {
-                    return num;
+                    return value;
                 }
                 else
                 {
