@@ -87,7 +87,7 @@ internal class EikonBusSubscription : IEikonBusSubscription, IDisposable
 	}
 
 	[HandleProcessCorruptedStateExceptions]
-	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
 		CleanUp();
 	}

@@ -82,9 +82,9 @@ public partial class EikonBusDotNet : IDisposable
 	}
 
 	[HandleProcessCorruptedStateExceptions]
-	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if ((bool)A_0)
+		if (disposing)
 		{
 			DisposeManaged();
 			return;

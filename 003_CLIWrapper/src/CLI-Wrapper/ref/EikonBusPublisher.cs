@@ -26,10 +26,10 @@ internal partial class EikonBusPublisher : IEikonBusPublisher, IDisposable
 		CleanUp();
 	}
 
-	internal unsafe EikonBusPublisher(eikonbus.IPublisherEx* pNativeSubscriber, string busName)
+	internal unsafe EikonBusPublisher(eikonbus.IPublisherEx* pNativePublisher, string busName)
 	{
 		m_isDisposed = false;
-		m_pNativePublisher = pNativeSubscriber;
+		m_pNativePublisher = pNativePublisher;
 		m_busName = busName;
 	}
 
@@ -39,9 +39,9 @@ internal partial class EikonBusPublisher : IEikonBusPublisher, IDisposable
 	}
 
 	[HandleProcessCorruptedStateExceptions]
-	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+	protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
 	{
-		if ((bool)A_0)
+		if (disposing)
 		{
 			CleanUp();
 			return;
