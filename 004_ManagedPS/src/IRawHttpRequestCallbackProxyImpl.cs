@@ -66,11 +66,11 @@ namespace CyvaVio.Eikon.Ipc
         {
             if (obj != null)
             {
-                var ba = obj as RawHttpRequestCallbackProxyImpl;
+                var other = obj as RawHttpRequestCallbackProxyImpl;
 
-                if (ba != null)
+                if (other != null)
                 {
-                    return (this.StubId == ba.StubId);
+                    return (this.StubId == other.StubId);
                 }
             }
             return false;

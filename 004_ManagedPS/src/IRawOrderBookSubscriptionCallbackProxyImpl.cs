@@ -115,11 +115,11 @@ namespace CyvaVio.Eikon.Ipc
         {
             if (obj != null)
             {
-                var ba = obj as RawOrderBookSubscriptionCallbackProxyImpl;
+                var other = obj as RawOrderBookSubscriptionCallbackProxyImpl;
 
-                if (ba != null)
+                if (other != null)
                 {
-                    return (this.StubId == ba.StubId);
+                    return (this.StubId == other.StubId);
                 }
             }
             return false;

@@ -71,11 +71,11 @@ namespace CyvaVio.Eikon.Ipc
         {
             if (obj != null)
             {
-                var ba = obj as RawRealtimeServiceCallbackProxyImpl;
+                var other = obj as RawRealtimeServiceCallbackProxyImpl;
 
-                if (ba != null)
+                if (other != null)
                 {
-                    return (this.StubId == ba.StubId);
+                    return (this.StubId == other.StubId);
                 }
             }
             return false;

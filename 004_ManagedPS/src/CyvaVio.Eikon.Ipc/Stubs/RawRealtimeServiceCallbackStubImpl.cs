@@ -60,31 +60,31 @@ namespace CyvaVio.Eikon.Ipc.Stubs
 
 		internal static string GetStubIdForImplementation(IRawRealtimeServiceCallback implementation, IEikonBus bus, CyvaVio.Eikon.Ipc.Infra.IRemotingServices remoteCoreProxy, IStubManager stubServices)
 		{ 
-			string setForImplementation;
-			var hasImplementation = ImplementationToStubIdMap.TryGetValue(implementation, out setForImplementation);
+			string stubId;
+			var hasImplementation = ImplementationToStubIdMap.TryGetValue(implementation, out stubId);
 			if (!hasImplementation)
 			{
-				setForImplementation = GenerateUniqueStubId("IRawRealtimeServiceCallback");
-				new RawRealtimeServiceCallbackStubImpl(bus, remoteCoreProxy, (CyvaVio.Eikon.Ipc.Infra.Stubs.IRemotingServices)stubServices, setForImplementation, implementation);
-				var wasStubListAdded = ImplementationToStubIdMap.TryAdd(implementation, setForImplementation);
-				if (!wasStubListAdded)
+				stubId = GenerateUniqueStubId("IRawRealtimeServiceCallback");
+				new RawRealtimeServiceCallbackStubImpl(bus, remoteCoreProxy, (CyvaVio.Eikon.Ipc.Infra.Stubs.IRemotingServices)stubServices, stubId, implementation);
+				var added = ImplementationToStubIdMap.TryAdd(implementation, stubId);
+				if (!added)
 				{
 					Logger.Error(CultureInfo.InvariantCulture, m => m("A fatal error occured while adding in ImplementationToStubIdMap"));
 				}
 			}
 			else
 			{
-				stubServices.IncrementStubUsageCount(setForImplementation);
+				stubServices.IncrementStubUsageCount(stubId);
 			}
-			return setForImplementation;
+			return stubId;
 		}
 
 		protected override void Dispose(bool disposing)
 		{
 			if (disposing)
 			{
-				string setToRemove;
-				ImplementationToStubIdMap.TryRemove(implementation, out setToRemove);
+				string removedStubId;
+				ImplementationToStubIdMap.TryRemove(implementation, out removedStubId);
 				if (isImplementationOwner)
 				{
 					var disposableBusinessImplementation = implementation as IDisposable;

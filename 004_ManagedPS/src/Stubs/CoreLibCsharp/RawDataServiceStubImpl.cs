@@ -114,8 +114,8 @@ namespace CyvaVio.Eikon.Ipc.Stubs
             {
                 stubId = GenerateUniqueStubId("IRawDataService");
                 new RawDataServiceStubImpl(bus, remoteCoreProxy, (Infra.Stubs.IRemotingServices)stubServices, stubId, implementation);
-                var taken = ImplementationToStubIdMap.TryAdd(implementation, stubId);
-                if (!taken)
+                var added = ImplementationToStubIdMap.TryAdd(implementation, stubId);
+                if (!added)
                 {
                     Logger.Error(CultureInfo.InvariantCulture, m => m("A fatal error occured while adding in ImplementationToStubIdMap"));
                 }

@@ -177,12 +177,12 @@ namespace CyvaVio.Eikon.Ipc {
             if (obj == null) {
                 return false;
             }
-            var squidProxy = obj as RawGenericMessageSubscriptionCallbackExProxyImpl;
-            if (squidProxy == null) {
+            var other = obj as RawGenericMessageSubscriptionCallbackExProxyImpl;
+            if (other == null) {
                 return false;
             }
 
-            return StubId == squidProxy.StubId;
+            return StubId == other.StubId;
         }
 
         public override int GetHashCode() {

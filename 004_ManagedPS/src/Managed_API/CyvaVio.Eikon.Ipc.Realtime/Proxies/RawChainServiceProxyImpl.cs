@@ -565,11 +565,11 @@ namespace CyvaVio.Eikon.Ipc
 			if (obj == null)
 				return false;
 
-			var stub = obj as RawChainServiceProxyImpl;
-			if (stub == null)
+			var other = obj as RawChainServiceProxyImpl;
+			if (other == null)
 				return false;
 
-			return (this.StubId == stub.StubId);
+			return (this.StubId == other.StubId);
 		}
 
 		public override int GetHashCode()
