@@ -60,7 +60,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
             {
                 var requestInstance = GetDtoFromBytes<IRawTimeSeriesServiceCallback_OnDataReceived_Request>(request);
 
-                        var taskInfos = new BaseDTO
+                        var responseDto = new BaseDTO
                         {
                             CallId = requestInstance.CallId
                         };
@@ -81,7 +81,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
             {
                 var requestInstance = GetDtoFromBytes<IRawTimeSeriesServiceCallback_OnViewListReceived_Request>(request);
 
-                        var taskInfos = new BaseDTO
+                        var responseDto = new BaseDTO
                         {
                             CallId = requestInstance.CallId
                         };
@@ -102,7 +102,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
             {
                 var requestInstance = GetDtoFromBytes<IRawTimeSeriesServiceCallback_OnAssetTradingSessionReceived_Request>(request);
 
-                        var taskInfos = new BaseDTO
+                        var responseDto = new BaseDTO
                         {
                             CallId = requestInstance.CallId
                         };
@@ -123,7 +123,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
             {
                 var requestInstance = GetDtoFromBytes<IRawTimeSeriesServiceCallback_OnAssetHolidayReceived_Request>(request);
 
-                        var taskInfos = new BaseDTO
+                        var responseDto = new BaseDTO
                         {
                             CallId = requestInstance.CallId
                         };
@@ -144,7 +144,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
             {
                 var requestInstance = GetDtoFromBytes<IRawTimeSeriesServiceCallback_OnAssetQualifierReceived_Request>(request);
 
-                        var taskInfos = new BaseDTO
+                        var responseDto = new BaseDTO
                         {
                             CallId = requestInstance.CallId
                         };
@@ -165,7 +165,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
             {
                 var requestInstance = GetDtoFromBytes<IRawTimeSeriesServiceCallback_OnAssetEconDataReceived_Request>(request);
 
-                        var taskInfos = new BaseDTO
+                        var responseDto = new BaseDTO
                         {
                             CallId = requestInstance.CallId
                         };
@@ -186,7 +186,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
             {
                 var requestInstance = GetDtoFromBytes<IRawTimeSeriesServiceCallback_OnAssetConversionReceived_Request>(request);
 
-                        var taskInfos = new BaseDTO
+                        var responseDto = new BaseDTO
                         {
                             CallId = requestInstance.CallId
                         };
@@ -207,7 +207,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
             {
                 var requestInstance = GetDtoFromBytes<IRawTimeSeriesServiceCallback_OnAssetDataReceived_Request>(request);
 
-                        var taskInfos = new BaseDTO
+                        var responseDto = new BaseDTO
                         {
                             CallId = requestInstance.CallId
                         };
@@ -228,7 +228,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
             {
                 var requestInstance = GetDtoFromBytes<IRawTimeSeriesServiceCallback_OnAssetCurrencyReceived_Request>(request);
 
-                        var taskInfos = new BaseDTO
+                        var responseDto = new BaseDTO
                         {
                             CallId = requestInstance.CallId
                         };
@@ -249,7 +249,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
             {
                 var requestInstance = GetDtoFromBytes<IRawTimeSeriesServiceCallback_OnAssetUnitReceived_Request>(request);
 
-                        var taskInfos = new BaseDTO
+                        var responseDto = new BaseDTO
                         {
                             CallId = requestInstance.CallId
                         };
@@ -270,7 +270,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
             {
                 var requestInstance = GetDtoFromBytes<IRawTimeSeriesServiceCallback_OnAssetTimezoneReceived_Request>(request);
 
-                        var taskInfos = new BaseDTO
+                        var responseDto = new BaseDTO
                         {
                             CallId = requestInstance.CallId
                         };
@@ -291,7 +291,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
             {
                 var requestInstance = GetDtoFromBytes<IRawTimeSeriesServiceCallback_OnAssetExchangeReceived_Request>(request);
 
-                        var taskInfos = new BaseDTO
+                        var responseDto = new BaseDTO
                         {
                             CallId = requestInstance.CallId
                         };
@@ -312,7 +312,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
             {
                 var requestInstance = GetDtoFromBytes<IRawTimeSeriesServiceCallback_OnFeedsReceived_Request>(request);
 
-                        var taskInfos = new BaseDTO
+                        var responseDto = new BaseDTO
                         {
                             CallId = requestInstance.CallId
                         };
@@ -333,7 +333,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
             {
                 var requestInstance = GetDtoFromBytes<IRawTimeSeriesServiceCallback_OnError_Request>(request);
 
-                        var taskInfos = new BaseDTO
+                        var responseDto = new BaseDTO
                         {
                             CallId = requestInstance.CallId
                         };
@@ -354,7 +354,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
             {
                 var requestInstance = GetDtoFromBytes<IRawTimeSeriesServiceCallback_OnStatusChanged_Request>(request);
 
-                        var taskInfos = new BaseDTO
+                        var responseDto = new BaseDTO
                         {
                             CallId = requestInstance.CallId
                         };
