@@ -62,9 +62,9 @@ namespace CyvaVio.Eikon.Ipc.Stubs
 		        System.String iparam0 = aReq.clientCookie;
 		        var iparam1 = RawTimeSeriesServiceCallbackProxyImpl.GetProxyForStubID(aReq.serviceCallback_ProxyStubId, Bus, base.ProxyRemoteInfraServices, StubLocalInfraServices);
 		        var cparams12 = new { clientCookie = iparam0, serviceCallback = iparam1,  };
-		        TSResult returnValue = (TSResult)implementation.SetClientListener(cparams12.clientCookie, cparams12.serviceCallback);
+		        TSResult returnValue = implementation.SetClientListener(cparams12.clientCookie, cparams12.serviceCallback);
 		        
-		        aResp.Result = (TSResultDTO)TSResultDTO.CreateDTOObjectFromAPIObject(returnValue);
+		        aResp.Result = TSResultDTO.CreateDTOObjectFromAPIObject(returnValue);
 		        this.PostDto(IndexOf_SetClientListener, aResp);
 			}
 			catch(Exception ex)
@@ -85,9 +85,9 @@ namespace CyvaVio.Eikon.Ipc.Stubs
 		        aResp.CallId = aReq.CallId;
 		        System.String iparam0 = aReq.clientCookie;
 		        var cparams13 = new { clientCookie = iparam0,  };
-		        TSResult returnValue = (TSResult)implementation.RemoveClient(cparams13.clientCookie);
+		        TSResult returnValue = implementation.RemoveClient(cparams13.clientCookie);
 		        
-		        aResp.Result = (TSResultDTO)TSResultDTO.CreateDTOObjectFromAPIObject(returnValue);
+		        aResp.Result = TSResultDTO.CreateDTOObjectFromAPIObject(returnValue);
 		        this.PostDto(IndexOf_RemoveClient, aResp);
 			}
 			catch(Exception ex)
@@ -112,9 +112,9 @@ namespace CyvaVio.Eikon.Ipc.Stubs
 		        //IEnumerable<TSTasFilter> => TSTasFilterDTO[]
 		        TSTasFilter[] iparam3 = ((aReq.filters == null) ? System.Linq.Enumerable.Empty<TSTasFilterDTO>() : (System.Collections.Generic.IEnumerable<TSTasFilterDTO>)aReq.filters).Select(dto => (dto == null) ? null : dto.ConvertToAPIObject()).ToArray();
 		        var cparams14 = new { requestId = iparam0, clientCookie = iparam1, req = iparam2, filters = iparam3,  };
-		        TSResult returnValue = (TSResult)implementation.RequestData(cparams14.requestId, cparams14.clientCookie, cparams14.req, cparams14.filters);
+		        TSResult returnValue = implementation.RequestData(cparams14.requestId, cparams14.clientCookie, cparams14.req, cparams14.filters);
 		        
-		        aResp.Result = (TSResultDTO)TSResultDTO.CreateDTOObjectFromAPIObject(returnValue);
+		        aResp.Result = TSResultDTO.CreateDTOObjectFromAPIObject(returnValue);
 		        this.PostDto(IndexOf_RequestData, aResp);
 			}
 			catch(Exception ex)
@@ -137,9 +137,9 @@ namespace CyvaVio.Eikon.Ipc.Stubs
 		        System.String iparam1 = aReq.clientCookie;
 		        TSViewListRequest iparam2 = ((aReq.req == null) ? null : aReq.req.ConvertToAPIObject());
 		        var cparams15 = new { requestId = iparam0, clientCookie = iparam1, req = iparam2,  };
-		        TSResult returnValue = (TSResult)implementation.RequestViewList(cparams15.requestId, cparams15.clientCookie, cparams15.req);
+		        TSResult returnValue = implementation.RequestViewList(cparams15.requestId, cparams15.clientCookie, cparams15.req);
 		        
-		        aResp.Result = (TSResultDTO)TSResultDTO.CreateDTOObjectFromAPIObject(returnValue);
+		        aResp.Result = TSResultDTO.CreateDTOObjectFromAPIObject(returnValue);
 		        this.PostDto(IndexOf_RequestViewList, aResp);
 			}
 			catch(Exception ex)
@@ -162,9 +162,9 @@ namespace CyvaVio.Eikon.Ipc.Stubs
 		        System.String iparam1 = aReq.clientCookie;
 		        TSAssetRequest iparam2 = ((aReq.req == null) ? null : aReq.req.ConvertToAPIObject());
 		        var cparams16 = new { requestId = iparam0, clientCookie = iparam1, req = iparam2,  };
-		        TSResult returnValue = (TSResult)implementation.RequestAsset(cparams16.requestId, cparams16.clientCookie, cparams16.req);
+		        TSResult returnValue = implementation.RequestAsset(cparams16.requestId, cparams16.clientCookie, cparams16.req);
 		        
-		        aResp.Result = (TSResultDTO)TSResultDTO.CreateDTOObjectFromAPIObject(returnValue);
+		        aResp.Result = TSResultDTO.CreateDTOObjectFromAPIObject(returnValue);
 		        this.PostDto(IndexOf_RequestAsset, aResp);
 			}
 			catch(Exception ex)
@@ -187,9 +187,9 @@ namespace CyvaVio.Eikon.Ipc.Stubs
 		        System.String iparam1 = aReq.clientCookie;
 		        TSAssetListRequest iparam2 = ((aReq.req == null) ? null : aReq.req.ConvertToAPIObject());
 		        var cparams17 = new { requestId = iparam0, clientCookie = iparam1, req = iparam2,  };
-		        TSResult returnValue = (TSResult)implementation.RequestAssetList(cparams17.requestId, cparams17.clientCookie, cparams17.req);
+		        TSResult returnValue = implementation.RequestAssetList(cparams17.requestId, cparams17.clientCookie, cparams17.req);
 		        
-		        aResp.Result = (TSResultDTO)TSResultDTO.CreateDTOObjectFromAPIObject(returnValue);
+		        aResp.Result = TSResultDTO.CreateDTOObjectFromAPIObject(returnValue);
 		        this.PostDto(IndexOf_RequestAssetList, aResp);
 			}
 			catch(Exception ex)
@@ -211,9 +211,9 @@ namespace CyvaVio.Eikon.Ipc.Stubs
 		        System.Int32 iparam0 = aReq.requestId;
 		        System.String iparam1 = aReq.clientCookie;
 		        var cparams18 = new { requestId = iparam0, clientCookie = iparam1,  };
-		        TSResult returnValue = (TSResult)implementation.RequestFeeds(cparams18.requestId, cparams18.clientCookie);
+		        TSResult returnValue = implementation.RequestFeeds(cparams18.requestId, cparams18.clientCookie);
 		        
-		        aResp.Result = (TSResultDTO)TSResultDTO.CreateDTOObjectFromAPIObject(returnValue);
+		        aResp.Result = TSResultDTO.CreateDTOObjectFromAPIObject(returnValue);
 		        this.PostDto(IndexOf_RequestFeeds, aResp);
 			}
 			catch(Exception ex)
@@ -235,9 +235,9 @@ namespace CyvaVio.Eikon.Ipc.Stubs
 		        System.Int32 iparam0 = aReq.requestId;
 		        System.String iparam1 = aReq.clientCookie;
 		        var cparams19 = new { requestId = iparam0, clientCookie = iparam1,  };
-		        TSResult returnValue = (TSResult)implementation.CancelRequest(cparams19.requestId, cparams19.clientCookie);
+		        TSResult returnValue = implementation.CancelRequest(cparams19.requestId, cparams19.clientCookie);
 		        
-		        aResp.Result = (TSResultDTO)TSResultDTO.CreateDTOObjectFromAPIObject(returnValue);
+		        aResp.Result = TSResultDTO.CreateDTOObjectFromAPIObject(returnValue);
 		        this.PostDto(IndexOf_CancelRequest, aResp);
 			}
 			catch(Exception ex)

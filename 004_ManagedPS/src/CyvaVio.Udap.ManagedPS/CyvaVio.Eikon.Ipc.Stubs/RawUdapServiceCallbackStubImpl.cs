@@ -87,7 +87,7 @@ namespace CyvaVio.Eikon.Ipc.Stubs
 		        IRawUdapServiceCallback_IsAlive_Response aResp = new IRawUdapServiceCallback_IsAlive_Response();
 		        
 		        aResp.CallId = aReq.CallId;
-		        Boolean returnValue = (Boolean)implementation.IsAlive();
+		        Boolean returnValue = implementation.IsAlive();
 		        
 		        aResp.Result = returnValue;
 		        this.PostDto(IndexOf_IsAlive, aResp);

@@ -88,7 +88,7 @@ namespace CyvaVio.Eikon.Ipc
 			{
 				IRawUdapServiceCallback_OnDataServiceStateChanged_Request request 
 					= new IRawUdapServiceCallback_OnDataServiceStateChanged_Request();
-				request.serviceState = serviceState == null ? null : ((global::CyvaVio.Eikon.Ipc.ServiceStateResultDTO)ServiceStateResultDTO.CreateDTOObjectFromAPIObject(serviceState));
+				request.serviceState = serviceState == null ? null : ServiceStateResultDTO.CreateDTOObjectFromAPIObject(serviceState);
 				request.CallId = callId;
 				base.PostDto(IndexOf_OnDataServiceStateChanged, request);
 			}
