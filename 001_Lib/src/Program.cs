@@ -25,21 +25,21 @@ namespace EikonConnect.Properties
             { 
                 {
                     ApiConnectionService apiservice = new ApiConnectionService();
-                    SearchService value = new SearchService(apiservice.Instance.CreateRSearchMgr());
+                    SearchService searchService = new SearchService(apiservice.Instance.CreateRSearchMgr());
 
                     string searchFilter = string.Format("Search:{0} ", "'" + args[2] + "'");
-                    object[] searchResult = value.QuerySync(args[1], searchFilter, "NBROWS:2000");
-                    string ricArray = "";
+                    object[] searchResult = searchService.QuerySync(args[1], searchFilter, "NBROWS:2000");
+                    string ricNames = "";
                     StringBuilder sbOutput = new StringBuilder();
                     string outputDelimiter = "!|%";
                     string valueDelimiter = "%|!";
                     TRService trService = new TRService();
-                    if (searchResult.Length > 0) ricArray = trService.getRICName(apiservice.eikonApi, searchResult);
-                    string[] ricArray2 = ricArray.Split(new[] { "\n", "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
+                    if (searchResult.Length > 0) ricNames = trService.getRICName(apiservice.eikonApi, searchResult);
+                    string[] ricNameArray = ricNames.Split(new[] { "\n", "\r\n" }, StringSplitOptions.RemoveEmptyEntries);
                     for (int i = 0; i <= searchResult.Length - 1; i++)
                     {
                         if (i != 0) sbOutput.Append(valueDelimiter);
-                        sbOutput.Append(searchResult[i].ToString()).Append(outputDelimiter).Append(ricArray2[i]);
+                        sbOutput.Append(searchResult[i].ToString()).Append(outputDelimiter).Append(ricNameArray[i]);
                     }
                     Console.WriteLine(sbOutput.ToString());
                 }
@@ -47,8 +47,8 @@ namespace EikonConnect.Properties
             else if (args[0] == "View") {
                 {
                     ViewService view = new ViewService();
-                    string viewService = view.GetSeriesView(args[1]);
-                    Console.WriteLine(viewService);
+                    string seriesView = view.GetSeriesView(args[1]);
+                    Console.WriteLine(seriesView);
                 }
             }
             else if (args[0] == "TimeSeries") {
