@@ -41,6 +41,31 @@ namespace Tests.ReferenceData
             }
         }
 
+        // The desktop's UDAP service as the SDK's UdapService sees it: the listener attachment stays pending until the test completes it.
+        private sealed class PendingListenerRawUdapService : IRawUdapService
+        {
+            public readonly TaskCompletionSource<SetHttpRequestListenerResult> Attachment = new TaskCompletionSource<SetHttpRequestListenerResult>();
+            public readonly System.Collections.Concurrent.ConcurrentQueue<string> Sent = new System.Collections.Concurrent.ConcurrentQueue<string>();
+            public Task<AddClientResult> AddClient(string appCode, string clientVersion, CyvaVio.Eikon.Ipc.Stubs.IRawUdapServiceCallback udapServiceCallback) { throw new NotSupportedException(); }
+            public Task<AddClientResult> AddClient(string appCode, string clientVersion, CyvaVio.Eikon.Ipc.Stubs.IRawUdapServiceCallback udapServiceCallback, TimeSpan timeout) { throw new NotSupportedException(); }
+            public Task RemoveClient(string clientCookie) { throw new NotSupportedException(); }
+            public Task RemoveClient(string clientCookie, TimeSpan timeout) { throw new NotSupportedException(); }
+            public Task<bool> IsAlive() { throw new NotSupportedException(); }
+            public Task<bool> IsAlive(TimeSpan timeout) { throw new NotSupportedException(); }
+            public Task<ServiceStateResult> GetServiceState(string clientCookie, DataService service) { throw new NotSupportedException(); }
+            public Task<ServiceStateResult> GetServiceState(string clientCookie, DataService service, TimeSpan timeout) { throw new NotSupportedException(); }
+            public void HttpRequest(string clientCookie, HttpRequestPayload requestPayload) { Sent.Enqueue(requestPayload.Body); }
+            public Task<SetHttpRequestListenerResult> SetHttpRequestListener(string clientCookie, CyvaVio.Eikon.Ipc.Stubs.IRawHttpRequestCallback rawHttpRequestCallback) { return Attachment.Task; }
+            public Task<SetHttpRequestListenerResult> SetHttpRequestListener(string clientCookie, CyvaVio.Eikon.Ipc.Stubs.IRawHttpRequestCallback rawHttpRequestCallback, TimeSpan timeout) { throw new NotSupportedException(); }
+        }
+
+        private sealed class NoConnection : IConnection
+        {
+            public bool IsUdapRunning => false;
+            public Task Initialize(Action<IConnectionInformation> connectionCallback) { throw new NotSupportedException(); }
+            public void Dispose() { }
+        }
+
         private static DataTableService StartedDataTableService(StandInUdapService udap)
         {
             var web = new WebRequestService(udap);
@@ -147,6 +172,21 @@ namespace Tests.ReferenceData
             service.RequestSymbols("VOD.L", SymbolType.Ric, SymbolType.Sedol, r => response = r);
             Assert.Equal("BH4HKS3", response["VOD.L"].Sedols.Single());
             Assert.Equal(3, udap.Cookies.Count);
+        }
+
+        [Fact]
+        public void WebRequestsWaitUntilTheResponseListenerIsAttached()
+        {
+            var raw = new PendingListenerRawUdapService();
+            var udap = new CyvaVio.Desktop.SDK.DataAccess.UdapService(new NoConnection(), new Lazy<IRawUdapService>(() => raw), null);
+
+            udap.WebRequest("cookie", new WebRequest { Body = "first" }, r => { });
+            udap.WebRequest("cookie", new WebRequest { Body = "second" }, r => { });
+            Assert.Empty(raw.Sent);
+
+            raw.Attachment.SetResult(new SetHttpRequestListenerResult());
+            Assert.True(System.Threading.SpinWait.SpinUntil(() => raw.Sent.Count == 2, TimeSpan.FromSeconds(10)), "the requests were not sent");
+            Assert.Equal(new[] { "first", "second" }, raw.Sent.OrderBy(b => b));
         }
 
         private static string Base64(selectResponse response)

@@ -370,14 +370,13 @@ namespace CyvaVio.Desktop.SDK.DataAccess
                                     }
                                     else
                                     {
+                                        this.isHttpResponseListenerAttached = true;
                                         onAttached();
                                     }
                                 },
                                 System.Threading.CancellationToken.None,
                                 TaskContinuationOptions.None,
                                 DataAccessTaskScheduler.Instance);
-
-                        this.isHttpResponseListenerAttached = true;
 
                         // Temporize until the request is actually executed with the attached HttpListener
                         return;
